@@ -1,0 +1,45 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class BigEuPlantFX : MonoBehaviour 
+{
+		public GameObject[] Elements;
+		public GameObject MyFX;
+		private GameObject MyFXClone;
+		private int i;
+
+	public virtual void OnTriggerEnter2D(Collider2D coll)
+	{
+		if(coll.gameObject.tag == "Player")
+		{
+           i = 0;			
+			// The effect starts at the first element and then hops from element to element.
+			MyFXClone = Instantiate(MyFX, Elements[i].transform.position, MyFX.transform.rotation);
+			FX();
+		}
+	}
+
+	public virtual void FX()
+	{
+		LeanTween.move(MyFXClone, Elements[i].transform.position, 0.3f).setOnComplete((System.Action)DestroyElement);
+	}
+	
+	/// <summary>
+	/// Called when each move completes; it starts the next move and then removes the element just
+	/// reached.
+	/// </summary>
+	public virtual void DestroyElement()
+	{
+		FX();
+		Destroy(Elements[i]);
+		i++;
+		if( i >= Elements.Length )
+		{
+				// After the last element the effect clone is destroyed and the index is reset.
+				Destroy(MyFXClone);
+				i = 0;
+		}
+	}
+
+}

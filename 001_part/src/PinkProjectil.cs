@@ -1,0 +1,19 @@
+using System;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using ArabicSupport;
+using Boo.Lang.Runtime;
+using Boo.Lang.Runtime.DynamicDispatching;
+using UnityEngine;
+
+
+/// <summary>
+/// A component with no behaviour of its own.
+/// </summary>
+[Serializable]
+public class PinkProjectil : MonoBehaviour
+{
+	public virtual void Main()
+	{
+	}
+}

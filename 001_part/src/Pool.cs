@@ -1,0 +1,96 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class Pool : MonoBehaviour
+{
+	public GameObject OriginalEUFX;
+	public GameObject OriginalPlantsTriggerFX;
+	public GameObject OriginalBonusDisplayFX;
+	public GameObject[] EUFXs;
+	public GameObject[] PlantsTriggerFX;
+	public GameObject[] BonusDisplayFX;
+	private int i;
+	private int f;
+	private int n;
+	public EUSoundManager EUSoundManager;
+	/// <summary>
+	/// Fills each pool by cloning its original into every slot; the array sizes set in the
+	/// inspector are the pool sizes.
+	/// </summary>
+	public virtual void Start()
+	{
+		int euIndex = 0;
+		var length = EUFXs.Length;
+		while(euIndex < length)
+		{
+			EUFXs[euIndex] = (GameObject)UnityEngine.Object.Instantiate(OriginalEUFX, transform.position, OriginalEUFX.transform.rotation);
+			++euIndex;
+		}
+		int plantIndex = 0;
+		var length2 = PlantsTriggerFX.Length;
+		while(plantIndex < length2)
+		{
+			this.PlantsTriggerFX[plantIndex] = (GameObject)UnityEngine.Object.Instantiate(OriginalPlantsTriggerFX, transform.position, OriginalPlantsTriggerFX.transform.rotation);
+			++plantIndex;
+		}
+		int bonusIndex = 0;
+		var length3 = BonusDisplayFX.Length;
+		while(bonusIndex < length3)
+		{
+			BonusDisplayFX[bonusIndex] = (GameObject)UnityEngine.Object.Instantiate(OriginalBonusDisplayFX, transform.position, OriginalBonusDisplayFX.transform.rotation);
+			++bonusIndex;
+		}
+		i = 0;
+	}
+
+	/// <summary>
+	/// Round-robin: the index advances before use, so the first call uses slot 1 and slot 0 comes
+	/// after a wrap. An empty array fails on access.
+	/// </summary>
+	public virtual void CallEUFX(Vector3 NewPosition)
+	{
+		i++;
+		var length = EUFXs.Length;
+		if(i >= length)
+		{
+			i = 0;
+		}
+		EUFXs[i].transform.position = NewPosition;
+		EUSoundManager.SoundToPlay(EUFXs[i]);
+		EUFXs[i].GetComponent<ParticleSystem>().Play();
+	}
+
+	public virtual void CallOriginalPlantsTriggerFX(Vector3 NewPosition)
+	{
+		++f;
+		var length = PlantsTriggerFX.Length;
+		if(f >= length)
+		{
+			f = 0;
+		}
+		PlantsTriggerFX[f].transform.position = NewPosition;
+		PlantsTriggerFX[f].SetActive(true);
+	}
+
+	/// <summary>
+	/// Reuses slots in turn, so with more live requests than slots the oldest one is moved away.
+	/// The caller must activate the returned object.
+	/// </summary>
+	public virtual GameObject CallBonusDisplayFX(Vector3 NewPosition)
+	{
+		++n;
+		var length = BonusDisplayFX.Length;
+		if(n >= length)
+		{
+			n = 0;
+		}
+		BonusDisplayFX[n].transform.position = NewPosition;
+		return BonusDisplayFX[n];
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,38 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Swings a rope by ping-ponging its hinge motor speed between ±AnimationIntensity every 0.5 s.
+/// </summary>
+[Serializable]
+public class RopeAnimation : MonoBehaviour
+{
+    public int AnimationIntensity;
+
+    public HingeJoint2D MyHingeJoint2D;
+
+    public virtual void OnEnable()
+    {
+        MyHingeJoint2D = GetComponent<HingeJoint2D>();
+        Animate();
+    }
+
+    public virtual void Animate()
+    {
+        // No tween is cancelled on disable, so each re-enable adds another looping tween on this
+        // object.
+        LeanTween.value(((Component)this).gameObject, (float)(-AnimationIntensity), AnimationIntensity, 0.5f).setOnUpdate(delegate(float NewValue)
+        {
+            // The speed is truncated to an int, so the motor changes in whole steps.
+            UpdateMotorSpeed((int)NewValue);
+        }).setLoopPingPong();
+    }
+
+    public virtual void UpdateMotorSpeed(int NewValue)
+    {
+        int newValue = NewValue;
+        JointMotor2D motor = MyHingeJoint2D.motor;
+        motor.motorSpeed = newValue;
+        MyHingeJoint2D.motor = motor;
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Spins the object about Y once per OneLapTime, looping until disabled.
+/// </summary>
+[Serializable]
+public class RotateArroundUp : MonoBehaviour
+{
+    public float OneLapTime;
+
+    public virtual void OnEnable()
+    {
+        LeanTween.rotateAround(((Component)this).gameObject, Vector3.up, 360f, OneLapTime).setLoopClamp();
+    }
+
+    public virtual void OnDisable()
+    {
+        LeanTween.cancel(((Component)this).gameObject);
+    }
+}

@@ -1,0 +1,72 @@
+using System;
+using UnityEngine;
+using UnityStandardAssets.ImageEffects;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[Serializable]
+public class SunMoonSpawner : MonoBehaviour {
+
+	public Prb MyPrb;
+	private int n = 1;
+	private int i;
+	public bool IsSun;
+	public DayNight DayNight;
+	
+	/// <summary>
+	/// Scales the object randomly, rolls whether it appears, and then lets day or night decide.
+	/// </summary>
+	public virtual void Start()
+	{
+		var temp_Scale = UnityEngine.Random.Range(0.5f, 1.3f);
+		transform.localScale = transform.localScale*temp_Scale;
+		 if (MyPrb== Prb.HardlyEver) {
+			n = 6;
+		}
+		
+		if (MyPrb== Prb.Rare) {
+			n = 5;
+		}
+		
+		if (MyPrb== Prb.SomeTimes) {
+			n = 4;
+		}
+		
+		if (MyPrb== Prb.Often) {
+			n = 3;
+		}
+		
+		if (MyPrb== Prb.Usually) {
+			n = 2;
+		}
+		
+		 if (MyPrb== Prb.Always) {
+			n = 1;
+		}
+		
+		// The integer Range excludes its maximum, so the result falls in [1, n-1]. With Always, n
+		// is 1, so i is 1.
+		i = UnityEngine.Random.Range(1, n);
+		if (i == 1) {
+			gameObject.SetActive(true);
+		}
+		else {
+			gameObject.SetActive(false);
+		}
+		
+		 // These branches cover every case, so the day or night check always overrides the random
+		 // roll above.
+		 if (DayNight.IsNight && IsSun) {
+			gameObject.SetActive(false);
+		}
+		else  if (DayNight.IsNight && !IsSun) {
+			gameObject.SetActive(true);
+		}
+		else  if (!DayNight.IsNight && IsSun) {
+			gameObject.SetActive(true);
+		}
+		else  if (!DayNight.IsNight && !IsSun) {
+			gameObject.SetActive(false);
+		}
+	}
+}

@@ -1,0 +1,175 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using ArabicSupport;
+using Boo.Lang.Runtime;
+using Boo.Lang.Runtime.DynamicDispatching;
+using UnityEngine;
+using UnityScript.Lang;
+
+
+/// <summary>
+/// Moves the arm out in Iteration equal steps, then back the full Distance in one tween, then
+/// replays from the rest point.
+/// </summary>
+[Serializable]
+public class U_Obstacle : MonoBehaviour
+{
+	public AudioClip In;
+
+	public AudioClip Out;
+
+	public AudioSource MyAudioSource;
+
+	public float Time;
+
+	public float Delay;
+
+	public float Distance;
+
+	public int Iteration;
+
+	public GameObject[] Fx_AMP;
+
+	public float AMPTime;
+
+	public GameObject Arm;
+
+	public LeanTweenType EaseType;
+
+	public int i;
+
+	public bool InitialisePiston;
+
+	private Vector3 InitialePosition;
+
+	private Rigidbody2D RB;
+
+	public JetpackXmlManager JetpackXmlManager;
+
+	public U_Obstacle()
+	{
+		Time = 0.5f;
+		Distance = 2;
+		Iteration = 1;
+		AMPTime = 4;
+		InitialePosition = Vector3.zero;
+	}
+
+	public virtual void Awake()
+	{
+		InitialePosition = Arm.transform.position;
+		RB = Arm.GetComponent<Rigidbody2D>();
+	}
+
+	public virtual void OnEnable()
+	{
+		i = 0;
+		RB.position = InitialePosition;
+		int length = Fx_AMP.Length;
+		for (int j = 0; j < length; j++)
+		{
+			Fx_AMP[j].SetActive(false);
+		}
+		Invoke("Open", Delay);
+	}
+
+	public virtual void OnDisable()
+	{
+		// Without this, a pending Open would fire on a disabled object.
+		CancelInvoke("Open");
+		LeanTween.cancel(gameObject);
+		Distance = Math.Abs(Distance);
+	}
+
+	public virtual void Open()
+	{
+		MyAudioSource.Play();
+		Vector2 position = RB.position;
+		// Iteration 0 would divide by zero; with Distance 2 and Iteration 2 each step is 1 unit.
+		LeanTween.value(Arm, (float)0, Distance / (float)Iteration, Time).setOnUpdate((Action<float>)delegate(float a)
+		{
+			RB.MovePosition(position + (Vector2)(RB.transform.up * a));
+		}).setEase(EaseType)
+			.setOnComplete((Action)Initialise);
+	}
+
+	public virtual void Initialise()
+	{
+		MyAudioSource.Stop();
+		i++;
+		if (i >= Iteration)
+		{
+			Close();
+			return;
+		}
+		LeanTween.cancel(Arm);
+		Open();
+	}
+
+	public virtual void Close()
+	{
+		MyAudioSource.Stop();
+		LeanTween.cancel(Arm);
+		Vector2 position = RB.position;
+		// The return tween covers the full -Distance, starting from wherever the arm stopped.
+		LeanTween.value(Arm, (float)0, 0f - Distance, Time).setOnUpdate((Action<float>)delegate(float a)
+		{
+			RB.MovePosition(position + (Vector2)(RB.transform.up * a));
+		}).setEase(EaseType)
+			.setOnComplete((Action)Replay);
+		MyAudioSource.clip = Out;
+		MyAudioSource.Play();
+	}
+
+	public virtual void Replay()
+	{
+		MyAudioSource.Stop();
+		MyAudioSource.clip = In;
+		RB.position = InitialePosition;
+		Open();
+		// Reset after Open, which is safe because the counter is only read in the tween's
+		// completion callback.
+		i = 0;
+	}
+
+	public virtual IEnumerator OnTriggerEnter2D(Collider2D coll)
+	{
+		if (coll.gameObject.tag == "AMP")
+		{
+			int j = 0;
+			int length = Fx_AMP.Length;
+			while (j < length)
+			{
+				Fx_AMP[j].SetActive(true);
+				j++;
+			}
+			MyAudioSource.Stop();
+			LeanTween.cancel(Arm);
+			RB.position = InitialePosition;
+			// Flag marking that the cycle needs restarting once the stun ends.
+			InitialisePiston = true;
+			yield return new WaitForSeconds(AMPTime);
+			// This local i hides the field; the field is reset below through this.i.
+			int i = 0;
+			int length2 = Fx_AMP.Length;
+			while (i < length2)
+			{
+				Fx_AMP[i].SetActive(false);
+				i++;
+			}
+			if (InitialisePiston)
+			{
+				InitialisePiston = false;
+				Open();
+				this.i = 0;
+			}
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,94 @@
+using System;
+using UnityEngine;
+using UnityStandardAssets.ImageEffects;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[Serializable]
+public class WaveProjectileEmitter : MonoBehaviour {
+
+	private GameObject Player;
+	public GameObject[] ProjectileLBPool;
+	public GameObject ProjectileLB;
+	private int Step;
+	private int i;
+	public int MaxSteps;
+	public int Rot = 15;
+	private Quaternion RotIni;
+	public float LifeTime;
+	public float ShootEvery;
+	public float Speed;
+	public GameObject Bare;
+	private SpriteRenderer BareSpriteRenderer;
+	public Color SafeColor;
+	public Color DangerColor;
+	private AudioSource MyAudioSource;
+	public AudioClip BeepShootClip;
+	
+	public virtual void Awake()
+	{
+		Player = Static.Player;
+		MyAudioSource = GetComponent< AudioSource >();
+		BareSpriteRenderer = Bare.GetComponent< SpriteRenderer >();
+		var temp_Scale = 1.3f;
+		Vector3 temp_5_scale = Bare.transform.localScale;
+		temp_5_scale.x = temp_Scale;
+		Bare.transform.localScale = temp_5_scale;
+		// Turns the emitter so the fan is centred. For example, MaxSteps 5 and Rot 15 give
+		// 90+(90-37) = 143 degrees, using integer division.
+		transform.Rotate(new Vector3(0, 0, 90+(90-((MaxSteps*Rot)/(2)))));
+		RotIni = transform.rotation;
+		GameObject[] tempArray_1 = ProjectileLBPool;
+		for (int Proj = 0, tempArray_1_l = tempArray_1.Length; Proj < tempArray_1_l; Proj++) {
+			// The pool array is filled here, so its Inspector length sets how many shots can be
+			// active at once.
+			tempArray_1[Proj] = (GameObject)(UnityEngine.Object.Instantiate(ProjectileLB, transform.position, transform.rotation));
+			tempArray_1[Proj].GetComponent< WaveProjectile >().LifeTime = LifeTime;
+			tempArray_1[Proj].GetComponent< WaveProjectile >().Speed = Speed;
+		}
+	}
+	
+	public virtual void OnEnable()
+	{
+		MyAudioSource.Play();
+		Rehearsal();
+	}
+	
+	public virtual void OnDisable()
+	{
+		LeanTween.cancel(Bare);
+	}
+	
+	public virtual void Rehearsal()
+	{
+		var temp_Scale = 1.3f;
+		Vector3 temp_9_scale = Bare.transform.localScale;
+		temp_9_scale.x = temp_Scale;
+		Bare.transform.localScale = temp_9_scale;
+		LeanTween.scaleX(Bare, 0, ShootEvery);
+		// The bar shrink, the colour change and the pitch rise all last ShootEvery. The colour
+		// tween's completion fires the shot, which creates the loop.
+		LeanTween.value(Bare, SafeColor, DangerColor, ShootEvery).setOnUpdate((Color NewValue, object Bare) =>  BareSpriteRenderer.color = NewValue).setOnComplete(() =>  Shoot());
+		LeanTween.value(gameObject, 1, 3, ShootEvery).setOnUpdate((float NewValue) =>  MyAudioSource.pitch = NewValue).setOnComplete(() =>  MyAudioSource.PlayOneShot(BeepShootClip));
+	}
+	
+	/// <summary>
+	/// Fires MaxSteps projectiles, each Rot degrees apart, then restores the aim and starts the
+	/// next charge.
+	/// </summary>
+	public virtual void Shoot()
+	{
+		for (int Step = 0; Step < MaxSteps; Step++) {
+			ProjectileLBPool[i].transform.position = transform.position;
+			ProjectileLBPool[i].transform.rotation = transform.rotation;
+			transform.rotation = (transform.rotation*Quaternion.Euler(0, 0, Rot));
+			ProjectileLBPool[i].SetActive(true);
+			i++;
+			// The pool index wraps around. If the pool is smaller than the shots in flight,
+			// projectiles that are still active get reused.
+			if (i >= Extensions.get_length(ProjectileLBPool)) i = 0;
+		}
+		transform.rotation = RotIni;
+		Rehearsal();
+	}
+}

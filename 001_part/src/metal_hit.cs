@@ -1,0 +1,57 @@
+using System;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using ArabicSupport;
+using Boo.Lang.Runtime;
+using Boo.Lang.Runtime.DynamicDispatching;
+using UnityEngine;
+
+
+/// <summary>
+/// Plays sparks and a sound on contact with "Metal", on average once in Probability hits.
+/// </summary>
+[Serializable]
+public class metal_hit : MonoBehaviour
+{
+	public GameObject Sparks_FX;
+
+	private AudioSource MyAudioSource;
+
+	public AudioClip MyClip;
+
+	public int Probability;
+
+	private GameObject CloneFx;
+
+	public metal_hit()
+	{
+		Probability = 3;
+	}
+
+	public virtual void OnEnable()
+	{
+		// One spark object is created per enable and reused for every hit.
+		CloneFx = (GameObject)Instantiate(Sparks_FX, gameObject.transform.position, base.transform.rotation);
+		MyAudioSource = CloneFx.GetComponent<AudioSource>();
+		MyAudioSource.clip = MyClip;
+	}
+
+	public virtual void OnTriggerEnter2D(Collider2D coll)
+	{
+		if (coll.gameObject.tag == "Metal")
+		{
+			// Range with int bounds excludes the upper bound, so the chance is 1/Probability;
+			// Probability 3 gives one in three.
+			int num = UnityEngine.Random.Range(0, Probability);
+			if (num == 0)
+			{
+				CloneFx.GetComponent<ParticleSystem>().Play();
+				MyAudioSource.Play();
+			}
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Jetpack 
+{
+    public bool PurchaseStat;
+    public float Progress;
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Score 
+{
+    public int Grade;
+    public int BestAltitude;
+}
