@@ -11,7 +11,7 @@ public class Breackable : MonoBehaviour
 
 public virtual void OnEnable()
 {
-			
+			ControlSystem = Static.ControlSystemStatic;
 }
 	public virtual void OnTriggerEnter2D(Collider2D coll)
 	  {

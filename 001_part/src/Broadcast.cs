@@ -7,8 +7,8 @@ public class Broadcast : MonoBehaviour
 {
 	public DayNight DayNight;
 	public Rain Rain;
-	public Lightening Lightening;
-	public Fog Fog;
+	public ThunderSystem Lightening;
+	public FogEffect Fog;
 	public InfoBox InfoBox;
 	public Sprite ImageToSendFB;
 	public Sprite ImageToSend;

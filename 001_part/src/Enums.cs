@@ -38,14 +38,4 @@ public enum Pickups{
 }
 
 [Serializable]
-public enum Rate{
-	nice,
-	good,
-	amazing,
-	excellent,
-	fantastic,
-	extraordinary
-}
-
-[Serializable]
 public enum MyEvents{CHANGE_COLOR, JUMP, LENGTH};

@@ -52,7 +52,7 @@ public class Reached : MonoBehaviour
             }
             InfoBox.CheckAvailability(InfoToSend, ImageToSend);
             // Passes the object name to the manager as the ID of the beaten score.
-            FBManager.SendMessage("ScoreBeatenAddID", ((Component)((Component)this).gameObject).name);
+            FBManager.SendMessage("ScoreBeatenAddID", ((Component)this).gameObject.name);
             this.gameObject.SetActive(false);
             // The effect is spawned after the marker is deactivated, so it must live on its own.
             // It plays for 15 s, fades over 1 s, then is destroyed.
