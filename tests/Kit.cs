@@ -8,6 +8,12 @@ using Xunit;
 // Test helpers: each test starts a new run of the app on its own save folder.
 public static class Kit
 {
+    static Kit()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "jetpack-tests", "boot"));
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(JetpackXmlManager).TypeHandle);
+    }
+
     public static string NewRun(string dataDir = null)
     {
         dataDir ??= System.IO.Path.Combine(System.IO.Path.GetTempPath(), "jetpack-tests", Guid.NewGuid().ToString("N"));
@@ -15,7 +21,7 @@ public static class Kit
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataDir);
         Host.Reset();
         UnityEngine.Random.InitState(1);
-        typeof(JetpackXmlManager).TypeInitializer.Invoke(null, null);
+        typeof(JetpackXmlManager).GetMethod("StartRun", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
         Scenes.Register();
         return dataDir;
     }

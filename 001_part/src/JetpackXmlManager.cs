@@ -12,8 +12,13 @@ public class JetpackXmlManager : MonoBehaviour
 
     public JetpackDatabase JetpackDB { get { return Database; } }
 
-    // Runs once per run of the app, before any manager exists: loads (or starts) the save and counts the play.
     static JetpackXmlManager()
+    {
+        StartRun();
+    }
+
+    // Once per run of the app, before any manager exists: loads (or starts) the save and counts the play.
+    private static void StartRun()
     {
         Database = Load();
         Database.Settings.NumberOfPlays = Database.Settings.NumberOfPlays + 1;
