@@ -1,5 +1,4 @@
 // The "MainMenu" scene built in code as the Unity scene holds it: the game's own components, fields set, buttons wired.
-using System;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Audio;

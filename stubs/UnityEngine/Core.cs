@@ -412,7 +412,7 @@ namespace UnityEngine
         internal static void LoadNow()
         {
             var name = pendingScene; pendingScene = null;
-            foreach (var g in objects.Where(g => g.transform.parent == null && !g.keepOnLoad && !g.destroyed).ToArray()) DestroyNow(g);
+            foreach (var g in objects.Where(g => g.transform.parent == null && !g.keepOnLoad && !g.isPrefab && !g.destroyed).ToArray()) DestroyNow(g);
             activeScene = name;
             if (!scenes.TryGetValue(name, out var build)) throw new ArgumentException("Scene '" + name + "' is not registered");
             Build(build);
