@@ -1,5 +1,4 @@
 // Stand-in for Unity's audio, rendering and effect components: they hold state only, no audio or drawing.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -100,21 +99,7 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
-    // Parameters are kept in a dictionary that is replaced on each change (clones share the old one).
-    public class Animator : Behaviour
-    {
-        private Dictionary<string, object> values = new Dictionary<string, object>();
-        public float speed { get; set; } = 1f;
-        private void Set(string name, object v) => values = new Dictionary<string, object>(values) { [name] = v };
-        private T Get<T>(string name) => values.TryGetValue(name, out var v) && v is T t ? t : default;
-        public void SetBool(string name, bool value) => Set(name, value);
-        public bool GetBool(string name) => Get<bool>(name);
-        public void SetFloat(string name, float value) => Set(name, value);
-        public float GetFloat(string name) => Get<float>(name);
-        public void SetInteger(string name, int value) => Set(name, value);
-        public int GetInteger(string name) => Get<int>(name);
-        public void SetTrigger(string name) => Set(name, true);
-    }
+    public class Animator : Behaviour { }
 
     public class TextMesh : Component
     {
@@ -131,19 +116,12 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-    public class AudioMixer : Object
-    {
-        public AudioMixerSnapshot CurrentSnapshot; // stand-in only: the last snapshot transitioned to
-    }
-
     public class AudioMixerSnapshot : Object
     {
-        public AudioMixer audioMixer { get; set; }
         public static AudioMixerSnapshot Last; // stand-in only: the last snapshot transitioned to, any mixer
         public void TransitionTo(float timeToReach)
         {
             Last = this;
-            if (audioMixer != null) audioMixer.CurrentSnapshot = this;
         }
     }
 }
