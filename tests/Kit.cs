@@ -22,6 +22,7 @@ public static class Kit
         Host.Reset();
         UnityEngine.Random.InitState(1);
         typeof(JetpackXmlManager).GetMethod("StartRun", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+        SmartLocalization.LanguageManager.Instance.ChangeLanguage("en");
         Scenes.Register();
         return dataDir;
     }

@@ -527,8 +527,8 @@ namespace UnityEngine
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.fixedTime += Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                Physics2D.Step(Time.fixedDeltaTime);
                 Broadcast("FixedUpdate");
+                Physics2D.Step(Time.fixedDeltaTime);
             }
             Time.deltaTime = 0.02f * Time.timeScale;
             Time.time += Time.deltaTime;
