@@ -10,7 +10,7 @@ public static class Kit
 {
     static Kit()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "jetpack-tests", "boot"));
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "jetpack-tests", "boot-" + Environment.ProcessId));
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(JetpackXmlManager).TypeHandle);
     }
 
