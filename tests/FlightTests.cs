@@ -64,7 +64,7 @@ public class FlightTests
         Assert.Same(js.AutoFlyingSound, js.MyAudioSource.clip);
         float v = l.Cs.RB.velocity.y;
         Assert.Equal((v * 10).ToString("F0") + " Km", sd.SpeedText.text);
-        Assert.Equal(0, Mathf.DeltaAngle(-25 * v, sd.Indicator.eulerAngles.z), 2);
+        Assert.Equal(0, ((sd.Indicator.eulerAngles.z + 25 * v) % 360 + 540) % 360 - 180, 2);
     }
 
     [Fact]
