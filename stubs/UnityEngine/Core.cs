@@ -32,7 +32,6 @@ namespace UnityEngine
             if (t <= 0) Host.destroyQueue.Add(obj);
             else Host.timers.Add(new Host.Timer { Due = Time.time + t, Action = () => Destroy(obj) });
         }
-        public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj)
         {
             var go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -100,14 +99,8 @@ namespace UnityEngine
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             transform.Descendants().Where(t => includeInactive || t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default;
-        }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool received = false;
@@ -139,9 +132,7 @@ namespace UnityEngine
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public Component GetComponent(string type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, value, options);
         public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.BroadcastMessage(methodName, value, options);
     }
@@ -150,33 +141,22 @@ namespace UnityEngine
     {
         bool isEnabled = true;
         public bool enabled { get => isEnabled; set { if (isEnabled == value) return; isEnabled = value; if (gameObject != null) Host.Refresh(gameObject); } }
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, live, started;
-        public static void print(object message) => Debug.Log(message);
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName, object value = null) => Host.Send(this, methodName, value, false) ? Host.lastStarted : null;
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in Host.coroutines) if (c.routine == routine) c.done = true; }
-        public void StopCoroutine(string methodName) { foreach (var c in Host.coroutines) if (c.owner == this && c.method == methodName) c.done = true; }
-        public void StopAllCoroutines() { foreach (var c in Host.coroutines) if (c.owner == this) c.done = true; }
         public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Host.timers.Add(new Host.Timer { Owner = this, Method = methodName, Due = Time.time + time, Repeat = repeatRate });
         public void CancelInvoke() => Host.timers.RemoveAll(t => t.Owner == this);
         public void CancelInvoke(string methodName) => Host.timers.RemoveAll(t => t.Owner == this && t.Method == methodName);
-        public bool IsInvoking(string methodName) => Host.timers.Any(t => t.Owner == this && t.Method == methodName);
-        public bool IsInvoking() => Host.timers.Any(t => t.Owner == this);
     }
 
     public class YieldInstruction { }
     public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) => this.seconds = seconds; }
-    public class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float seconds) => this.seconds = seconds; }
-    public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
     public class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner; internal IEnumerator routine; internal string method;
@@ -243,8 +223,6 @@ namespace UnityEngine
             var v = Quaternion.Inverse(rotation) * (p - position); var s = lossyScale;
             return new Vector3(v.x / s.x, v.y / s.y, v.z / s.z);
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
         public void Translate(Vector3 d) => position += rotation * d;
         public void Translate(Vector3 d, Space space) => position += space == Space.Self ? rotation * d : d;
         public void Rotate(Vector3 eulers, Space space = Space.Self)
@@ -281,7 +259,6 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 sizeDelta;
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
     }
@@ -291,13 +268,11 @@ namespace UnityEngine
         public static float time, deltaTime, unscaledTime, unscaledDeltaTime, fixedTime, timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount;
-        public static float realtimeSinceStartup => unscaledTime;
     }
 
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
     }
 
@@ -307,10 +282,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, (bool down, int frame)> buttons = new Dictionary<string, (bool, int)>();
         public static Vector3 acceleration => new Vector3(GetAxis("AccelerationX"), GetAxis("AccelerationY"), GetAxis("AccelerationZ"));
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
-        public static float GetAxisRaw(string name) => GetAxis(name);
         public static bool GetButton(string name) => buttons.TryGetValue(name, out var b) && b.down;
-        public static bool GetButtonDown(string name) => buttons.TryGetValue(name, out var b) && b.down && b.frame == Time.frameCount;
-        public static bool GetButtonUp(string name) => buttons.TryGetValue(name, out var b) && !b.down && b.frame == Time.frameCount;
     }
 
     public static class GUI { public static void DrawTexture(Rect position, Texture2D image) { } }
@@ -354,33 +326,17 @@ namespace UnityEngine
         }
         static void Set(string key, string value) { Values[key] = value; Save(); }
         public static void Save() => System.IO.File.WriteAllLines(File, Values.Select(kv => kv.Key + "=" + kv.Value));
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue;
         public static void SetInt(string key, int value) => Set(key, value.ToString());
-        public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out var v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
-        public static void SetFloat(string key, float value) => Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
-        public static void SetString(string key, string value) => Set(key, value);
     }
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5;
-        public Color backgroundColor;
         public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 
     /// The host's part (stand-in only): runs frames, delivers contacts, clicks and input, builds scenes.
     public static class Host
@@ -501,7 +457,6 @@ namespace UnityEngine
                 switch (top.Current)
                 {
                     case WaitForSeconds w: { float due = Time.time + w.seconds; c.wait = () => Time.time >= due - 1e-5f; return; }
-                    case WaitForSecondsRealtime w: { float due = Time.unscaledTime + w.seconds; c.wait = () => Time.unscaledTime >= due - 1e-5f; return; }
                     case Coroutine other: c.wait = () => other.done; return;
                     case IEnumerator nested: c.stack.Push(nested); continue;
                     default: { int frame = Time.frameCount; c.wait = () => Time.frameCount > frame; return; }
@@ -609,7 +564,6 @@ namespace UnityEngine
             g.tag = source.tag; g.layer = source.layer; g.SetActive(source.activeSelf);
             var st = source.transform; var t = g.transform;
             t.localPosition = st.localPosition; t.localRotation = st.localRotation; t.localScale = st.localScale;
-            if (st is RectTransform sr) ((RectTransform)t).sizeDelta = sr.sizeDelta;
             if (parent != null) { t.parentT = parent; parent.children.Add(t); }
             foreach (var c in source.components.Skip(1).Where(c => !c.destroyed))
             {
@@ -626,7 +580,7 @@ namespace UnityEngine
             for (var type = from.GetType(); type != null && type != typeof(Component); type = type.BaseType)
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = f.IsPublic ? !f.IsNotSerialized : f.IsDefined(typeof(SerializeField)) || !(from is MonoBehaviour);
+                    bool serialized = f.IsPublic ? !f.IsNotSerialized : !(from is MonoBehaviour);
                     if (!serialized || f.IsInitOnly && from is MonoBehaviour) continue;
                     if (type == typeof(MonoBehaviour)) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));

@@ -5,28 +5,22 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
-
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity, mass = 1, drag, angularDrag = 0.05f, gravityScale = 1;
+        public float angularVelocity, mass = 1, drag, gravityScale = 1;
         public bool isKinematic, simulated = true, freezeRotation;
         internal Vector2? nextPosition; internal float? nextRotation;
-        internal Vector2 force;
         public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
         public float rotation { get => transform.eulerAngles.z; set => transform.eulerAngles = new Vector3(0, 0, value); }
         public void MovePosition(Vector2 p) => nextPosition = p;
         public void MoveRotation(float angle) => nextRotation = angle;
-        public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force) { if (mode == ForceMode2D.Impulse) velocity += f / mass; else force += f; }
-        public void AddTorque(float torque) => angularVelocity += torque / mass;
     }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
         public Vector2 offset;
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         internal virtual float? Cross(Vector2 a, Vector2 b) => null;
         // Segment a->b against a box of the given size, in the collider's local space; returns the fraction along it.
         internal float? CrossBox(Vector2 a, Vector2 b, Vector2 size)
@@ -67,14 +61,13 @@ namespace UnityEngine
         }
     }
 
-    public struct JointMotor2D { public float motorSpeed, maxMotorTorque; }
-    public class HingeJoint2D : Behaviour { public JointMotor2D motor; public bool useMotor; }
+    public struct JointMotor2D { public float motorSpeed; }
+    public class HingeJoint2D : Behaviour { public JointMotor2D motor; }
 
     public struct RaycastHit2D
     {
         public Collider2D collider; public Vector2 point; public float distance, fraction;
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
@@ -90,11 +83,9 @@ namespace UnityEngine
                 if (!rb.simulated) continue;
                 if (!rb.isKinematic)
                 {
-                    rb.velocity += (gravity * rb.gravityScale + rb.force / rb.mass) * dt;
+                    rb.velocity += gravity * rb.gravityScale * dt;
                     rb.velocity *= 1 / (1 + rb.drag * dt);
-                    rb.angularVelocity *= 1 / (1 + rb.angularDrag * dt);
                 }
-                rb.force = Vector2.zero;
                 if (rb.nextPosition.HasValue) { rb.position = rb.nextPosition.Value; rb.nextPosition = null; }
                 else rb.position += rb.velocity * dt;
                 if (rb.nextRotation.HasValue) { rb.rotation = rb.nextRotation.Value; rb.nextRotation = null; }
