@@ -279,10 +279,10 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        internal static readonly Dictionary<string, (bool down, int frame)> buttons = new Dictionary<string, (bool, int)>();
+        internal static readonly Dictionary<string, bool> buttons = new Dictionary<string, bool>();
         public static Vector3 acceleration => new Vector3(GetAxis("AccelerationX"), GetAxis("AccelerationY"), GetAxis("AccelerationZ"));
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
-        public static bool GetButton(string name) => buttons.TryGetValue(name, out var b) && b.down;
+        public static bool GetButton(string name) => buttons.TryGetValue(name, out var down) && down;
     }
 
     public static class GUI { public static void DrawTexture(Rect position, Texture2D image) { } }
@@ -404,10 +404,11 @@ namespace UnityEngine
                 if (!active) foreach (var c in coroutines) if (c.owner != null && c.owner.gameObject == g) c.done = true;
                 foreach (var mb in g.components.OfType<MonoBehaviour>().ToArray())
                 {
-                    if (mb.destroyed || !g.activeInHierarchy || g.isPrefab) { if (mb.live && !(mb.live = false)) Send(mb, "OnDisable", null, false); continue; }
-                    if (!mb.awoken) { mb.awoken = true; Send(mb, "Awake", null, false); }
-                    if (mb.enabled && !mb.live && g.activeInHierarchy) { mb.live = true; Send(mb, "OnEnable", null, false); }
-                    else if (!mb.enabled && mb.live) { mb.live = false; Send(mb, "OnDisable", null, false); }
+                    if (active && !mb.destroyed && !mb.awoken) { mb.awoken = true; Send(mb, "Awake", null, false); }
+                    bool live = active && !mb.destroyed && mb.enabled;
+                    if (live == mb.live) continue;
+                    mb.live = live;
+                    Send(mb, live ? "OnEnable" : "OnDisable", null, false);
                 }
             }
         }
@@ -550,8 +551,7 @@ namespace UnityEngine
             Build(() =>
             {
                 copy = CloneTree(source, parent, map);
-                foreach (var pair in map.ToArray()) if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
-                if (parent == null) copy.transform.parentT = null;
+                foreach (var pair in map.ToArray()) if (IsScript(pair.Key)) CopyFields((MonoBehaviour)pair.Key, (MonoBehaviour)pair.Value, map);
                 if (position.HasValue) copy.transform.position = position.Value;
                 if (rotation.HasValue) copy.transform.rotation = rotation.Value;
             });
@@ -567,7 +567,7 @@ namespace UnityEngine
             if (parent != null) { t.parentT = parent; parent.children.Add(t); }
             foreach (var c in source.components.Skip(1).Where(c => !c.destroyed))
             {
-                var n = c is MonoBehaviour ? (Component)Activator.CreateInstance(c.GetType(), true) : (Component)c.MemberwiseCloneOf();
+                var n = IsScript(c) ? (Component)Activator.CreateInstance(c.GetType(), true) : (Component)c.MemberwiseCloneOf();
                 n.gameObject = g; n.destroyed = false;
                 if (n is MonoBehaviour m) { m.awoken = m.live = m.started = false; }
                 g.components.Add(n); map[c] = n;
@@ -575,16 +575,14 @@ namespace UnityEngine
             foreach (var child in st.children.ToArray()) CloneTree(child.gameObject, t, map);
             return g;
         }
-        static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
+        // The game's scripts are copied by their serialized (public) fields; the engine's own components whole.
+        static bool IsScript(Object o) => o is MonoBehaviour && o.GetType().Assembly != typeof(Host).Assembly;
+        static void CopyFields(MonoBehaviour from, MonoBehaviour to, Dictionary<Object, Object> map)
         {
-            for (var type = from.GetType(); type != null && type != typeof(Component); type = type.BaseType)
-                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    bool serialized = f.IsPublic ? !f.IsNotSerialized : !(from is MonoBehaviour);
-                    if (!serialized || f.IsInitOnly && from is MonoBehaviour) continue;
-                    if (type == typeof(MonoBehaviour)) continue;
-                    f.SetValue(to, Remap(f.GetValue(from), map));
-                }
+            to.enabled = from.enabled;
+            for (var type = from.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                    if (!f.IsNotSerialized && !f.IsInitOnly) f.SetValue(to, Remap(f.GetValue(from), map));
         }
         static object Remap(object value, Dictionary<Object, Object> map)
         {
@@ -619,7 +617,7 @@ namespace UnityEngine
         }
 
         public static void SetAxis(string name, float value) => Input.axes[name] = value;
-        public static void SetButton(string name, bool down) { if (Input.GetButton(name) != down) Input.buttons[name] = (down, Time.frameCount + 1); }
+        public static void SetButton(string name, bool down) => Input.buttons[name] = down;
         /// A click counts only while the button is active and interactable, as the UI's event system does.
         public static bool Click(UI.Button button)
         {
