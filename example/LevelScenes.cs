@@ -2,10 +2,10 @@
 using System;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Audio;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
+using static Scenes;
 
 public static class LevelScenes
 {
@@ -281,7 +281,6 @@ public static class LevelScenes
     }
 
     static GameObject Pickup(string tag) => Prefab(Body(tag, null, 0, 0, tag, 0.5f));
-    static GameObject Prefab(GameObject g) { Host.MarkPrefab(g); return g; }
 
     // A particle effect with its sound; pooled ones start hidden and hide themselves again.
     static GameObject Fx(string name, bool pooled = false)
@@ -329,7 +328,4 @@ public static class LevelScenes
         return b;
     }
     static GameObject Music(string name) { var a = Audio(Go(name, sound.transform), name); a.loop = true; return a.gameObject; }
-    static Sprite Blank() => UnityEngine.Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
-    static AudioClip Clip(string name) => AudioClip.Create(name, 44100, 1, 44100, false);
-    static AudioMixerSnapshot Snap(string name) => new AudioMixerSnapshot { name = name };
 }

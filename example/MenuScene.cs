@@ -1,10 +1,10 @@
 // The "MainMenu" scene built in code as the Unity scene holds it: the game's own components, fields set, buttons wired.
 using TMPro;
 using UnityEngine;
-using UnityEngine.Audio;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
+using static Scenes;
 
 public static class MenuScene
 {
@@ -277,16 +277,5 @@ public static class MenuScene
         return b;
     }
     static UnityAction Show(GameObject g) => () => g.SetActive(true);
-    static Sprite Blank() => Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
-    static AudioClip Clip(string name) => AudioClip.Create(name, 44100, 1, 44100, false);
-    static AudioMixerSnapshot Snap(string name) => new AudioMixerSnapshot { name = name };
     static GameObject Music(string name, Transform parent) { var a = Add<AudioSource>(name, parent); (a.clip, a.loop) = (Clip(name), true); return a.gameObject; }
-
-    // Prefabs are assets: templates that outlive the scene (the level clones the jetpack mesh chosen here).
-    static GameObject Prefab(GameObject g)
-    {
-        Host.MarkPrefab(g);
-        UnityEngine.Object.DontDestroyOnLoad(g);
-        return g;
-    }
 }
