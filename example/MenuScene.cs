@@ -18,6 +18,8 @@ public static class MenuScene
         var xml = Add<JetpackXmlManager>("JetpackXmlManager");
         var quit = xml.gameObject.AddComponent<QuitGame>();
         quit.JetpackXmlManager = xml;
+        // Enabled when the menu opens, so the saved language applies at each start; its buttons are in the language popup.
+        var lang = Add<ChangeLanguage>("Languages");
         var popups = Add<PopupManager>("PopupManager").gameObject;
         var fx = Add<AddedValueFX>("AddedValueFX");
         var fxPrefab = Img("AddedValueFX");
@@ -58,10 +60,9 @@ public static class MenuScene
         var notif = Popup("NotifPopup", popupCanvas, popups);
         var gifts = Popup("GiftPopup", popupCanvas, popups);
 
-        var lang = Add<ChangeLanguage>("Languages", languages.MessageBox.transform);
         lang.JetpackXmlManager = xml;
         lang.SelectColor = Gold;
-        (Button, TMP_Text) L(string n, UnityAction a) { var b = Btn(n, lang.transform, a); return (b, Tmp("Text", b.transform, n)); }
+        (Button, TMP_Text) L(string n, UnityAction a) { var b = Btn(n, languages.MessageBox.transform, a); return (b, Tmp("Text", b.transform, n)); }
         (lang.EnglishButton, lang.EnglishText) = L("English", lang.English);
         (lang.ArabicButton, lang.ArabicText) = L("Arabic", lang.Arabic);
         (lang.FrenshButton, lang.FrenshText) = L("French", lang.Frensh);

@@ -15,21 +15,34 @@ public class MenuSaveTests
         return (JetpackDatabase)new XmlSerializer(typeof(JetpackDatabase)).Deserialize(s);
     }
     static GameObject Off(string name) { var g = Kit.Make(name); g.SetActive(false); return g; }
+    // The example's MainMenu scene, opened past its logo.
+    internal static JetpackXmlManager Menu()
+    {
+        Kit.Load<LoadingManager>("MainMenu").CanLoadGame();
+        Host.RunSeconds(1.1f);
+        return Object.FindObjectOfType<JetpackXmlManager>();
+    }
+    static string Pick()
+    {
+        Host.Click(Object.FindObjectOfType<LockSetting>().StartButton);
+        Host.Click(Object.FindObjectOfType<WorldManager>().Worlds[0].World);
+        Host.RunFrames(1);
+        return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+    }
 
     [Fact]
     public void SaveDataJob_FirstRunIsNewAndQuitSavesForTheNextRun()
     {
         string dir = Kit.NewRun();
-        var xml = Xml(); var db = xml.JetpackDB;
+        Assert.Equal(0, Xml().JetpackDB.Settings.NumberOfPlays);
+        var xml = Kit.Load<JetpackXmlManager>("MainMenu"); var db = xml.JetpackDB;
         Assert.Equal((1, 7, 50, 6, true, 0), (db.Settings.NumberOfPlays, db.Lives.NumberOfLives, db.Energy.EnergyUnits, db.list.Count, db.list[0].PurchaseStat, db.InUse));
         var first = db.Dates.FirstLaunchTime;
         Assert.InRange((System.DateTime.Now - first).TotalSeconds, 0, 9);
-        QuitGame quit = null;
-        Host.Build(() => { quit = Kit.Add<QuitGame>("Quit"); quit.JetpackXmlManager = xml; });
         db.Score.Grade = 3; db.Lives.NumberOfLives = 4;
-        quit.Quit();
+        xml.GetComponent<QuitGame>().Quit();
         Kit.NewRun(dir);
-        db = Xml().JetpackDB;
+        db = Kit.Load<JetpackXmlManager>("MainMenu").JetpackDB;
         Assert.Equal((2, 3, 4, first), (db.Settings.NumberOfPlays, db.Score.Grade, db.Lives.NumberOfLives, db.Dates.FirstLaunchTime));
     }
 
@@ -40,11 +53,11 @@ public class MenuSaveTests
         File.WriteAllText(file, "<JetpackDatabase><Lives><NumberOfLives>3</NumberOfLives></Lives></JetpackDatabase>");
         Kit.NewRun(dir);
         var db = Xml().JetpackDB;
-        Assert.Equal((3, 6, true, 1), (db.Lives.NumberOfLives, db.list.Count, db.list[0].PurchaseStat, db.Settings.NumberOfPlays));
+        Assert.Equal((3, 6, true, 0), (db.Lives.NumberOfLives, db.list.Count, db.list[0].PurchaseStat, db.Settings.NumberOfPlays));
         File.WriteAllText(file, "<JetpackDatabase><Lives>");
         Kit.NewRun(dir);
         db = Xml().JetpackDB;
-        Assert.Equal((7, 50, 1), (db.Lives.NumberOfLives, db.Energy.EnergyUnits, db.Settings.NumberOfPlays));
+        Assert.Equal((7, 50, 0), (db.Lives.NumberOfLives, db.Energy.EnergyUnits, db.Settings.NumberOfPlays));
         Assert.Equal(7, Disk(dir).Lives.NumberOfLives);
     }
 
@@ -95,56 +108,33 @@ public class MenuSaveTests
         Assert.Equal(wait + "......", ls.LoadingText.text);
     }
 
-    static FirstPlaySession Session(JetpackXmlManager xml)
-    {
-        FirstPlaySession s = null;
-        Host.Build(() =>
-        {
-            s = Kit.Add<FirstPlaySession>("Session");
-            s.JetpackXmlManager = xml; s.addedBonus = 20;
-            s.Bonus = Off("Bonus"); s.Languages = Off("Languages"); s.FBLoginInvite = Off("FB");
-            s.LivesText = Kit.Add<TMP_Text>("Lives");
-        });
-        Host.RunFrames(1);
-        return s;
-    }
-
     [Fact]
-    public void FirstRunJob_FirstPlaySessionGrantsItsBonusOnceAndSavesIt()
+    public void FirstRunJob_TheFirstMenuGrantsTheBonusOnceAndSendsThePickToTheTutorialTillTheNextMenu()
     {
         string dir = Kit.NewRun();
-        var s = Session(Xml());
+        Menu();
+        var s = Object.FindObjectOfType<FirstPlaySession>();
         Assert.Equal("7/7", s.LivesText.text);
         Assert.True(s.Languages.activeSelf && !s.Bonus.activeSelf);
         Host.RunSeconds(3f);
         Assert.True(s.Bonus.activeSelf);
-        Assert.Equal(20, Disk(dir).Energy.Plotonium);
-        Kit.NewRun(dir);
-        s = Session(Xml());
+        Assert.Equal(50, Disk(dir).Energy.Plotonium);
+        Assert.Equal("Tutorial", Pick());
+        var db = Menu().JetpackDB;
+        s = Object.FindObjectOfType<FirstPlaySession>();
         Host.RunSeconds(4f);
-        Assert.Equal(20, s.JetpackXmlManager.JetpackDB.Energy.Plotonium);
+        Assert.Equal((2, 50), (db.Settings.NumberOfPlays, Disk(dir).Energy.Plotonium));
         Assert.False(s.Bonus.activeSelf || s.Languages.activeSelf);
         Assert.True(s.FBLoginInvite.activeSelf);
-    }
-
-    [Fact]
-    public void InitiateTutoSavesAFirstPlaySoTheBonusSessionRunsAgain()
-    {
-        string dir = Kit.NewRun(); Kit.NewRun(dir);
-        var xml = Xml();
-        InitiateTuto t = null;
-        Host.Build(() =>
-        {
-            t = Kit.Add<InitiateTuto>("Tuto"); t.JetpackXmlManager = xml;
-            t.NotifPopup = Off("Notif"); t.NotifPopupText = Kit.Add<TMP_Text>("NotifText");
-        });
-        t.Initiate();
+        Assert.Equal("World1-1", Pick());
+        Menu();
+        Host.Click(GameObject.Find("SettingsButton").GetComponent<Button>());
+        var t = Object.FindObjectOfType<InitiateTuto>();
+        Host.Click(t.transform.Find("TutorialButton").GetComponent<Button>());
         Assert.True(t.NotifPopup.activeSelf);
         Assert.False(string.IsNullOrEmpty(t.NotifPopupText.text));
         Assert.Equal(1, Disk(dir).Settings.NumberOfPlays);
-        var s = Session(xml);
-        Host.RunSeconds(3f);
-        Assert.True(s.Bonus.activeSelf);
+        Assert.Equal("Tutorial", Pick());
     }
 
     [Fact]

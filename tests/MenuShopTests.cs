@@ -70,11 +70,16 @@ public class MenuShopTests
     public void LanguageJob_FrenchIsSavedRestoredAndUsedByTheInfoBox()
     {
         string dir = NewRun();
-        Languages(Xml()).Frensh();
+        Menu();
+        Assert.True(Host.Click(UnityEngine.Object.FindObjectOfType<ChangeLanguage>().FrenshButton));
         Assert.Equal(2, Disk(dir).Settings.Language);
         NewRun(dir);
-        var lang = Languages(Xml());
-        Assert.False(lang.FrenshButton.interactable);
+        Menu();
+        Host.Click(GameObject.Find("WorkshopButton").GetComponent<Button>());
+        var shop = UnityEngine.Object.FindObjectOfType<JetpackPurchase>();
+        shop.Purchase(1);
+        Assert.Equal("Confirmer ?", shop.Jetpacks[1].ConfirmText.text);
+        var lang = UnityEngine.Object.FindObjectOfType<ChangeLanguage>();
         var w = Weather();
         w.CheckWeather();
         var slot = w.InfoBox.InfoBoxText[0];
@@ -118,7 +123,7 @@ public class MenuShopTests
     public void WorldsJob_UnlocksKeepsControlsAndSendsAFirstRunToTheTutorial()
     {
         string dir = NewRun();
-        var xml = Xml(); xml.JetpackDB.Score.BestAltitude = 30;
+        var xml = Xml(); xml.JetpackDB.Score.BestAltitude = 30; xml.JetpackDB.Settings.NumberOfPlays = 1;
         Static.IsTilt = true;
         var w = Worlds(xml, 0, 30, 31);
         Assert.Equal(new[] { true, true, false }, w.Worlds.Select(x => x.World.interactable));
@@ -129,7 +134,7 @@ public class MenuShopTests
         Assert.Equal("Tutorial", Scene());
         NewRun(dir);
         Static.IsTilt = false;
-        w = Worlds(Xml(), 0);
+        w = Worlds(Xml(), 0); w.JetpackXmlManager.JetpackDB.Settings.NumberOfPlays = 2;
         Assert.Equal((true, w.ConfirmColor), (Static.IsTilt, w.TiltButton.color));
         w.LoadScene("World1-2");
         Assert.Equal("World1-2", Scene());

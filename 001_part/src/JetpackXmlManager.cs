@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml.Serialization;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 [Serializable]
 public class JetpackXmlManager : MonoBehaviour
@@ -17,10 +18,18 @@ public class JetpackXmlManager : MonoBehaviour
         StartRun();
     }
 
-    // Once per run of the app, before any manager exists: loads (or starts) the save and counts the play.
+    // Once per run of the app, before any manager exists: loads (or starts) the save.
     private static void StartRun()
     {
         Database = Load();
+        Write();
+    }
+
+    // Each opening of the main menu counts one more play.
+    public virtual void Awake()
+    {
+        if (SceneManager.GetActiveScene().name != "MainMenu")
+            return;
         Database.Settings.NumberOfPlays = Database.Settings.NumberOfPlays + 1;
         Write();
     }
