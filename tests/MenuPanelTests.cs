@@ -311,14 +311,18 @@ public class MenuPanelTests
     }
 
     [Fact]
-    public void OutsideTheMenuSoundManagerPlaysTheInGameMix()
+    public void OutsideTheMenuSoundManagerPlaysTheInGameMixAndKeepsAMuteOrMusicOff()
     {
         Run();
-        SoundManager sm = null;
-        Host.Build(() => sm = Sound(true, true));
-        Host.RunFrames(1);
-        Assert.Equal((true, false), (sm.InGameMusic.activeSelf, sm.UIMusic.activeSelf));
-        Assert.Same(sm.MusicOn, AudioMixerSnapshot.Last);
+        foreach (var (sound, music) in new[] { (true, true), (true, false), (false, false) })
+        {
+            SoundManager sm = null;
+            Host.Build(() => sm = Sound(sound, music));
+            Host.RunFrames(1);
+            Assert.Equal((sound, music, !sound), (SoundManager.IsSound, SoundManager.IsMusic, sm.UIMusic.activeSelf));
+            Assert.Same(!sound ? sm.MuteSnapshot : music ? sm.MusicOn : sm.MusicOff, AudioMixerSnapshot.Last);
+        }
+        SoundManager.IsSound = SoundManager.IsMusic = true;
     }
 
     [Fact]

@@ -209,6 +209,9 @@ public class MenuShopTests
         Assert.Equal((true, "Not enough plutonium!"), (shop.ErrorPopup.gameObject.activeSelf, shop.ErrorPopupText.text));
         db = Disk(dir);
         Assert.Equal((false, 150, 0), (db.list[2].PurchaseStat, db.Energy.Plotonium, db.InUse));
+        Host.RunFrames(1);
+        Assert.Equal((shop.Jetpacks[0].Mesh, 1f, 50f), (TransmetedInfo.JetpackMesh, TransmetedInfo.Handling, TransmetedInfo.TankSize));
+        Assert.Equal(("Equipped", "Mesh0(Clone)"), (shop.Jetpacks[0].ConfirmText.text, shop.JetpackHolder.transform.GetChild(0).name));
         shop.TransmetedInfo.LoadTutorial();
         Assert.Equal("Tutorial", Scene());
     }

@@ -157,9 +157,10 @@ public class JetpackPurchase : MonoBehaviour {
 			ErrorPopup.gameObject.SetActive(true);
 			ErrorPopupText.text = SmartLocalization.LanguageManager.Instance.GetTextValue("LivesError2");
 			ErrorPopupText.gameObject.SendMessage("Initialise", ErrorPopupText.text);
+			i = JetpackXmlManager.JetpackDB.InUse;
 		}
 
-		// Runs even after an error, so the preview and labels fall back to the current index.
+		// Runs even after an error, so the preview, the labels and TransmetedInfo fall back to the jetpack in use.
 		SetJetpackSetting();
 	}
 }

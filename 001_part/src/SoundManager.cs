@@ -28,10 +28,10 @@ public class SoundManager : MonoBehaviour
             // in-game one.
             if (SceneManager.GetActiveScene().name == "MainMenu") Ui();
             else InGame();
+            if (IsMusic) Music();
+            else NoMusic();
         }
         else Mute();
-        if (IsMusic) Music();
-        else NoMusic();
     }
 
     /// <summary>
