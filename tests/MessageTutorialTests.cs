@@ -182,6 +182,7 @@ public class MessageTutorialTests
         Assert.Equal(1, tuto.Stage);
         Assert.False(k1.FX1.activeSelf);
         Assert.Equal("+15", Static.EUStat.AddElement.GetComponent<Text>().text);
+        Assert.Equal(65, db.Energy.EnergyUnits);
         Host.RunSeconds(1.1f);
         Assert.True(k1.FX2.GetComponent<ParticleSystem>().isPlaying);
         var flying = cs.transform.position;

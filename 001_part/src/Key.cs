@@ -43,8 +43,7 @@ public class Key : MonoBehaviour
                 this.ControlSystem.RespawnPoint = gameObject.transform;
                 this.Commentater.TheRate = (Rate) TheRate;
                 this.Commentater.Recompence();
-                // Each checkpoint grants 15 energy units, also reported to EUStat.
-                this.JetpackXmlManager.JetpackDB.Energy.EnergyUnits = this.JetpackXmlManager.JetpackDB.Energy.EnergyUnits + 15;
+                // Each checkpoint grants 15 energy units through EUStat.
                 Static.EUStat.AddTrigered(15);
                 this.TutoManager.Stage = Stage;
                 FX1.SetActive(false);
