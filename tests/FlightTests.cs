@@ -218,14 +218,14 @@ public class FlightTests
         Assert.Equal(50, l.Energy);
         Host.RunSeconds(0.2f);
         Assert.True(glow.activeSelf);
-        Assert.Equal(60, l.Energy); // 5 added directly, 5 more through EUStat
+        Assert.Equal(55, l.Energy);
         var bonus = l.Pool.BonusDisplayFX[1];
         Assert.True(bonus.activeSelf);
         Host.RunSeconds(1.6f);
         Assert.False(bonus.activeSelf);
         Host.TriggerEnter(c.gameObject, l.Body);
         Host.RunSeconds(0.6f);
-        Assert.Equal(70, l.Energy);
+        Assert.Equal(60, l.Energy);
     }
 
     [Fact]

@@ -27,8 +27,7 @@ public class CircularFX : MonoBehaviour
 				// The reward comes half a second after entry.
 				yield return new WaitForSeconds(0.5f);
 				FX.SetActive(true);
-				// Adds 5 energy units on every player entry, with no guard against repeats.
-				JetpackXmlManager.JetpackDB.Energy.EnergyUnits+=5;
+				// Adds 5 energy units (through EUStat below) on every player entry, with no guard against repeats.
 				CloneEURepulseFX = Pool.CallBonusDisplayFX(transform.position);
 				CloneEURepulseFX.GetComponent<EUBonusFx>().FX(Add5);
 				CloneEURepulseFX.SetActive( true );
