@@ -28,10 +28,10 @@ class Lv
     public static GameObject Prefab(string n, params Type[] t) { var g = G(n, null, t); Host.MarkPrefab(g); return g; }
     public static GameObject Thing(string tag, float y = 0) { var g = G(tag, null, typeof(CircleCollider2D)); g.tag = tag; g.transform.position = new Vector3(0, y, 0); return g; }
 
-    public static Lv Play(string scene = "World1-1")
+    public static Lv Play(string scene = "World1-1", float tank = 100)
     {
         TransmetedInfo.JetpackMesh = Prefab("Mesh");
-        (TransmetedInfo.Handling, TransmetedInfo.BoostSpeed, TransmetedInfo.TankSize) = (0.5f, 2, 100);
+        (TransmetedInfo.Handling, TransmetedInfo.BoostSpeed, TransmetedInfo.TankSize) = (0.5f, 2, tank);
         return new Lv { Cs = Kit.Load<ControlSystem>(scene) };
     }
 }
@@ -161,18 +161,19 @@ public class FlightTests
     public void EUStatClampsToTheTankAndAlarmsOnceBelow30UntilReArmedAbove()
     {
         Kit.NewRun();
-        var l = Lv.Play();
+        var l = Lv.Play(tank: 130);
         var e = l.Eu; var fill = e.EnergyFillAmount;
-        e.AddTrigered(70);
-        Assert.Equal(100, l.Energy);
-        e.AddTrigered(-120);
+        e.AddTrigered(90);
+        Assert.Equal(130, l.Energy);
+        e.AddTrigered(-140);
         Assert.Equal(0, l.Energy);
         Assert.Equal(-50, e.TotalValueToAdd);
         Host.RunSeconds(3.2f);
         Assert.Equal(0, e.TotalValueToAdd);
         l.Energy = 40; Host.RunFrames(1);
         Assert.Equal(Color.white, fill.color);
-        Assert.Equal(0.4f, fill.fillAmount, 3);
+        Assert.Equal(40 / 130f, fill.fillAmount, 3);
+        Assert.Equal("40/130", e.EUText.text);
         l.Energy = 30; Host.RunFrames(1);
         Assert.Equal(Color.red, fill.color);
         fill.color = Color.blue;

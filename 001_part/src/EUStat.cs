@@ -52,6 +52,7 @@ public class EUStat : MonoBehaviour
             }
 
             EnergyFillAmount.fillAmount = JetpackXmlManager.JetpackDB.Energy.EnergyUnits / TankSize;
+            EUText.text = JetpackXmlManager.JetpackDB.Energy.EnergyUnits + "/" + TankSize;
         }
 
     }
