@@ -196,7 +196,16 @@ public static class LevelScenes
         }
         var pick = coll.AddComponent<CollisionPickables>();
         (pick.MagnetSystem, pick.ShieldSystem, pick.AMPSystem, pick.MegaNukeSystem, pick.JetpackXmlManager, pick.Pool) = (magnet, shield, amp, nuke, xml, pool);
-        (pick.AMPFX, pick.EUBigFX, pick.GenericFX, pick.SpinFX, pick.MegaNukeFX, pick.MagnetFX, pick.ShieldFX) = (fx, fx, fx, fx, fx, fx, fx);
+        var bits = Go("EUBits"); // a BigEU bursts into five EU bits that fly apart, then home in on the player
+        for (int i = 0; i < 5; i++)
+        {
+            var bit = Body("EU", bits.transform, 0, 0, "EU", 0.3f);
+            bit.transform.localRotation = Quaternion.Euler(0, 0, 72 * i);
+            bit.transform.localPosition = bit.transform.up;
+            bit.AddComponent<Rigidbody2D>().isKinematic = true;
+            bit.AddComponent<EUBigFX>().EaseType = LeanTweenType.easeOutQuad;
+        }
+        (pick.AMPFX, pick.EUBigFX, pick.GenericFX, pick.SpinFX, pick.MegaNukeFX, pick.MagnetFX, pick.ShieldFX) = (fx, Fx("BigEUFX"), Prefab(bits), fx, fx, fx, fx);
         var plants = coll.AddComponent<PlantsContact>();
         (plants.EaseType, plants.EURepulseFX, plants.Add1, plants.Add5, plants.Add10) = (LeanTweenType.easeShake, fx, art, art, art);
         (plants.EUColor, plants.PUColor, plants.MegaNukeSystem, plants.JetpackXmlManager) = (Color.green, Color.magenta, nuke, xml);

@@ -186,15 +186,16 @@ public class FlightTests
     }
 
     [Fact]
-    public void BigEnergyUnitBurstsIntoFxThatIsPulledToThePlayer()
+    public void BigEnergyUnitsBurstIntoBitsThatArePulledToThePlayerAndCollected()
     {
         Kit.NewRun();
         var l = Lv.Play();
-        var gen = Lv.G("Generic");
-        Lv.G("Bit", gen.transform, typeof(Rigidbody2D), typeof(EUBigFX)).GetComponent<Rigidbody2D>().isKinematic = true;
-        Host.MarkPrefab(gen);
-        var big = Lv.Thing("Untagged", 5).AddComponent<EnergyUnitBig>();
-        (big.GenericFX, big.SecondEUBigFX) = (gen, l.Fx);
+        foreach (var eu in GameObject.FindGameObjectsWithTag("EU")) Object.Destroy(eu); // only the burst's bits count
+        Lv.Thing("BigEU", 2); // as a mystery box leaves it, flown through with the scene's contacts
+        for (int i = 0; i < 50; i++) { Host.RunFrames(1); LevelSession.DeliverContacts(); }
+        Assert.Equal(55, l.Energy); // five bits, those left behind pulled back
+        var big = Lv.Thing("Untagged", l.Y + 5).AddComponent<EnergyUnitBig>();
+        (big.GenericFX, big.SecondEUBigFX) = (l.Picks.GenericFX, l.Fx);
         Host.TriggerEnter(big.gameObject, l.Body);
         Host.RunFrames(1);
         Assert.True(big == null);
