@@ -302,7 +302,7 @@ public class FlightTests
         Assert.True(amp.Wave.activeSelf && amp.IsAMP);
         Host.RunSeconds(0.6f);
         Assert.False(amp.Wave.activeSelf);
-        Assert.Equal(Vector3.zero, amp.Wave.transform.localScale);
+        Assert.Equal((Vector3.zero, 1f), (amp.Wave.transform.localScale, amp.Wave.GetComponent<SpriteRenderer>().color.a));
         amp.AMPRelease();
         Assert.False(amp.Wave.activeSelf);
         Host.RunSeconds(3.5f);
@@ -317,7 +317,7 @@ public class FlightTests
         Assert.True(mn.transform.position.y > y + 10);
         Host.RunSeconds(0.6f);
         Assert.False(mn.activeSelf);
-        Assert.Equal(nuke.InitialeYPosition, mn.transform.localPosition.y);
+        Assert.Equal((nuke.InitialeYPosition, 1f), (mn.transform.localPosition.y, mn.GetComponent<SpriteRenderer>().color.a));
         Assert.Equal(0, nuke.PUCollected);
     }
 

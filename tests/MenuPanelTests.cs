@@ -378,7 +378,7 @@ public class MenuPanelTests
         Host.RunSeconds(0.15f);
         Assert.False(fx.gameObject.activeSelf);
         Assert.Equal(Vector3.one, fx.FXGameObject.transform.localScale);
-        Assert.Equal(1, fx.FXBackground.GetComponent<Image>().color.a);
+        Assert.Equal((1, 1), (fx.FXGameObject.GetComponent<Image>().color.a, fx.FXBackground.GetComponent<Image>().color.a));
         Host.RunSeconds(1);
         Assert.Equal(Vector3.one, box.transform.localScale);
         box.Disappear();

@@ -231,13 +231,17 @@ public class WorldTests
 			return (lamp, glow, ph, dc);
 		});
 		float A(GameObject g) => g.GetComponent<SpriteRenderer>().color.a;
+		// a completion resets what a fade ending in the same frame wrote
+		var probe = Sr("Probe");
+		LeanTween.scale(probe, Vector3.one, 1).setOnComplete(() => probe.GetComponent<SpriteRenderer>().color = Color.white);
+		LeanTween.alpha(probe, 0, 1);
 		double[] Icons() => new[] { ph.Icon1, ph.Icon2, ph.Icon3, ph.Icon4 }.Select(i => Math.Round(i.GetComponent<Image>().color.a)).ToArray();
 		float X() => dc.Chunk1.transform.position.x;
 		Run(0.5f);
 		Equal((0, 0), (A(lamp.Glow1), A(lamp.Glow2)));
 		Equal(270, lamp.MainLamp.transform.eulerAngles.z, 1);
 		Run(0.5f);
-		Equal((1, 1), (A(lamp.Glow1), A(lamp.Glow2)));
+		Equal((1, 1, 1), (A(lamp.Glow1), A(lamp.Glow2), A(probe)));
 		Equal(new double[] { 1, 0, 0, 0 }, Icons());
 		Equal(1, X(), 3);
 		Run(1);

@@ -87,8 +87,10 @@ public class LeanTween
 
     static void Kill(LTDescr d) { d.dead = true; tweens.Remove(d); }
 
+    // Completions run, in order, once every tween has made its update of the frame: one may reset what a tween ending beside it wrote.
     static void Tick(float dt)
     {
+        var done = new List<LTDescr>();
         foreach (var d in tweens.ToArray())
         {
             if (d.dead || d.paused) continue;
@@ -114,9 +116,9 @@ public class LeanTween
                 if (d.pingPong) d.back = !d.back; else d.laps++;
                 continue;
             }
-            Kill(d);
-            d.onComplete?.Invoke();
+            done.Add(d);
         }
+        foreach (var d in done) if (!d.dead) { Kill(d); d.onComplete?.Invoke(); }
     }
 
     static float Ease(LeanTweenType type, float t)
