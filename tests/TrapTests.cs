@@ -127,18 +127,19 @@ public class TrapTests
 			var le = With<LaserEmitter>("Emitter", 10, 5); le.Fx_Hit = le.LaserContactFX = Fx(); le.LaserBallFX = Add<ParticleSystem>(le);
 			le.Artilary = Go("Art"); le.Player = cs2.gameObject; le.ControlSystem = cs2; le.MyLineRenderer = Add<LineRenderer>(le);
 			le.MyAudioSource = Add<AudioSource>(le); le.LifeTime = 1; le.ShootEvery = 2; le.HoldProjectile = Mask;
-			le.RayCastStart = Go("S", le.transform).transform; le.RayCastEnd = Go("E").transform;
+			le.RayCastStart = le.transform; le.RayCastEnd = Go("E").transform;
 			return (d, le, cs, cs2);
 		});
 		Run(0.02f);
 		True(cs2.IsHitted);
 		Run(0.5f);
+		cs2.transform.position = new Vector3(20, 0);
 		Touch(d, Tagged("AMP"));
 		True(On(d.Fx_AMP[0]));
 		Run(0.6f);
 		False(On(le) || le.LaserBallFX.isPlaying);
 		Run(2);
-		True(On(le) && le.LaserBallFX.isPlaying);
+		True(On(le) && le.LaserBallFX.isPlaying && le.MyLineRenderer.enabled);
 		Run(1.3f);
 		False(cs.IsHitted);
 		Run(0.2f);
@@ -272,7 +273,7 @@ public class TrapTests
 		Equal(-2, Y(pi), 1);
 		True(pi.PistonCharge.transform.localScale.y > 0.3f);
 		False(On(pd));
-		Run(1.4f);
+		Run(0.4f);
 		Touch(pi, Tagged("AMP"));
 		True(On(pi.Fx_AMP) && pi.PistonCharge.transform.localScale.y == 0);
 		Run(0.02f);
@@ -280,6 +281,9 @@ public class TrapTests
 		Run(5);
 		Equal(y, Y(pi), 3);
 		False(On(pi.Fx_AMP));
+		cs.transform.position = new Vector3(5, 0); pd.gameObject.SetActive(true); Touch(pd, cs); cs.Hitted();
+		Run(0.02f);
+		False(On(pd));
 	}
 
 	static T Arm<T>(string n, float x) where T : Component

@@ -33,6 +33,7 @@ public class LaserEmitter : MonoBehaviour {
 	/// Each enable fires the beam for LifeTime seconds; Stop disables the object.
 	/// </summary>
 	public void OnEnable (){
+		MyLineRenderer.enabled = true;
 		LaserBallFX.Play();
 		MyAudioSource.Play();
 		Invoke("Stop",LifeTime);
@@ -77,8 +78,8 @@ public class LaserEmitter : MonoBehaviour {
 				if(Ray.collider.gameObject.tag=="Player"){
 					this.ControlSystem.Hitted();
 					CloneLaserContactFX.SetActive(false);
-					// Hiding the line means the beam stays invisible for the rest of this firing,
-					// although the raycast continues to run.
+					// Hiding the line means the beam stays invisible for the rest of this firing
+					// (OnEnable shows it again), although the raycast continues to run.
 					MyLineRenderer.enabled = false;
 					GameObject FX = Instantiate(Fx_Hit,Ray.point,Fx_Hit.transform.rotation) as GameObject;
 					Destroy(FX,2);

@@ -154,10 +154,10 @@ public class Piston : MonoBehaviour
 		if (coll.gameObject.tag == "AMP")
 		{
 			Fx_AMP.SetActive(true);
-			// Nothing here restarts Close or Open, so after the stun the piston stays idle until
-			// it is re-enabled.
+			// The tweens and every pending invoke (Charger, Open, Close) are cancelled, so after the
+			// stun the piston stays idle until it is re-enabled.
 			LeanTween.cancel(gameObject);
-			CancelInvoke("Charger");
+			CancelInvoke();
 			int num = 0;
 			Vector3 localScale = default(Vector3);
 			Vector3 localScale2 = (localScale = PistonCharge.transform.localScale);

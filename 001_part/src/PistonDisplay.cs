@@ -28,9 +28,9 @@ public class PistonDisplay : MonoBehaviour
 			Distance = Vector3.Distance(transform.position,new Vector3(Player.transform.position.x,Player.transform.position.y + 0.7f,Player.transform.position.z));
 			PlayerSpeed = ControlSystem.RB.velocity.y;
 			// Seconds until the player reaches the display at current upward speed; the target
-			// sits 0.7 above the player's origin. A zero speed divides to infinity.
+			// sits 0.7 above the player's origin. A zero speed (a hit) divides to infinity: no reading.
 			ImpactTime = Distance / PlayerSpeed;
-			if(Piston.PistonCloseTime > 0)
+			if(Piston.PistonCloseTime > 0 && !float.IsInfinity(ImpactTime))
 			{
 				// Counts whole piston close periods before impact, rounded to nearest; an even
 				// count is shown as reachable, an odd one as blocked.
