@@ -44,7 +44,7 @@ public class WorldTests
 			var palm = Go("Palm", null, typeof(Rigidbody2D));
 			var plant = Go("Plant", palm.transform, typeof(BoxCollider2D), typeof(Rigidbody2D)); plant.tag = i == 4 ? "PlantTrunk" : "Plant";
 			var body = (i == 4 ? palm : plant).GetComponent<Rigidbody2D>();
-			if (i == 0) { palm.transform.position = new Vector3(2, 3); Touch(pt, plant); Equal(new Vector3(2, 3), pool.PlantsTriggerFX[0].transform.position); }
+			if (i < 2) { palm.transform.position = new Vector3(2, 3 + i); Touch(pt, plant); Run(0.1f); Equal(new Vector3(2, 3 + i), pool.PlantsTriggerFX[0].transform.position); }
 			int seed = 0;
 			do R.InitState(++seed); while (R.Range(0, 100) != (i % 2 == 0 ? b.lo : b.hi));
 			R.InitState(seed);

@@ -13,7 +13,6 @@ public class PlantsTriggerFX : MonoBehaviour
 	public virtual void Awake()
 	{
 		MySprireRenderer = GetComponent<SpriteRenderer>();
-		pos = transform.position;
 		axis = transform.right;
 	}
 
@@ -34,6 +33,7 @@ public class PlantsTriggerFX : MonoBehaviour
 	/// </summary>
 	public virtual void MoveFade()
 	{
+		pos = transform.position;
 		Color spriteColor = MySprireRenderer.color;
 		spriteColor.a = 1;
 		MySprireRenderer.color = spriteColor;
