@@ -214,6 +214,7 @@ public class WorldTests
 		InRange(rf.transform.eulerAngles.z, 100, 115);
 		Run(3);
 		Equal(new Vector2(200, -100), gs.button.anchoredPosition);
+		InRange(ast.transform.position.x, -8, 8.2f);
 	}
 
 	[Fact]

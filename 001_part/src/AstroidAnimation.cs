@@ -33,7 +33,7 @@ public virtual void Initialise()
 			int RBx = -8;
 			Vector2 _position = RB.position;
 			_position.x = RBx;
-			RB.position = _position;
+			RB.MovePosition(_position);
 			ReachedMax = false;
 }
 
