@@ -322,6 +322,29 @@ public class MenuPanelTests
             Assert.Equal((sound, music, !sound), (SoundManager.IsSound, SoundManager.IsMusic, sm.UIMusic.activeSelf));
             Assert.Same(!sound ? sm.MuteSnapshot : music ? sm.MusicOn : sm.MusicOff, AudioMixerSnapshot.Last);
         }
+        // Muted in the menu's settings, the mute survives pause, resume, the score screen and Home.
+        SoundManager.IsSound = SoundManager.IsMusic = true;
+        MenuSaveTests.Menu();
+        Host.Click(GameObject.Find("SettingsButton").GetComponent<Button>());
+        UnityEngine.Object.FindObjectOfType<SoundControl>().SoundToggle.isOn = true;
+        var l = Lv.Play();
+        var muted = UnityEngine.Object.FindObjectOfType<SoundManager>().MuteSnapshot;
+        Host.Click(l.St.InGameUI.transform.Find("Pause").GetComponent<Button>());
+        Host.Click(l.St.PauseMenu.transform.Find("Resume").GetComponent<Button>());
+        var score = UnityEngine.Object.FindObjectOfType<Finish>().ScoreMenu;
+        Host.TriggerEnter(score.GetComponent<ScoreSettings>().Finish.gameObject, l.Body);
+        Host.RunSeconds(1);
+        Assert.True(score.activeSelf);
+        Assert.Same(muted, AudioMixerSnapshot.Last);
+        Host.Click(score.transform.Find("Home").GetComponent<Button>());
+        for (int i = 0; i < 250 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "MainMenu"; i++) Host.RunFrames(1);
+        UnityEngine.Object.FindObjectOfType<LoadingManager>().CanLoadGame();
+        Host.RunSeconds(1.1f);
+        Host.Click(GameObject.Find("SettingsButton").GetComponent<Button>());
+        Host.RunFrames(1);
+        var sc = UnityEngine.Object.FindObjectOfType<SoundControl>();
+        Assert.Equal((false, true, sc.DisableColor), (SoundManager.IsSound, sc.SoundToggle.isOn, sc.SoundToggleText.color));
+        Assert.Same(sc.SoundManager.MuteSnapshot, AudioMixerSnapshot.Last);
         SoundManager.IsSound = SoundManager.IsMusic = true;
     }
 

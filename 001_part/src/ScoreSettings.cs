@@ -24,12 +24,12 @@ public class ScoreSettings : MonoBehaviour
     public ScoreSettings() { }
 
     /// <summary>
-    /// Runs every time the score panel is shown: switches audio to the menu snapshot, pauses
-    /// through Static, reports play time to the ads object, then writes and saves the score.
+    /// Runs every time the score panel is shown: switches audio to the menu snapshot while sound is
+    /// on, pauses through Static, reports play time to the ads object, then writes and saves the score.
     /// </summary>
     public virtual void OnEnable()
     {
-        SoundManager.Ui();
+        if (SoundManager.IsSound) SoundManager.Ui();
         Static.TutoPause();
         UnityAds.SendMessage("Gifts", Static.PlayTime);
         SetScore();

@@ -120,7 +120,7 @@ public class Static : MonoBehaviour {
 	/// </summary>
 	public virtual void O2RunsOut()
 	{
-		SoundManager.Ui();
+		if (SoundManager.IsSound) SoundManager.Ui();
 		IsPaused = true;
 		Time.timeScale = 0;
 		InGameUI.GetComponent< UiAnimation >().Disappear();
@@ -150,7 +150,7 @@ public class Static : MonoBehaviour {
 		ControlSystem.RB.isKinematic = true;
 		ControlSystem.MyAnimator.enabled = false;
 		JetpackSettings.BoostUseStop();
-		SoundManager.Ui();
+		if (SoundManager.IsSound) SoundManager.Ui();
 	}
 	
 	public virtual void TutoUnpause()
@@ -161,7 +161,7 @@ public class Static : MonoBehaviour {
 		ControlSystem.IsGameOn = true;
 		ControlSystem.RB.isKinematic = false;
 		ControlSystem.MyAnimator.enabled = true;
-		SoundManager.InGame();
+		if (SoundManager.IsSound) SoundManager.InGame();
 	}
 	
 	public virtual void Pause()
@@ -179,7 +179,7 @@ public class Static : MonoBehaviour {
 		ControlSystem.RB.isKinematic = true;
 		ControlSystem.MyAnimator.enabled = false;
 		JetpackSettings.BoostUseStop();
-		SoundManager.Ui();
+		if (SoundManager.IsSound) SoundManager.Ui();
 	}
 	
 	public virtual void Unpause()
@@ -193,6 +193,6 @@ public class Static : MonoBehaviour {
 		ControlSystem.IsGameOn = true;
 		ControlSystem.RB.isKinematic = false;
 		ControlSystem.MyAnimator.enabled = true;
-		SoundManager.InGame();
+		if (SoundManager.IsSound) SoundManager.InGame();
 	}
 }
