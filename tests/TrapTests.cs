@@ -190,6 +190,7 @@ public class TrapTests
 		False(Seen(() => s.IsLaser || !On(s.AMPFX) || !On(h.AMPFX), 3.9f));
 		Run(0.2f);
 		True(!On(s.AMPFX) && !On(h.AMPFX) && On(h.MainEmitter));
+		True(Seen(() => s.IsLaser, s.LaserRehersalTime + 0.1f));
 		Touch(h, Tagged("SpaceshipMutation"));
 		False(On(h.FirstEmitters[0]));
 		Run(2.1f);

@@ -233,12 +233,14 @@ public class AlienShip : MonoBehaviour
 			LaserBall_Fx.Stop();
 			AMP = true;
 			AMPFX.SetActive(true);
-			// Stop restarts following, but the charge tween is skipped while AMP is true.
+			// Stop restarts following, but the charge tween is skipped while AMP is true; the
+			// follow-and-charge cycle starts again when the stun ends, unless the ship has left.
 			Stop();
 			yield return new WaitForSeconds((float)AMPTime);
 			LaserBall_Fx.Play();
 			AMP = false;
 			AMPFX.SetActive(false);
+			if (Trigerred) StartFollow();
 		}
 	}
 	
