@@ -331,8 +331,8 @@ public class MenuPanelTests
         var muted = UnityEngine.Object.FindObjectOfType<SoundManager>().MuteSnapshot;
         Host.Click(l.St.InGameUI.transform.Find("Pause").GetComponent<Button>());
         Host.Click(l.St.PauseMenu.transform.Find("Resume").GetComponent<Button>());
-        var score = UnityEngine.Object.FindObjectOfType<Finish>().ScoreMenu;
-        Host.TriggerEnter(score.GetComponent<ScoreSettings>().Finish.gameObject, l.Body);
+        var finish = UnityEngine.Object.FindObjectOfType<Finish>(); var score = finish.ScoreMenu;
+        Host.TriggerEnter(finish.gameObject, l.Body);
         Host.RunSeconds(1);
         Assert.True(score.activeSelf);
         Assert.Same(muted, AudioMixerSnapshot.Last);
