@@ -250,7 +250,7 @@ public class TrapTests
 	}
 
 	[Fact]
-	public void PistonCyclesAndStaysIdleAfterAnAmpWhileItsDisplayReadsTheTiming()
+	public void PistonCyclesHoldsStillUnderAnAmpAndGoesOnAfterItWhileItsDisplayReadsTheTiming()
 	{
 		Kit.NewRun();
 		var (pi, pd, cs) = B(() =>
@@ -269,7 +269,7 @@ public class TrapTests
 		Run(0.9f);
 		Equal(("can't make it", Color.red), (pd.Display.text, pd.Display.color));
 		Run(1.1f);
-		Equal(2, Y(pi), 1);
+		Equal(0, Y(pi), 1);
 		Run(2);
 		Equal(-2, Y(pi), 1);
 		True(pi.PistonCharge.transform.localScale.y > 0.3f);
@@ -277,10 +277,9 @@ public class TrapTests
 		Run(0.4f);
 		Touch(pi, Tagged("AMP"));
 		True(On(pi.Fx_AMP) && pi.PistonCharge.transform.localScale.y == 0);
-		Run(0.02f);
-		float y = Y(pi);
-		Run(5);
-		Equal(y, Y(pi), 3);
+		False(Seen(() => Y(pi) != 0, 3.9f));
+		Run(1.2f);
+		Equal(-2, Y(pi), 1);
 		False(On(pi.Fx_AMP));
 		cs.transform.position = new Vector3(5, 0); pd.gameObject.SetActive(true); Touch(pd, cs); cs.Hitted();
 		Run(0.02f);

@@ -171,6 +171,8 @@ public class AlienShip : MonoBehaviour
 
 	public virtual void EndAlienShip ()
 	{
+		// A pending Stop would start following again, and ChangeMarge would go on rescheduling.
+		CancelInvoke();
 		Trigerred = false;
 		IsLaser = false;
 		MyLineRenderer.enabled = false;
@@ -266,11 +268,11 @@ public class AlienShip : MonoBehaviour
 					CloneLaserContactFX.SetActive(true);
 
 
-					// Damage applies only while IsShooting; the laser line and contact effect
-					// alone do no harm.
+					// Damage applies only while IsShooting, which a hit clears until the next shot;
+					// the laser line and contact effect alone do no harm.
 					if (hit2.collider.gameObject.tag == "Player" && IsShooting == true) 
 					{
-
+						IsShooting = false;
 						this.ControlSystem.Hitted ();
 
 						CloneLaserContactFX.SetActive(false);

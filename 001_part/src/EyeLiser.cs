@@ -95,8 +95,9 @@ public class EyeLiser : MonoBehaviour
 					
 					
 					
-					// Cancelling both the object and the bar stops the charge tween, so its
-					// completion never calls Shoot again after a hit.
+					// Cancelling both the object and the bar stops the charge tween, and the pending
+					// StopShoot is dropped, so nothing calls Shoot again after a hit.
+					CancelInvoke ("StopShoot");
 					LeanTween.cancel (this.gameObject);
 					LeanTween.cancel (Bare);
 					BareParent.SetActive (false);
@@ -152,8 +153,12 @@ public class EyeLiser : MonoBehaviour
 		if (coll.gameObject.tag == "AMP") {
 			Debug.Log("AMP Activated");
 			Fx_AMP.SetActive(true);
-			// Cancelling the bar tween also drops its completion, so no shot fires while disabled.
+			// Cancelling the bar tween also drops its completion, and a shot under way ends without
+			// its StopShoot, so no shot fires while disabled.
 			LeanTween.cancel (Bare);
+			CancelInvoke ("StopShoot");
+			IsShooting = false;
+			CloneLaserContactFX.SetActive(false);
 			BareParent.SetActive (false);
 			MyLineRenderer.enabled= false;
 			yield return new WaitForSeconds((float)AMPTime);
@@ -176,9 +181,11 @@ public class EyeLiser : MonoBehaviour
 			BareParent.SetActive (false);
 			MyLineRenderer.enabled= false;
 			
-			// Silences a shot that is already playing when the player leaves.
+			// Silences a shot that is already playing when the player leaves; its StopShoot would
+			// start charging again.
 			MyAudioSource.Stop ();
-			
+			CancelInvoke ("StopShoot");
+			CloneLaserContactFX.SetActive(false);
 			LeanTween.cancel (Bare);
 		}
 	}

@@ -132,6 +132,9 @@ public class LaserDrones : MonoBehaviour {
 			}
 			MyAudioSource.Stop();
 			BareSpriteRenderer.color=StopColor;
+			// A cycle that an earlier AMP's wait resumed is dropped, so only one runs.
+			CancelInvoke();
+			LeanTween.cancel(BareClone);
 			Shoot();
 		}
 	}

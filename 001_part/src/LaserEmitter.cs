@@ -74,12 +74,12 @@ public class LaserEmitter : MonoBehaviour {
 				MyLineRenderer.SetPosition(0,RayCastStart.transform.position);
 				MyLineRenderer.SetPosition(1,Ray.point);
 				CloneLaserContactFX.transform.position=Ray.point;
-				CloneLaserContactFX.SetActive(true);
-				if(Ray.collider.gameObject.tag=="Player"){
+				CloneLaserContactFX.SetActive(MyLineRenderer.enabled);
+				if(Ray.collider.gameObject.tag=="Player" && MyLineRenderer.enabled){
 					this.ControlSystem.Hitted();
 					CloneLaserContactFX.SetActive(false);
-					// Hiding the line means the beam stays invisible for the rest of this firing
-					// (OnEnable shows it again), although the raycast continues to run.
+					// Hiding the line means the beam stays invisible and harmless for the rest of this
+					// firing (OnEnable shows it again), although the raycast continues to run.
 					MyLineRenderer.enabled = false;
 					GameObject FX = Instantiate(Fx_Hit,Ray.point,Fx_Hit.transform.rotation) as GameObject;
 					Destroy(FX,2);

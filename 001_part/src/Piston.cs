@@ -101,7 +101,7 @@ public class Piston : MonoBehaviour
 		// seconds.
 		LeanTween.value(gameObject, (float)0, Distance, ActionTime).setOnUpdate((Action<float>)delegate(float NewValue)
 		{
-			RB.MovePosition(InitialePosition + (Vector2)(RB.transform.up * NewValue));
+			RB.MovePosition(InitialePosition - (Vector2)(RB.transform.up * (Distance - NewValue)));
 		}).setEase(LeanTweenType.easeInOutCubic)
 			.setOnComplete((Action)delegate
 			{
@@ -154,8 +154,8 @@ public class Piston : MonoBehaviour
 		if (coll.gameObject.tag == "AMP")
 		{
 			Fx_AMP.SetActive(true);
-			// The tweens and every pending invoke (Charger, Open, Close) are cancelled, so after the
-			// stun the piston stays idle until it is re-enabled.
+			// The tweens and every pending invoke (Charger, Open, Close) are cancelled; the cycle goes
+			// on with Open from the rest point when the stun ends.
 			LeanTween.cancel(gameObject);
 			CancelInvoke();
 			int num = 0;
@@ -169,6 +169,7 @@ public class Piston : MonoBehaviour
 			RB.position = InitialePosition;
 			yield return new WaitForSeconds(AMPTime);
 			Fx_AMP.SetActive(false);
+			Open();
 		}
 	}
 

@@ -40,7 +40,7 @@ public class PistonDisplay : MonoBehaviour
 					Display.text = RuntimeServices.op_Addition(ImpactTime.ToString("F1"),"s");
 					Display.color = Color.green;
 				}
-				if(Rounds % 2 == 1)
+				if(Rounds % 2 != 0)
 				{
 					Display.text = "can\'t make it";
 					Display.color = Color.red;

@@ -41,6 +41,8 @@ public class ProjectileCollision : MonoBehaviour
 
 	public virtual void TurnOff()
 	{
+		// A hit comes before LifeTime, so its pending TurnOff would cut the next use short.
+		CancelInvoke("TurnOff");
 		gameObject.SetActive(false);
 	}
 

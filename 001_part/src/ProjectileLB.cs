@@ -34,6 +34,8 @@ public class ProjectileLB : MonoBehaviour
 
     public virtual void OnDisable()
     {
+        // A hit comes before LifeTime, so its pending TurnOff would cut the next use short.
+        CancelInvoke("TurnOff");
     }
 
     public virtual void FixedUpdate()

@@ -79,7 +79,7 @@ public class ProjectileLaserEmitter : MonoBehaviour
         {
             SendLaser();
         });
-        // This pitch tween is attached to the emitter, not Bare, so OnDisable does not cancel it.
+        // This pitch tween is attached to the emitter, not Bare; OnDisable cancels both.
         LeanTween.value(base.gameObject, (float NewValue) => MyAudioSource.pitch = NewValue, 1f, 3f, ShootEvery).setOnComplete((Action)delegate
         {
             MyAudioSource.PlayOneShot(BeepShootClip);
@@ -89,6 +89,7 @@ public class ProjectileLaserEmitter : MonoBehaviour
     public virtual void OnDisable()
     {
         LeanTween.cancel(Bare);
+        LeanTween.cancel(gameObject);
     }
 
     public virtual void SendLaser()
@@ -109,9 +110,9 @@ public class ProjectileLaserEmitter : MonoBehaviour
     public virtual void Update()
     {
         Vector3 vector = Player.transform.position - Artilary.transform.position;
-        // 57.29578 converts radians to degrees; +90 turns the sprite's up axis toward the player.
-        // A target straight to the right gives 0 + 90 = 90 degrees.
-        float num = Mathf.Atan2(vector.y, vector.x) * 57.29578f + 90f;
+        // 57.29578 converts radians to degrees; -90 turns the sprite's up axis toward the player.
+        // A target straight to the right gives 0 - 90 = -90 degrees.
+        float num = Mathf.Atan2(vector.y, vector.x) * 57.29578f - 90f;
         Artilary.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, num));
     }
 }

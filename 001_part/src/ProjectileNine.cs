@@ -53,6 +53,8 @@ public class ProjectileNine : MonoBehaviour
 
     public virtual void TurnOff()
     {
+        // A hit comes before LifeTime, so its pending TurnOff would cut the next use short.
+        CancelInvoke("TurnOff");
         GameObject gameObject = UnityEngine.Object.Instantiate(TurnOffFX, transform.position, transform.rotation);
         UnityEngine.Object.Destroy(gameObject, 3f);
         this.gameObject.SetActive(false);

@@ -74,6 +74,7 @@ public class U_DoubleObstacle1 : MonoBehaviour
 
 	public virtual void OnDisable()
 	{
+		CancelInvoke("Open");
 		LeanTween.cancel(Arm);
 		// Distance may have been negated mid-cycle; restoring its sign makes the next enable start
 		// in the same direction.

@@ -80,7 +80,7 @@ public class U_Obstacle : MonoBehaviour
 	{
 		// Without this, a pending Open would fire on a disabled object.
 		CancelInvoke("Open");
-		LeanTween.cancel(gameObject);
+		LeanTween.cancel(Arm);
 		Distance = Math.Abs(Distance);
 	}
 

@@ -45,11 +45,14 @@ public class WaveProjectile : MonoBehaviour {
 	
 	public virtual void TurnOff()
 	{
+		// A hit comes before LifeTime, so its pending TurnOff would cut the next use short.
+		CancelInvoke("TurnOff");
 		gameObject.SetActive(false);
 	}
 	
 	/// <summary>
-	/// Because this is a coroutine, the disable effect is hidden 2 seconds after the hit.
+	/// The disable effect is hidden 2 seconds after the hit, by a tween on the effect itself, since
+	/// the projectile's own coroutines stop once it is off.
 	/// </summary>
 	public virtual IEnumerator OnTriggerEnter2D(Collider2D coll)
 	{
@@ -59,8 +62,8 @@ public class WaveProjectile : MonoBehaviour {
 			Fx_DisableClone.transform.position = transform.position;
 			Fx_DisableClone.transform.rotation = transform.rotation;
 			Fx_DisableClone.SetActive(true);
-			yield return new WaitForSeconds(2);
-			Fx_DisableClone.SetActive(false);
+			LeanTween.value(Fx_DisableClone, 0f, 1f, 2f).setOnComplete(() => Fx_DisableClone.SetActive(false));
 		}
+		yield break;
 	}
 }

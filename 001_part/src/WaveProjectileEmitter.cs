@@ -57,6 +57,7 @@ public class WaveProjectileEmitter : MonoBehaviour {
 	public virtual void OnDisable()
 	{
 		LeanTween.cancel(Bare);
+		LeanTween.cancel(gameObject);
 	}
 	
 	public virtual void Rehearsal()

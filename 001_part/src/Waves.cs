@@ -66,6 +66,8 @@ public class Waves : MonoBehaviour
 	{
 		CancelInvoke("ShootWave");
 		LeanTween.cancel(Wave);
+		WaveCollision.enabled = false;
+		Wave.GetComponent<LineRenderer>().enabled = false;
 	}
 
 	public virtual void ShootWave()
