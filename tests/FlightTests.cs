@@ -143,7 +143,7 @@ public class FlightTests
         int Pick(float wait) { Host.RunSeconds(wait); Host.TriggerEnter(l.Body, Lv.Thing("EU", 3)); return Array.IndexOf(snd.Sounds, snd.SelectedSound); }
         var eu = Lv.Thing("EU", 3);
         Host.TriggerEnter(l.Body, eu);
-        Assert.Equal(2, Pick(2));
+        Assert.Equal(1, Pick(2));
         Host.RunFrames(1);
         Assert.Equal(52, l.Energy);
         Assert.True(eu == null);
@@ -151,10 +151,10 @@ public class FlightTests
         var fx = l.Pool.EUFXs[2];
         Assert.True(fx.GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(3, fx.transform.position.y);
-        Assert.Same(snd.Sounds[2], fx.GetComponent<AudioSource>().clip);
+        Assert.Same(snd.Sounds[1], fx.GetComponent<AudioSource>().clip);
         Assert.False(l.Pool.EUFXs[3].GetComponent<ParticleSystem>().isPlaying);
         // Each pickup within 2.5 s steps on through the sounds; a quiet 2.5 s starts them again.
-        Assert.Equal(new[] { 0, 1, 1 }, new[] { Pick(1), Pick(0.5f), Pick(2.6f) });
+        Assert.Equal(new[] { 2, 0, 0 }, new[] { Pick(1), Pick(0.5f), Pick(2.6f) });
     }
 
     [Fact]

@@ -127,16 +127,19 @@ public class WorldTests
 			int seed = 0;
 			do R.InitState(++seed); while (R.Range(0, 2) == 1 != night);
 			R.InitState(seed);
-			var (sun, moon, fs) = B(() =>
+			var (sun, moon, fs, suns) = B(() =>
 			{
 				dn = K<DayNight>(); dn.OneDayTime = 10;
 				var sun = Add<SunMoonSpawner>(Go("Sun")); sun.IsSun = true; var moon = Add<SunMoonSpawner>(Go("Moon"));
-				sun.DayNight = moon.DayNight = dn; sun.MyPrb = moon.MyPrb = Prb.Rare;
+				sun.DayNight = moon.DayNight = dn; sun.MyPrb = moon.MyPrb = Prb.Always;
+				// one chance in two each, at their time of day only
+				var suns = Enumerable.Range(0, 20).Select(_ => { var s = Add<SunMoonSpawner>(Go("Sun")); s.IsSun = true; s.DayNight = dn; s.MyPrb = Prb.Usually; return s; }).ToArray();
 				var fs = With<FallingStar>("Fall", 5, 5); fs.DayNight = dn; fs.Star = Go("Star");
-				return (sun, moon, fs);
+				return (sun, moon, fs, suns);
 			});
 			Run(0.02f);
 			Equal((night, !night, night), (dn.IsNight, On(sun), On(moon)));
+			InRange(suns.Count(On), night ? 0 : 5, night ? 0 : 15);
 			Touch(fs, Tagged("MeduseTrigger"));
 			Run(0.6f);
 			Equal(!night, On(fs.Star));

@@ -26,12 +26,11 @@ public class BigEuPlantFX : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Called when each move completes; it starts the next move and then removes the element just
-	/// reached.
+	/// Called when each move completes; it removes the element just reached and then starts the
+	/// move to the next one.
 	/// </summary>
 	public virtual void DestroyElement()
 	{
-		FX();
 		Destroy(Elements[i]);
 		i++;
 		if( i >= Elements.Length )
@@ -40,6 +39,7 @@ public class BigEuPlantFX : MonoBehaviour
 				Destroy(MyFXClone);
 				i = 0;
 		}
+		else FX();
 	}
 
 }

@@ -32,10 +32,11 @@ public class DynamicCircle : MonoBehaviour
     }
     
     /// <summary>
-    /// Cancels the tweens but not the pending Invoke of Close.
+    /// Cancels the tweens and the pending Invoke of Close.
     /// </summary>
     public virtual void OnDisable()
     {
+        CancelInvoke("Close");
         LeanTween.cancel(Chunk1);
         LeanTween.cancel(Chunk2);
         LeanTween.cancel(Chunk3);

@@ -18,8 +18,6 @@ public class EUSoundManager : MonoBehaviour
         // sound list.
         CancelInvoke("Initialise");
 
-        i++;
-
         // Wraps to 0, so Sounds must not be empty.
         if (i >= Sounds.Length)
         {
@@ -27,6 +25,7 @@ public class EUSoundManager : MonoBehaviour
         }
 
         SelectedSound = Sounds[i];
+        i++;
         // The passed object needs at least two AudioSources; only the first one gets the chosen
         // clip.
         EUSmallFXAudioSource[0].clip = SelectedSound;

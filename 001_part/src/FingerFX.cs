@@ -13,11 +13,7 @@ public class FingerFX : MonoBehaviour
         Animate();
     }
 
-    /// <summary>
-    /// Unity calls OnDisable, not OnDisabled, so this method is not called by the engine on
-    /// disable.
-    /// </summary>
-    public virtual void OnDisabled()
+    public virtual void OnDisable()
     {
         LeanTween.cancel(gameObject);
     }

@@ -58,6 +58,7 @@ public class InfoBox : MonoBehaviour {
 			if(!Available){
 				StoredInfo=InfoToPass;
 				StoredImage=ImageToPass;
+				CancelInvoke("PutOnHold");
 				Invoke("PutOnHold",2);
 			}
 		}

@@ -55,7 +55,7 @@ public class Path : MonoBehaviour
 			}
 			// Divides by numberOfPoints - 1 so t reaches exactly 1 at the last point; with 20
 			// points t steps by 1/19. A single point gives t = 0 and just marks start.
-			t = i / (numberOfPoints - 1f);
+			t = numberOfPoints > 1 ? i / (numberOfPoints - 1f) : 0f;
 			position = ((1f - t) * (1f - t) * p0) + (2f * (1f - t) * t * p1) + (t * t * p2);
 			lineRenderer.SetPosition(i,position);
 			i++;

@@ -39,9 +39,10 @@ public class Rain : MonoBehaviour
         {
             Raining = true;
             Rain_Fx.Play();
-            RainAudioSource.Play();
-            if (!(RainAudioSource.volume < 0f))
+            // Only a dry spell fades in: rain that goes on keeps its sound.
+            if (!(RainAudioSource.volume > 0f))
             {
+                RainAudioSource.Play();
                 LeanTween.value(((Component)Rain_Fx).gameObject, 0f, 1f, 5f).setOnUpdate(delegate(float NewValue)
                 {
                     UpdateVolume(NewValue);
@@ -51,7 +52,7 @@ public class Rain : MonoBehaviour
         else
         {
             Raining = false;
-            if (!(RainAudioSource.volume > 1f))
+            if (!(RainAudioSource.volume < 1f))
             {
                 LeanTween.value(((Component)Rain_Fx).gameObject, 1f, 0f, 5f).setOnUpdate(delegate(float NewValue)
                 {

@@ -19,8 +19,8 @@ public class RopeAnimation : MonoBehaviour
 
     public virtual void Animate()
     {
-        // No tween is cancelled on disable, so each re-enable adds another looping tween on this
-        // object.
+        // The looping tween of an earlier enable is dropped first.
+        LeanTween.cancel(gameObject);
         LeanTween.value(((Component)this).gameObject, (float)(-AnimationIntensity), AnimationIntensity, 0.5f).setOnUpdate(delegate(float NewValue)
         {
             // The speed is truncated to an int, so the motor changes in whole steps.

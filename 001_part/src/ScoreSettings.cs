@@ -57,7 +57,7 @@ public class ScoreSettings : MonoBehaviour
     {
         // Only a strictly higher altitude counts; equal altitude plays no effect and sends
         // nothing.
-        if (ControlSystem.Altitude > JetpackXmlManager.JetpackDB.Score.BestAltitude)
+        if (Mathf.Clamp((int)ControlSystem.Altitude, 0, 100) > JetpackXmlManager.JetpackDB.Score.BestAltitude)
         {
             StartCoroutine(BestAltitFX());
             // Tutorial runs still play the effect and send the score, but never overwrite the

@@ -34,7 +34,7 @@ public class SpinGenerator : MonoBehaviour
             Container.GetComponent<Image>().color = InitColor;
         }
     }
-    public virtual void OnDisable() => CancelInvoke("Check");
+    public virtual void OnDisable() { CancelInvoke("Check"); LeanTween.cancel(Container); }
 
 
     public virtual void UpdateSpinButColor(Color NewValue) => Container.GetComponent<Image>().color = NewValue;

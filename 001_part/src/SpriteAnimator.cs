@@ -11,10 +11,11 @@ public class SpriteAnimator : MonoBehaviour
     public float Delay;
 
     /// <summary>
-    /// Restarts from the first sprite each enable; runs in edit mode too.
+    /// Restarts from the first sprite each enable, dropping the earlier repeat; runs in edit mode too.
     /// </summary>
     public virtual void OnEnable()
     {
+        CancelInvoke("Switch");
         i = 0;
         InvokeRepeating("Switch", Delay, SwitchTime);
     }

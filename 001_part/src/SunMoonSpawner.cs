@@ -44,9 +44,9 @@ public class SunMoonSpawner : MonoBehaviour {
 			n = 1;
 		}
 		
-		// The integer Range excludes its maximum, so the result falls in [1, n-1]. With Always, n
-		// is 1, so i is 1.
-		i = UnityEngine.Random.Range(1, n);
+		// The integer Range excludes its maximum, so the result falls in [1, n]: one chance in n.
+		// With Always, n is 1, so i is 1.
+		i = UnityEngine.Random.Range(1, n + 1);
 		if (i == 1) {
 			gameObject.SetActive(true);
 		}
@@ -54,16 +54,16 @@ public class SunMoonSpawner : MonoBehaviour {
 			gameObject.SetActive(false);
 		}
 		
-		 // These branches cover every case, so the day or night check always overrides the random
-		 // roll above.
+		 // These branches cover every case: the wrong time of day hides the object, the right one
+		 // keeps the random roll above.
 		 if (DayNight.IsNight && IsSun) {
 			gameObject.SetActive(false);
 		}
 		else  if (DayNight.IsNight && !IsSun) {
-			gameObject.SetActive(true);
+			gameObject.SetActive(i == 1);
 		}
 		else  if (!DayNight.IsNight && IsSun) {
-			gameObject.SetActive(true);
+			gameObject.SetActive(i == 1);
 		}
 		else  if (!DayNight.IsNight && !IsSun) {
 			gameObject.SetActive(false);

@@ -14,7 +14,8 @@ public class WaterAnimation : MonoBehaviour {
 	{
 		MyAudioSource = GetComponent< AudioSource >();
 		// The three tweens ping-pong with the same 1 second period and ease, so alpha, width and
-		// volume stay in step.
+		// volume stay in step; those of an earlier enable are dropped first.
+		LeanTween.cancel(gameObject);
 		LeanTween.alpha(gameObject, 0.1f, 1).setEase(EaseType).setLoopPingPong();
 		LeanTween.scaleX(gameObject, 0.2f, 1).setEase(EaseType).setLoopPingPong();
 		LeanTween.value(gameObject, 0.5f, 0.2f, 1).setEase(EaseType).setLoopPingPong().setOnUpdate((Action<float>)UpdateVolume);
