@@ -101,16 +101,23 @@ public class TrapTests
 		Leave(e, cs);
 		Run(1.3f);
 		False(e.IsShooting);
+		// blinking, the player is fired at but not hit: leaving or an AMP ends the shot with no new charge
+		cs.tag = "Clignoting";
 		Touch(e, cs);
-		Run(0.5f);
+		Run(1.7f);
+		Leave(e, cs);
+		False(Seen(() => e.IsShooting, 2.5f));
+		Touch(e, cs);
+		Run(1.7f);
 		Touch(e, amp);
 		True(On(e.Fx_AMP));
-		Run(3.9f);
-		False(e.IsShooting || cs.IsHitted);
+		False(Seen(() => e.IsShooting || cs.IsHitted, 3.9f));
+		cs.tag = "Player";
 		Run(1.5f);
 		False(On(e.Fx_AMP) || cs.IsHitted);
 		Run(0.2f);
 		True(cs.IsHitted);
+		False(Seen(() => e.Bare.transform.localScale.x > 0.5f, 2));
 	}
 
 	[Fact]
@@ -121,6 +128,7 @@ public class TrapTests
 		var (d, le, cs, cs2) = B(() =>
 		{
 			var cs = Player(); var cs2 = Player(10);
+			cs2.ShieldSystem = K<ShieldSystem>(); cs2.ShieldSystem.ShieldFXOn = Add<ParticleSystem>(Fx()); cs2.ShieldSystem.IsShield = true;
 			var d = With<LaserDrones>("Drones"); d.Fx_AMP = new[] { Go("AmpFx") }; d.Fx_Hit = Fx(); d.ControlSystem = cs; d.DelayTime = 1;
 			d.Drone1 = Tagged("D1", -3); d.Drone2 = Tagged("D2", 3); d.MyAudioSource = Add<AudioSource>(d); d.MyLineRenderer = Add<LineRenderer>(d);
 			d.MyLayerMask = Mask; d.BareBack = Go("BareBack"); Go("Bare", d.BareBack.transform, typeof(SpriteRenderer)); P(d.BareBack);
@@ -130,20 +138,26 @@ public class TrapTests
 			le.RayCastStart = le.transform; le.RayCastEnd = Go("E").transform;
 			return (d, le, cs, cs2);
 		});
-		Run(0.02f);
-		True(cs2.IsHitted);
-		Run(0.5f);
+		Run(0.1f);
+		// the shield takes the firing's one hit
+		True(!cs2.IsHitted && !cs2.ShieldSystem.IsShield);
+		Run(0.42f);
 		cs2.transform.position = new Vector3(20, 0);
 		Touch(d, Tagged("AMP"));
 		True(On(d.Fx_AMP[0]));
 		Run(0.6f);
 		False(On(le) || le.LaserBallFX.isPlaying);
+		Touch(d, Tagged("AMP"));
 		Run(2);
 		True(On(le) && le.LaserBallFX.isPlaying && le.MyLineRenderer.enabled);
 		Run(1.3f);
 		False(cs.IsHitted);
 		Run(0.2f);
 		True(cs.IsHitted && !On(d.Fx_AMP[0]));
+		// the second AMP's wait resumes the one cycle left
+		cs.transform.position = new Vector3(0, 10);
+		Run(1.2f);
+		True(d.IsLaser);
 	}
 
 	static T Ship<T>(float x, Action<T> set) where T : Component
@@ -165,6 +179,7 @@ public class TrapTests
 				a.LaserBall_Fx = Add<ParticleSystem>(a); a.MyAudioSource = Add<AudioSource>(a); a.MyLineRenderer = Add<LineRenderer>(a);
 				a.RayCastStart = Go("S", a.transform).transform; a.RayCastEnd = Go("E", a.transform).transform; a.AMPFX = Go("AmpFx");
 			});
+			cs.ShieldSystem = K<ShieldSystem>(); cs.ShieldSystem.ShieldFXOn = Add<ParticleSystem>(Fx()); cs.ShieldSystem.IsShield = true;
 			var h = Ship<AlienShipHover>(-10, a =>
 			{
 				a.Player = cs.gameObject; a.MyAudioSource = Add<AudioSource>(a); a.AMPFX = Go("AmpFx2");
@@ -184,13 +199,18 @@ public class TrapTests
 		False(s.IsLaser || cs.IsHitted);
 		Equal(0, s.transform.position.x, 0);
 		Run(0.3f);
-		True(s.IsLaser && cs.IsHitted);
+		// the shield takes the shot's one hit
+		True(s.IsLaser && !cs.IsHitted && !cs.ShieldSystem.IsShield);
 		Touch(s, amp); Touch(h, amp);
 		False(On(h.MainEmitter) || s.IsLaser);
 		False(Seen(() => s.IsLaser || !On(s.AMPFX) || !On(h.AMPFX), 3.9f));
 		Run(0.2f);
 		True(!On(s.AMPFX) && !On(h.AMPFX) && On(h.MainEmitter));
 		True(Seen(() => s.IsLaser, s.LaserRehersalTime + 0.1f));
+		Run(0.04f);
+		True(cs.IsHitted);
+		Touch(s, Tagged("FinishLine"));
+		False(Seen(() => s.IsLaser, 3));
 		Touch(h, Tagged("SpaceshipMutation"));
 		False(On(h.FirstEmitters[0]));
 		Run(2.1f);
@@ -243,10 +263,17 @@ public class TrapTests
 		Run(1);
 		True(nine.Pool[0].transform.position.x > 20.2f);
 		Equal(0, Y(nine.Pool[0]), 0);
-		Touch(lb.ProjectileLBPool[1], p); Touch(wave.ProjectileLBPool[0], Tagged("Nuke")); Touch(la.Pool[0], p);
+		True(Vector3.Dot(la.Artilary.transform.up, p.transform.position - la.Artilary.transform.position) > 0);
+		Touch(lb.ProjectileLBPool[1], p); Touch(wave.ProjectileLBPool[0], Tagged("Nuke")); Touch(la.Pool[0], p); Touch(rp[0], Tagged("Nuke"));
 		False(On(lb.ProjectileLBPool[1]) || On(wave.ProjectileLBPool[0]));
+		var fx = (GameObject)typeof(WaveProjectile).GetField("Fx_DisableClone", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(wave.ProjectileLBPool[0].GetComponent<WaveProjectile>());
+		True(On(fx));
 		Run(0.3f);
 		False(On(la.Pool[0]));
+		// used again after an early hit, a shot keeps its whole LifeTime; the hit's effect goes after 2 s
+		Touch(ring, p); Leave(ring, p);
+		Run(2);
+		True(On(lb.ProjectileLBPool[1]) && On(rp[0]) && !On(fx));
 	}
 
 	[Fact]
@@ -318,6 +345,13 @@ public class TrapTests
 		False(On(u.Fx_AMP[0]) || On(u2.Fx_AMP[0]) || Y(u.Arm) < y + 0.3f);
 		Equal(2, Y(u2.Arm), 1);
 		Run(1);
+		Equal(0, Y(u2.Arm), 1);
+		// turned off and on mid-move, or twice before the delayed Open: a single cycle
+		foreach (var o in new Component[] { u, u2, u2 }) { o.gameObject.SetActive(false); o.gameObject.SetActive(true); }
+		Run(0.02f);
+		y = Y(u.Arm);
+		False(Seen(() => Y(u.Arm) != y, 0.4f));
+		Run(2.4f);
 		Equal(0, Y(u2.Arm), 1);
 	}
 

@@ -218,6 +218,22 @@ public class WorldTests
 		Run(3);
 		Equal(new Vector2(200, -100), gs.button.anchoredPosition);
 		InRange(ast.transform.position.x, -8, 8.2f);
+		// turned off and on, each runs one animation again
+		fi.gameObject.SetActive(false);
+		False(LeanTween.isTweening(fi.gameObject));
+		foreach (var c in new Component[] { fi, ga, sa }) { c.gameObject.SetActive(false); c.gameObject.SetActive(true); }
+		float z = ga.Galaxy2.transform.localEulerAngles.z;
+		Run(0.4f);
+		InRange((ga.Galaxy2.transform.localEulerAngles.z - z + 360) % 360, 12, 17);
+		Equal(s1, sa.GetComponent<SpriteRenderer>().sprite);
+		// the big EU effect hops on to each next element, removing the one it reached
+		var big = B(() => { var b = With<BigEuPlantFX>("Big"); b.Elements = new[] { At(1, 0), At(2, 0), At(3, 0) }.Select(t => t.gameObject).ToArray(); b.MyFX = P(Tagged("BigFx")); return b; });
+		Touch(big, Tagged("Player"));
+		Run(0.45f);
+		True(big.Elements[0] == null && big.Elements[1] != null);
+		InRange(GameObject.FindWithTag("BigFx").transform.position.x, 1.2f, 1.8f);
+		Run(0.5f);
+		True(GameObject.FindWithTag("BigFx") == null && big.Elements[2] == null);
 	}
 
 	[Fact]
