@@ -273,7 +273,7 @@ public class TrapTests
 		// used again after an early hit, a shot keeps its whole LifeTime; the hit's effect goes after 2 s
 		Touch(ring, p); Leave(ring, p);
 		Run(2);
-		True(On(lb.ProjectileLBPool[1]) && On(rp[0]) && !On(fx));
+		True(On(lb.ProjectileLBPool[1]) && On(rp[0]) && On(la.Pool[0]) && !On(fx));
 	}
 
 	[Fact]

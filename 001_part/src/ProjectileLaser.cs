@@ -39,6 +39,12 @@ public class ProjectileLaser : MonoBehaviour
         Invoke("TurnOff", LifeTime);
     }
 
+    public virtual void OnDisable()
+    {
+        // A hit comes before LifeTime, so its pending TurnOff would cut the next use short.
+        CancelInvoke("TurnOff");
+    }
+
     public virtual void TurnOff()
     {
         // Deactivation waits for the retract tween, so the laser stays active for about 0.2 s
