@@ -13,9 +13,10 @@ public class TrapTests
 	internal static GameObject Fx() => P(Go("Fx", null, typeof(ParticleSystem), typeof(AudioSource)));
 	internal static T With<T>(string n, float x = 0, float y = 0) where T : Component { var c = Add<T>(Go(n, null, typeof(CircleCollider2D))); c.transform.position = new Vector3(x, y); return c; }
 	internal static GameObject Tagged(string tag, float x = 0, float y = 0) { var g = Go(tag, null, typeof(CircleCollider2D)); g.tag = tag; g.transform.position = new Vector3(x, y); return g; }
-	internal static ControlSystem Player(float x = 0, float y = 0)
+	internal static ControlSystem Player(float x = 0, float y = 0, bool shield = false)
 	{
 		var cs = Add<ControlSystem>(Tagged("Player", x, y)); cs.enabled = false; cs.gameObject.layer = 8;
+		if (shield) { cs.ShieldSystem = K<ShieldSystem>(); cs.ShieldSystem.ShieldFXOn = Add<ParticleSystem>(Fx()); cs.ShieldSystem.IsShield = true; }
 		cs.RB = Add<Rigidbody2D>(cs); cs.RB.isKinematic = true; cs.MyAnimator = Add<Animator>(cs);
 		cs.JetpackXmlManager = Add<JetpackXmlManager>(cs); cs.Death = K<Death>(); cs.Death.gameObject.SetActive(false);
 		return cs;
@@ -127,8 +128,7 @@ public class TrapTests
 		Static.IsPaused = false;
 		var (d, le, cs, cs2) = B(() =>
 		{
-			var cs = Player(); var cs2 = Player(10);
-			cs2.ShieldSystem = K<ShieldSystem>(); cs2.ShieldSystem.ShieldFXOn = Add<ParticleSystem>(Fx()); cs2.ShieldSystem.IsShield = true;
+			var cs = Player(); var cs2 = Player(10, shield: true);
 			var d = With<LaserDrones>("Drones"); d.Fx_AMP = new[] { Go("AmpFx") }; d.Fx_Hit = Fx(); d.ControlSystem = cs; d.DelayTime = 1;
 			d.Drone1 = Tagged("D1", -3); d.Drone2 = Tagged("D2", 3); d.MyAudioSource = Add<AudioSource>(d); d.MyLineRenderer = Add<LineRenderer>(d);
 			d.MyLayerMask = Mask; d.BareBack = Go("BareBack"); Go("Bare", d.BareBack.transform, typeof(SpriteRenderer)); P(d.BareBack);
@@ -172,14 +172,13 @@ public class TrapTests
 		Static.IsPaused = false;
 		var (s, h, cs, amp) = B(() =>
 		{
-			var cs = Player(); var amp = Tagged("AMP");
+			var cs = Player(shield: true); var amp = Tagged("AMP");
 			var s = Ship<AlienShip>(10, a =>
 			{
 				a.Player = cs.gameObject; a.ControlSystem = cs; a.Fx_Hit = a.LaserContactFX = Fx(); a.LaserDuration = 0.5f; a.HoldProjectile = Mask;
 				a.LaserBall_Fx = Add<ParticleSystem>(a); a.MyAudioSource = Add<AudioSource>(a); a.MyLineRenderer = Add<LineRenderer>(a);
 				a.RayCastStart = Go("S", a.transform).transform; a.RayCastEnd = Go("E", a.transform).transform; a.AMPFX = Go("AmpFx");
 			});
-			cs.ShieldSystem = K<ShieldSystem>(); cs.ShieldSystem.ShieldFXOn = Add<ParticleSystem>(Fx()); cs.ShieldSystem.IsShield = true;
 			var h = Ship<AlienShipHover>(-10, a =>
 			{
 				a.Player = cs.gameObject; a.MyAudioSource = Add<AudioSource>(a); a.AMPFX = Go("AmpFx2");
