@@ -1,10 +1,6 @@
 using System;
-using UnityScript;
-using UnityScript.Lang;
 using UnityEngine;
 using UnityEngine.UI;
-using Boo;
-using Boo.Lang;
 
 using ArabicSupport;
 using TMPro;

@@ -3,8 +3,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityStandardAssets.ImageEffects;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class DiskRotation : MonoBehaviour {
@@ -28,7 +26,7 @@ public class DiskRotation : MonoBehaviour {
 		Multiplier = Reverse ? 1 : -1;
 		// The array is resized to match the AMP children, so its Inspector contents are replaced.
 		Array.Resize(ref Fx_AMP, AMPs.transform.childCount);
-		for (int i = 0, temp_0_l = Extensions.get_length(Fx_AMP); i < temp_0_l; i++) {
+		for (int i = 0; i < Fx_AMP.Length; i++) {
 			Fx_AMP[i] = AMPs.transform.GetChild(i).gameObject;
 			Fx_AMP[i].SetActive(false);
 		}
@@ -49,11 +47,11 @@ public class DiskRotation : MonoBehaviour {
 		if (coll.gameObject.tag == "AMP") {
 			IsAmp = true;
 			int i = 0;
-			for (; i < Extensions.get_length(Fx_AMP); i++) Fx_AMP[i].SetActive(true);
+			for (; i < Fx_AMP.Length; i++) Fx_AMP[i].SetActive(true);
 			yield return new WaitForSeconds(AMPTime);
 			IsAmp = false;
 			i = 0;
-			for (; i < Extensions.get_length(Fx_AMP); i++) Fx_AMP[i].SetActive(false);
+			for (; i < Fx_AMP.Length; i++) Fx_AMP[i].SetActive(false);
 		}
 	}
 }

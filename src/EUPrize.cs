@@ -2,8 +2,6 @@ using System;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using ArabicSupport;
-using Boo.Lang.Runtime;
-using Boo.Lang.Runtime.DynamicDispatching;
 using SmartLocalization;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using System;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Probability and Prb list the same values in the same order.

@@ -1,11 +1,7 @@
 using System;
 using System.Collections;
-using UnityScript;
-using UnityScript.Lang;
 using UnityEngine;
 using UnityEngine.UI;
-using Boo;
-using Boo.Lang;
 
 using ArabicSupport;
 using TMPro;

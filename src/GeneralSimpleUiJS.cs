@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Boo.Lang.Runtime;
 [Serializable]
 public class GeneralSimpleUiJS : MonoBehaviour
 {

@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using TMPro;
 using System.Collections.Generic;
 
-using Boo.Lang.Runtime;
-
 /// <summary>
 /// Index i is the jetpack currently shown; it is shared by On, Purchase, Check and AffectJetpack,
 /// so they must run in that order of selection.

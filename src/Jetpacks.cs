@@ -2,12 +2,9 @@ using System;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using ArabicSupport;
-using Boo.Lang.Runtime;
-using Boo.Lang.Runtime.DynamicDispatching;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityScript.Lang;
 
 
 /// <summary>

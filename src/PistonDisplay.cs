@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class PistonDisplay : MonoBehaviour
@@ -17,8 +16,8 @@ public class PistonDisplay : MonoBehaviour
 	public virtual void Start()
 	{
 		Display.GetComponent<Renderer>().sortingLayerName = "fx";
-		Debug.Log(RuntimeServices.op_Addition("Piston.PistonCloseTime",Piston.PistonCloseTime));
-		Debug.Log(RuntimeServices.op_Addition("Piston.PistonOpenTime",Piston.PistonOpenTime));
+		Debug.Log("Piston.PistonCloseTime" + Piston.PistonCloseTime);
+		Debug.Log("Piston.PistonOpenTime" + Piston.PistonOpenTime);
 	}
 
 	public virtual void FixedUpdate()
@@ -37,7 +36,7 @@ public class PistonDisplay : MonoBehaviour
 				Rounds = Convert.ToInt32((ImpactTime / Piston.PistonCloseTime));
 				if(Rounds % 2 == 0)
 				{
-					Display.text = RuntimeServices.op_Addition(ImpactTime.ToString("F1"),"s");
+					Display.text = ImpactTime.ToString("F1") + "s";
 					Display.color = Color.green;
 				}
 				if(Rounds % 2 != 0)
@@ -46,7 +45,7 @@ public class PistonDisplay : MonoBehaviour
 					Display.color = Color.red;
 				}
 			}
-			Debug.Log(RuntimeServices.op_Addition("RoundsModulo",Rounds % 2));
+			Debug.Log("RoundsModulo" + Rounds % 2);
 			// Stops the readout once the player is above it or has been hit; the object disables
 			// itself.
 			if(Player.transform.position.y > transform.position.y || ControlSystem.IsHitted)

@@ -4,8 +4,6 @@ using TMPro;
 using System.Collections;
 using System.Collections.Generic;
 
-using Boo.Lang.Runtime;
-
 public class PurchaseLives : MonoBehaviour {
 	public int Price;
 	public int Value;

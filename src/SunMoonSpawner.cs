@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class SunMoonSpawner : MonoBehaviour {

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Boo.Lang.Runtime;
-
 public class TutoManager : MonoBehaviour {
 	public int Stage;
 	public GameObject TiltText;

@@ -3,8 +3,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityStandardAssets.ImageEffects;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class WaveProjectile : MonoBehaviour {

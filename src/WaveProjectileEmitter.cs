@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class WaveProjectileEmitter : MonoBehaviour {
@@ -87,7 +85,7 @@ public class WaveProjectileEmitter : MonoBehaviour {
 			i++;
 			// The pool index wraps around. If the pool is smaller than the shots in flight,
 			// projectiles that are still active get reused.
-			if (i >= Extensions.get_length(ProjectileLBPool)) i = 0;
+			if (i >= ProjectileLBPool.Length) i = 0;
 		}
 		transform.rotation = RotIni;
 		Rehearsal();

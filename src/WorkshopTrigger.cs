@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class WorkshopTrigger : MonoBehaviour {
@@ -16,7 +14,7 @@ public class WorkshopTrigger : MonoBehaviour {
 	{
 		if (GlobalPu != null) GlobalPu.text = JetpackXmlManager.JetpackDB.Energy.Plotonium.ToString();
 		// Lives are shown out of a fixed maximum of 7.
-		if (GlobalLives != null) GlobalLives.text = RuntimeServices.op_Addition(JetpackXmlManager.JetpackDB.Lives.NumberOfLives.ToString(), "/7");
+		if (GlobalLives != null) GlobalLives.text = JetpackXmlManager.JetpackDB.Lives.NumberOfLives.ToString() + "/7";
 		if (GlobalGrades != null) GlobalGrades.text = JetpackXmlManager.JetpackDB.Score.Grade.ToString();
 	}
 }

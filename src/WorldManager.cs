@@ -4,7 +4,6 @@ using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class Worlds{
