@@ -78,9 +78,8 @@ public class AlienShip : MonoBehaviour
 		
 		// Fly in to world x = 0 over 3 s, then start following.
 		LeanTween.value(this.gameObject, RB.position.x, (float)0, (float)3).setEase((LeanTweenType)EaseType).setOnComplete(this.StartFollow).setOnUpdate((float NewValue) => {
-			float xValue = NewValue;
 			Vector2 tempPos= RB.position;
-			tempPos.x = xValue;
+			tempPos.x = NewValue;
 			RB.position = tempPos;
 		});
 		// The hover margin changes every 20 to 40 s.
@@ -109,9 +108,8 @@ public class AlienShip : MonoBehaviour
 		// The target x is taken once when following starts, so the ship lags behind a moving
 		// player and catches up again after each shot.
 		this.LeanTweenID1 = LeanTween.value(this.gameObject, RB.position.x, Player.transform.position.x, FollowTime).setEase((LeanTweenType)EaseType).setOnUpdate((float NewValue) => {
-			float xValue = NewValue;
 			Vector2 tempPos= RB.position;
-			tempPos.x = xValue;
+			tempPos.x = NewValue;
 			RB.position = tempPos;
 		}).id;
 
@@ -203,9 +201,8 @@ public class AlienShip : MonoBehaviour
 
 		// Leaves 15 units to the left over 5 s; the sound stops once the ship is off stage.
 		LeanTween.value(this.gameObject, RB.position.x, (float)this.transform.position.x-(float)15, (float)5).setEase((LeanTweenType)EaseType).setOnUpdate((float NewValue) => {
-			float xValue = NewValue;
 			Vector2 tempPos= RB.position;
-			tempPos.x = xValue;
+			tempPos.x = NewValue;
 			RB.position = tempPos;
 		}).setOnComplete(() => {
 			MyAudioSource.Stop ();

@@ -78,9 +78,8 @@ public class InfoBox : MonoBehaviour {
 		// The text fades in over InfoTime and back out over InfoTime; the image tween's completion
 		// hides the slot, which frees it for reuse.
 		LeanTween.value (InfoText.gameObject, 0, 1, InfoTime).setOnUpdate((float NewValue) => {
-			var V = NewValue;
 			var c =InfoText.color;
-			c.a=V;
+			c.a=NewValue;
 			InfoText.color=c;
 
 		}).setLoopPingPong(1);

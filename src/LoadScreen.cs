@@ -15,9 +15,8 @@ public class LoadScreen : MonoBehaviour {
     /// The logo begins fully transparent so the alpha tween can fade it in.
     /// </summary>
     public void OnEnable (){
-        var A =0;
         Color LogoColor = DramezaLogo.GetComponent<Image>().color;
-        LogoColor.a =A;
+        LogoColor.a = 0;
         DramezaLogo.GetComponent<Image>().color = LogoColor;
         StartCoroutine(AnimateLogo());
 

@@ -42,9 +42,8 @@ public class MegaNukeSystem : MonoBehaviour {
 		Vector3 NukePosition = MegaNuke.transform.localPosition;
 		NukePosition.y=InitialeYPosition;
 		MegaNuke.transform.localPosition=NukePosition;
-		var A =1;
 		Color NukeColor = MegaNuke.GetComponent<SpriteRenderer>().color;
-		NukeColor.a = A;
+		NukeColor.a = 1;
 		MegaNuke.GetComponent<SpriteRenderer>().color = NukeColor;
 		MegaNuke.SetActive(false);
 		if(PUCollected==0){

@@ -45,14 +45,9 @@ public class Path : MonoBehaviour
 		Vector3 p2 = end.transform.position;
 		float t = 0f;
 		Vector3 position;
-		position = default(Vector3);
 		int i = 0;
-		while(true)
+		while(i < numberOfPoints)
 		{
-			if(!(i < numberOfPoints))
-			{
-				break;
-			}
 			// Divides by numberOfPoints - 1 so t reaches exactly 1 at the last point; with 20
 			// points t steps by 1/19. A single point gives t = 0 and just marks start.
 			t = numberOfPoints > 1 ? i / (numberOfPoints - 1f) : 0f;

@@ -1,5 +1,3 @@
-#pragma warning disable 168
-#pragma warning disable 219
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -69,13 +67,9 @@ public class Piston : MonoBehaviour
 		// Starts in the open position, Distance behind the rest point along local up, so the first
 		// Close tween ends at the rest point.
 		RB.position = InitialePosition - (Vector2)(RB.transform.up * Distance);
-		int num = 0;
 		Vector3 localScale = PistonCharge.transform.localScale;
-		float y = (float)num;
-		Vector3 localScale2 = default(Vector3);
-		localScale2 = localScale;
-		localScale2.y = y;
-		Vector3 vector2 = (PistonCharge.transform.localScale = localScale2);
+		localScale.y = 0;
+		PistonCharge.transform.localScale = localScale;
 		PistonCloseTime = DelayOpen;
 		PistonOpenTime = DelayClose;
 		Fx_AMP.SetActive(false);
@@ -112,24 +106,16 @@ public class Piston : MonoBehaviour
 	/// </summary>
 	public virtual void Charger()
 	{
-		float num = PistonCharge.transform.localScale.y + 0.2f;
 		Vector3 localScale = PistonCharge.transform.localScale;
-		float y = num;
-		Vector3 localScale2 = default(Vector3);
-		localScale2 = localScale;
-		localScale2.y = y;
-		Vector3 vector2 = (PistonCharge.transform.localScale = localScale2);
+		localScale.y = localScale.y + 0.2f;
+		PistonCharge.transform.localScale = localScale;
 	}
 
 	public virtual void Open()
 	{
-		int num = 0;
 		Vector3 localScale = PistonCharge.transform.localScale;
-		float y = (float)num;
-		Vector3 localScale2 = default(Vector3);
-		localScale2 = localScale;
-		localScale2.y = y;
-		Vector3 vector2 = (PistonCharge.transform.localScale = localScale2);
+		localScale.y = 0;
+		PistonCharge.transform.localScale = localScale;
 		// Five steps per DelayOpen, starting at once; the bar reaches about 1.0 after 5 ticks if
 		// DelayOpen elapses before Close cancels the repeat.
 		InvokeRepeating("Charger", (float)0, DelayOpen / (float)5);
@@ -156,14 +142,9 @@ public class Piston : MonoBehaviour
 			// on with Open from the rest point when the stun ends.
 			LeanTween.cancel(gameObject);
 			CancelInvoke();
-			int num = 0;
-			Vector3 localScale = default(Vector3);
-			Vector3 localScale2 = (localScale = PistonCharge.transform.localScale);
-			float y = (float)num;
-			Vector3 localScale3 = default(Vector3);
-			localScale3 = localScale;
-			localScale3.y = y;
-			Vector3 vector = (PistonCharge.transform.localScale = localScale3);
+			Vector3 localScale = PistonCharge.transform.localScale;
+			localScale.y = 0;
+			PistonCharge.transform.localScale = localScale;
 			RB.position = InitialePosition;
 			yield return new WaitForSeconds(AMPTime);
 			Fx_AMP.SetActive(false);

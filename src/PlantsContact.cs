@@ -43,38 +43,32 @@ public class PlantsContact : MonoBehaviour
 	public virtual void Dice(GameObject Plant, bool NewValue)
 	{
 		IsTrunk = NewValue;
-		var arr = Plant.GetComponents<BoxCollider2D>();
-		Rigidbody2D ii = null;
+		var Colliders = Plant.GetComponents<BoxCollider2D>();
+		Rigidbody2D PlantRB = null;
 		if(IsTrunk)
 		{
 			PalmRoot = Plant.transform.parent.transform.gameObject;
-			ii = PalmRoot.GetComponent<Rigidbody2D>();
-			int n = 0;
-			int n2 = arr.Length;
-			while(n < n2)
+			PlantRB = PalmRoot.GetComponent<Rigidbody2D>();
+			for(int n = 0; n < Colliders.Length; n++)
 			{
-				arr[n].enabled = false;
-				++n;
+				Colliders[n].enabled = false;
 			}
 			// Shakes 2 degrees over 0.2 s and back once, through MoveRotation so physics follows.
-			LeanTween.value(PalmRoot,ii.rotation,ii.rotation + 2,0.2f).setEase(LeanTweenType.easeShake).setLoopPingPong(1).setOnUpdate((float NewRotation) =>
+			LeanTween.value(PalmRoot,PlantRB.rotation,PlantRB.rotation + 2,0.2f).setEase(LeanTweenType.easeShake).setLoopPingPong(1).setOnUpdate((float NewRotation) =>
 				{
-					ii.MoveRotation(NewRotation);
+					PlantRB.MoveRotation(NewRotation);
 				});
 		}
 		else
 		{
-			ii = Plant.gameObject.GetComponent<Rigidbody2D>();
-			int n3 = 0;
-			int n4 = arr.Length;
-			while(n3 < n4)
+			PlantRB = Plant.gameObject.GetComponent<Rigidbody2D>();
+			for(int n = 0; n < Colliders.Length; n++)
 			{
-				arr[n3].enabled = false;
-				++n3;
+				Colliders[n].enabled = false;
 			}
-			LeanTween.value(Plant,ii.rotation,ii.rotation + 2,0.2f).setEase(LeanTweenType.easeShake).setLoopPingPong(1).setOnUpdate((float NewRotation) =>
+			LeanTween.value(Plant,PlantRB.rotation,PlantRB.rotation + 2,0.2f).setEase(LeanTweenType.easeShake).setLoopPingPong(1).setOnUpdate((float NewRotation) =>
 				{
-					ii.MoveRotation(NewRotation);
+					PlantRB.MoveRotation(NewRotation);
 				});
 		}
 		// Roll 0 to 99: 0–5 gives +10 EU (6%), 6–20 +5 EU (15%), 21–50 +1 EU (30%), 51–55 +5

@@ -20,26 +20,17 @@ public class Pool : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		int euIndex = 0;
-		var length = EUFXs.Length;
-		while(euIndex < length)
+		for(int euIndex = 0; euIndex < EUFXs.Length; euIndex++)
 		{
 			EUFXs[euIndex] = (GameObject)UnityEngine.Object.Instantiate(OriginalEUFX, transform.position, OriginalEUFX.transform.rotation);
-			++euIndex;
 		}
-		int plantIndex = 0;
-		var length2 = PlantsTriggerFX.Length;
-		while(plantIndex < length2)
+		for(int plantIndex = 0; plantIndex < PlantsTriggerFX.Length; plantIndex++)
 		{
 			this.PlantsTriggerFX[plantIndex] = (GameObject)UnityEngine.Object.Instantiate(OriginalPlantsTriggerFX, transform.position, OriginalPlantsTriggerFX.transform.rotation);
-			++plantIndex;
 		}
-		int bonusIndex = 0;
-		var length3 = BonusDisplayFX.Length;
-		while(bonusIndex < length3)
+		for(int bonusIndex = 0; bonusIndex < BonusDisplayFX.Length; bonusIndex++)
 		{
 			BonusDisplayFX[bonusIndex] = (GameObject)UnityEngine.Object.Instantiate(OriginalBonusDisplayFX, transform.position, OriginalBonusDisplayFX.transform.rotation);
-			++bonusIndex;
 		}
 		i = 0;
 	}
@@ -51,8 +42,7 @@ public class Pool : MonoBehaviour
 	public virtual void CallEUFX(Vector3 NewPosition)
 	{
 		i++;
-		var length = EUFXs.Length;
-		if(i >= length)
+		if(i >= EUFXs.Length)
 		{
 			i = 0;
 		}
@@ -64,8 +54,7 @@ public class Pool : MonoBehaviour
 	public virtual void CallOriginalPlantsTriggerFX(Vector3 NewPosition)
 	{
 		++f;
-		var length = PlantsTriggerFX.Length;
-		if(f >= length)
+		if(f >= PlantsTriggerFX.Length)
 		{
 			f = 0;
 		}
@@ -80,8 +69,7 @@ public class Pool : MonoBehaviour
 	public virtual GameObject CallBonusDisplayFX(Vector3 NewPosition)
 	{
 		++n;
-		var length = BonusDisplayFX.Length;
-		if(n >= length)
+		if(n >= BonusDisplayFX.Length)
 		{
 			n = 0;
 		}

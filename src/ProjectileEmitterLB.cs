@@ -51,17 +51,13 @@ public class ProjectileEmitterLB : MonoBehaviour
         Step = MaxSteps / 2;
         transform.Rotate(new Vector3(0f, 0f, 180f));
 
-        int num = 0;
-        int length;
-        GameObject[] projectileLBPool;
-        for (length = (projectileLBPool = ProjectileLBPool).Length; num < length; num++)
+        for (int Proj = 0; Proj < ProjectileLBPool.Length; Proj++)
         {
-            GameObject gameObject = projectileLBPool[num];
             // Each pool slot is replaced with a fresh instance, so the array length set in the
             // inspector is the pool size.
-            gameObject = (ProjectileLBPool[num] = UnityEngine.Object.Instantiate(ProjectileLB, transform.position, transform.rotation));
-            gameObject.GetComponent<ProjectileLB>().LifeTime = LifeTime;
-            gameObject.GetComponent<ProjectileLB>().Speed = Speed;
+            ProjectileLBPool[Proj] = UnityEngine.Object.Instantiate(ProjectileLB, transform.position, transform.rotation);
+            ProjectileLBPool[Proj].GetComponent<ProjectileLB>().LifeTime = LifeTime;
+            ProjectileLBPool[Proj].GetComponent<ProjectileLB>().Speed = Speed;
         }
 
         // The enabler pool is indexed with the same counter as the projectile pool, so it must be

@@ -45,14 +45,11 @@ public class ProjectileLaserEmitter : MonoBehaviour
         BareSpriteRenderer = Bare.GetComponent<SpriteRenderer>();
         MyAudioSource = GetComponent<AudioSource>();
 
-        GameObject[] array;
-        int num = 0;
-        for (int length = (array = Pool).Length; num < length; num++)
+        for (int Proj = 0; Proj < Pool.Length; Proj++)
         {
-            GameObject gameObject = array[num];
-            gameObject = (Pool[num] = UnityEngine.Object.Instantiate(Laser, transform.position, transform.rotation));
-            gameObject.GetComponent<ProjectileLaser>().LifeTime = LifeTime;
-            gameObject.GetComponent<ProjectileLaser>().Speed = Speed;
+            Pool[Proj] = UnityEngine.Object.Instantiate(Laser, transform.position, transform.rotation);
+            Pool[Proj].GetComponent<ProjectileLaser>().LifeTime = LifeTime;
+            Pool[Proj].GetComponent<ProjectileLaser>().Speed = Speed;
         }
     }
 

@@ -35,15 +35,12 @@ public class ProjectileNineEmiter : MonoBehaviour
         MyAudioSource = GetComponents<AudioSource>();
         MyLineRenderer = GetComponent<LineRenderer>();
 
-        GameObject[] array;
-        int num = 0;
-        for (int length = (array = Pool).Length; num < length; num++)
+        for (int Proj = 0; Proj < Pool.Length; Proj++)
         {
-            GameObject gameObject = array[num];
-            gameObject = (Pool[num] = UnityEngine.Object.Instantiate(Projectile, transform.position, transform.rotation));
-            gameObject.GetComponent<ProjectileNine>().LifeTime = LifeTime;
-            gameObject.GetComponent<ProjectileNine>().Speed = Speed;
-            gameObject.GetComponent<ProjectileNine>().Target = Target;
+            Pool[Proj] = UnityEngine.Object.Instantiate(Projectile, transform.position, transform.rotation);
+            Pool[Proj].GetComponent<ProjectileNine>().LifeTime = LifeTime;
+            Pool[Proj].GetComponent<ProjectileNine>().Speed = Speed;
+            Pool[Proj].GetComponent<ProjectileNine>().Target = Target;
         }
     }
 

@@ -44,15 +44,11 @@ public class RingProjectileEmitter : MonoBehaviour
         transform.Rotate(new Vector3(0f, 0f, 0f));
         RotIni = transform.rotation;
 
-        int num = 0;
-        int length;
-        GameObject[] projectileLBPool;
-        for (length = (projectileLBPool = ProjectileLBPool).Length; num < length; num++)
+        for (int Proj = 0; Proj < ProjectileLBPool.Length; Proj++)
         {
-            GameObject gameObject = projectileLBPool[num];
-            gameObject = (ProjectileLBPool[num] = UnityEngine.Object.Instantiate(ProjectileLB, transform.position, transform.rotation));
-            gameObject.GetComponent<WaveProjectile>().LifeTime = LifeTime;
-            gameObject.GetComponent<WaveProjectile>().Speed = Speed;
+            ProjectileLBPool[Proj] = UnityEngine.Object.Instantiate(ProjectileLB, transform.position, transform.rotation);
+            ProjectileLBPool[Proj].GetComponent<WaveProjectile>().LifeTime = LifeTime;
+            ProjectileLBPool[Proj].GetComponent<WaveProjectile>().Speed = Speed;
         }
     }
 

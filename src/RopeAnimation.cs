@@ -30,9 +30,8 @@ public class RopeAnimation : MonoBehaviour
 
     public virtual void UpdateMotorSpeed(int NewValue)
     {
-        int newValue = NewValue;
         JointMotor2D motor = MyHingeJoint2D.motor;
-        motor.motorSpeed = newValue;
+        motor.motorSpeed = NewValue;
         MyHingeJoint2D.motor = motor;
     }
 }

@@ -53,7 +53,7 @@ public class Static : MonoBehaviour {
 			ElapsedTime--;
 			// The division is done in float because InitElapsedTime is a float. For example 30
 			// left of 60 gives a fill of 0.5.
-			O2Level.fillAmount = ((ElapsedTime)/(InitElapsedTime));
+			O2Level.fillAmount = ElapsedTime / InitElapsedTime;
 			// Reaching zero stops the repeat, so O2RunsOut runs only once.
 			if (ElapsedTime <= 0) {
 				CancelInvoke("ElapsedTimeCal");
@@ -62,7 +62,7 @@ public class Static : MonoBehaviour {
 			else {
 				// Critical mode starts once oxygen is at or below 35 percent and is entered only
 				// once. For example, with 60 to start, it begins at 21.
-				if (((((ElapsedTime)/(InitElapsedTime))*(100))>(35)) || IsCritical) {
+				if (ElapsedTime / InitElapsedTime * 100 > 35 || IsCritical) {
 					return;
 				}
 				IsCritical = true;
@@ -96,7 +96,7 @@ public class Static : MonoBehaviour {
 			JoystickMenuInst = (GameObject) UnityEngine.Object.Instantiate(JoystickMenu, JoystickMenu.transform.position, JoystickMenu.transform.rotation);
 		}
 		Color temp_color = Critical.color;
-		float temp_alpha = (temp_color.a = 0);
+		temp_color.a = 0;
 		Critical.color = temp_color;
 		// The serialized ElapsedTime is the starting oxygen and is kept as the reference for the
 		// fill ratio.

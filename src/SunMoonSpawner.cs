@@ -16,8 +16,7 @@ public class SunMoonSpawner : MonoBehaviour {
 	/// </summary>
 	public virtual void Start()
 	{
-		var temp_Scale = UnityEngine.Random.Range(0.5f, 1.3f);
-		transform.localScale = transform.localScale*temp_Scale;
+		transform.localScale = transform.localScale*UnityEngine.Random.Range(0.5f, 1.3f);
 		 if (MyPrb== Prb.HardlyEver) {
 			n = 6;
 		}

@@ -35,8 +35,7 @@ public class ThunderSystem : MonoBehaviour {
     }
 
     public void Lightening (){
-        bool b = true;
-        if (Thundering == b)
+        if (Thundering)
         {
             if (ControlSystem.IsGameOn)
                 Camera.main.SendMessage("ShakeTwist", 1);

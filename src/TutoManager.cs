@@ -7,10 +7,8 @@ public class TutoManager : MonoBehaviour {
 
 	// Use this for initialization
 	public new void Start () {
-		bool boo;
-		boo = true;
 		// Exactly one of the two hints is shown, matching the current control mode.
-		if (Static.IsTilt == boo) {
+		if (Static.IsTilt) {
 			TiltText.SetActive(true);
 			JoystickText.SetActive(false);
 		}

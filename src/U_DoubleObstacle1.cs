@@ -61,8 +61,7 @@ public class U_DoubleObstacle1 : MonoBehaviour
 	{
 		RB.position = InitialePosition;
 		i = 0;
-		int length = Fx_AMP.Length;
-		for (int j = 0; j < length; j++)
+		for (int j = 0; j < Fx_AMP.Length; j++)
 		{
 			Fx_AMP[j].SetActive(false);
 		}
@@ -113,12 +112,9 @@ public class U_DoubleObstacle1 : MonoBehaviour
 	{
 		if (coll.gameObject.tag == "AMP")
 		{
-			int j = 0;
-			int length = Fx_AMP.Length;
-			while (j < length)
+			for (int j = 0; j < Fx_AMP.Length; j++)
 			{
 				Fx_AMP[j].SetActive(true);
-				j++;
 			}
 			RB.position = InitialePosition;
 			// Pausing rather than cancelling lets the same tween continue after the stun, from
@@ -126,12 +122,9 @@ public class U_DoubleObstacle1 : MonoBehaviour
 			LeanTween.pause(Arm);
 			MyAudioSource.Stop();
 			yield return new WaitForSeconds(AMPTime);
-			int i = 0;
-			int length2 = Fx_AMP.Length;
-			while (i < length2)
+			for (int i = 0; i < Fx_AMP.Length; i++)
 			{
 				Fx_AMP[i].SetActive(false);
-				i++;
 			}
 			LeanTween.resume(Arm);
 		}

@@ -65,8 +65,7 @@ public class U_Obstacle : MonoBehaviour
 	{
 		i = 0;
 		RB.position = InitialePosition;
-		int length = Fx_AMP.Length;
-		for (int j = 0; j < length; j++)
+		for (int j = 0; j < Fx_AMP.Length; j++)
 		{
 			Fx_AMP[j].SetActive(false);
 		}
@@ -136,12 +135,9 @@ public class U_Obstacle : MonoBehaviour
 	{
 		if (coll.gameObject.tag == "AMP")
 		{
-			int j = 0;
-			int length = Fx_AMP.Length;
-			while (j < length)
+			for (int j = 0; j < Fx_AMP.Length; j++)
 			{
 				Fx_AMP[j].SetActive(true);
-				j++;
 			}
 			MyAudioSource.Stop();
 			LeanTween.cancel(Arm);
@@ -150,12 +146,9 @@ public class U_Obstacle : MonoBehaviour
 			InitialisePiston = true;
 			yield return new WaitForSeconds(AMPTime);
 			// This local i hides the field; the field is reset below through this.i.
-			int i = 0;
-			int length2 = Fx_AMP.Length;
-			while (i < length2)
+			for (int i = 0; i < Fx_AMP.Length; i++)
 			{
 				Fx_AMP[i].SetActive(false);
-				i++;
 			}
 			if (InitialisePiston)
 			{

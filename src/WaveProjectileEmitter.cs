@@ -28,21 +28,19 @@ public class WaveProjectileEmitter : MonoBehaviour {
 		Player = Static.Player;
 		MyAudioSource = GetComponent< AudioSource >();
 		BareSpriteRenderer = Bare.GetComponent< SpriteRenderer >();
-		var temp_Scale = 1.3f;
-		Vector3 temp_5_scale = Bare.transform.localScale;
-		temp_5_scale.x = temp_Scale;
-		Bare.transform.localScale = temp_5_scale;
+		Vector3 localScale = Bare.transform.localScale;
+		localScale.x = 1.3f;
+		Bare.transform.localScale = localScale;
 		// Turns the emitter so the fan is centred. For example, MaxSteps 5 and Rot 15 give
 		// 90+(90-37) = 143 degrees, using integer division.
-		transform.Rotate(new Vector3(0, 0, 90+(90-((MaxSteps*Rot)/(2)))));
+		transform.Rotate(new Vector3(0, 0, 90 + (90 - MaxSteps * Rot / 2)));
 		RotIni = transform.rotation;
-		GameObject[] tempArray_1 = ProjectileLBPool;
-		for (int Proj = 0, tempArray_1_l = tempArray_1.Length; Proj < tempArray_1_l; Proj++) {
+		for (int Proj = 0; Proj < ProjectileLBPool.Length; Proj++) {
 			// The pool array is filled here, so its Inspector length sets how many shots can be
 			// active at once.
-			tempArray_1[Proj] = (GameObject)(UnityEngine.Object.Instantiate(ProjectileLB, transform.position, transform.rotation));
-			tempArray_1[Proj].GetComponent< WaveProjectile >().LifeTime = LifeTime;
-			tempArray_1[Proj].GetComponent< WaveProjectile >().Speed = Speed;
+			ProjectileLBPool[Proj] = UnityEngine.Object.Instantiate(ProjectileLB, transform.position, transform.rotation);
+			ProjectileLBPool[Proj].GetComponent< WaveProjectile >().LifeTime = LifeTime;
+			ProjectileLBPool[Proj].GetComponent< WaveProjectile >().Speed = Speed;
 		}
 	}
 	
@@ -60,10 +58,9 @@ public class WaveProjectileEmitter : MonoBehaviour {
 	
 	public virtual void Rehearsal()
 	{
-		var temp_Scale = 1.3f;
-		Vector3 temp_9_scale = Bare.transform.localScale;
-		temp_9_scale.x = temp_Scale;
-		Bare.transform.localScale = temp_9_scale;
+		Vector3 localScale = Bare.transform.localScale;
+		localScale.x = 1.3f;
+		Bare.transform.localScale = localScale;
 		LeanTween.scaleX(Bare, 0, ShootEvery);
 		// The bar shrink, the colour change and the pitch rise all last ShootEvery. The colour
 		// tween's completion fires the shot, which creates the loop.

@@ -41,21 +41,14 @@ public class Waves : MonoBehaviour
 
 	public virtual void OnEnable()
 	{
-		int num = 0;
 		// Start invisible so nothing shows during the initial Delay.
-		Color color = (Color)MyWaveSprite.color;
-		float a = (float)num;
-		Color color2 = default(Color);
-		color2 = color;
-		color2.a = a;
-		Color color3 = (MyWaveSprite.color = color2);
+		Color color = MyWaveSprite.color;
+		color.a = 0;
+		MyWaveSprite.color = color;
 		Invoke("ShootWave", Delay);
-		int i = 0;
-		int length = Fx_AMP.Length;
-		while (i < length)
+		for (int i = 0; i < Fx_AMP.Length; i++)
 		{
 			Fx_AMP[i].SetActive(false);
-			i++;
 		}
 	}
 
@@ -78,13 +71,9 @@ public class Waves : MonoBehaviour
 		// Growth takes the whole OneWaveTime, while fade-in uses 90% of it and fade-out the
 		// remaining 10%.
 		LeanTween.scale(Wave, new Vector3(WaveMaxSize, WaveMaxSize, (float)1), OneWaveTime);
-		int num = 0;
-		Color color = (Color)MyWaveSprite.color;
-		float a = (float)num;
-		Color color2 = default(Color);
-		color2 = color;
-		color2.a = a;
-		Color color3 = (MyWaveSprite.color = color2);
+		Color color = MyWaveSprite.color;
+		color.a = 0;
+		MyWaveSprite.color = color;
 		LeanTween.alpha(Wave, (float)1, OneWaveTime * 0.9f).setOnComplete((Action)WaveFade);
 	}
 
@@ -118,29 +107,19 @@ public class Waves : MonoBehaviour
 			CancelInvoke("ShootWave");
 			WaveCollision.enabled = false;
 			LeanTween.cancel(Wave);
-			int num = 0;
-			Color color = (Color)MyWaveSprite.color;
-			float a = (float)num;
-			Color color2 = default(Color);
-			color2 = color;
-			color2.a = a;
-			Color color3 = (MyWaveSprite.color = color2);
+			Color color = MyWaveSprite.color;
+			color.a = 0;
+			MyWaveSprite.color = color;
 			MyAudioSource.Stop();
 			Wave.GetComponent<LineRenderer>().enabled = false;
-			int j = 0;
-			int length = Fx_AMP.Length;
-			while (j < length)
+			for (int j = 0; j < Fx_AMP.Length; j++)
 			{
 				Fx_AMP[j].SetActive(true);
-				j++;
 			}
 			yield return new WaitForSeconds(AMPTime);
-			int i = 0;
-			int length2 = Fx_AMP.Length;
-			while (i < length2)
+			for (int i = 0; i < Fx_AMP.Length; i++)
 			{
 				Fx_AMP[i].SetActive(false);
-				i++;
 			}
 			ShootWave();
 		}
