@@ -27,7 +27,7 @@ public class AMPSystem : MonoBehaviour
 	public virtual void OnEnable ()
 	{
 		IsAMP = false;
-		Wave.transform.localScale = new Vector3 ((float)0, (float)0, (float)0);
+		Wave.transform.localScale = new Vector3 (0, 0, 0);
 		Color waveColor = Wave.GetComponent<SpriteRenderer>().color;
 		waveColor.a = 1;
 		Wave.GetComponent<SpriteRenderer>().color = waveColor;
@@ -43,9 +43,9 @@ public class AMPSystem : MonoBehaviour
 			Wave.SetActive(true);
 			// The wave grows to 6x and fades to alpha 0 over 0.5 s, then Initialise resets it for
 			// the next pulse.
-			LeanTween.scale (Wave, new Vector3 ((float)6, (float)6, (float)6), 0.5f).setOnComplete(new System.Action(this.Initialise));
+			LeanTween.scale (Wave, new Vector3 (6, 6, 6), 0.5f).setOnComplete(this.Initialise);
 
-			LeanTween.alpha (Wave, (float)0, 0.5f);
+			LeanTween.alpha (Wave, 0, 0.5f);
 			IsAMP = true;
 		   
 			TimerAudioSource.clip = NormalTimer;
@@ -79,7 +79,7 @@ public class AMPSystem : MonoBehaviour
 	public virtual void Initialise ()
 	{
 		Wave.SetActive(false);
-		Wave.transform.localScale = new Vector3 ((float)0, (float)0, (float)0);
+		Wave.transform.localScale = new Vector3 (0, 0, 0);
 		Color waveColor = Wave.GetComponent<SpriteRenderer>().color;
 		waveColor.a = 1;
 		Wave.GetComponent<SpriteRenderer>().color = waveColor;

@@ -63,7 +63,7 @@ public class AlienShip : MonoBehaviour
 	{
 		// The contact effect is created only once, so running StartAttack again reuses it.
 		if (CloneLaserContactFX == null) {
-			CloneLaserContactFX = (UnityEngine.Object.Instantiate(LaserContactFX, RayCastEnd.position, LaserContactFX.transform.rotation) as GameObject);
+			CloneLaserContactFX = UnityEngine.Object.Instantiate(LaserContactFX, RayCastEnd.position, LaserContactFX.transform.rotation);
 		}
 		CloneLaserContactFX.SetActive(false);
 		
@@ -77,13 +77,13 @@ public class AlienShip : MonoBehaviour
 		LaserBall_Fx.Play();
 		
 		// Fly in to world x = 0 over 3 s, then start following.
-		LeanTween.value(this.gameObject, RB.position.x, (float)0, (float)3).setEase((LeanTweenType)EaseType).setOnComplete(this.StartFollow).setOnUpdate((float NewValue) => {
+		LeanTween.value(this.gameObject, RB.position.x, 0, 3).setEase(EaseType).setOnComplete(this.StartFollow).setOnUpdate((float NewValue) => {
 			Vector2 tempPos= RB.position;
 			tempPos.x = NewValue;
 			RB.position = tempPos;
 		});
 		// The hover margin changes every 20 to 40 s.
-		Invoke("ChangeMarge",(float)UnityEngine.Random.Range(20,40));
+		Invoke("ChangeMarge",UnityEngine.Random.Range(20,40));
 		
 	}
 	
@@ -91,10 +91,10 @@ public class AlienShip : MonoBehaviour
 	{
 		// Goes to a random 5 to 10 and ping-pongs back once, so Marge returns to its previous
 		// value before the next change is scheduled.
-		this.LeanTweenID3 = LeanTween.value(this.gameObject, Marge, (float)UnityEngine.Random.Range(5,10), (float)3).setEase((LeanTweenType)EaseType).setOnUpdate((float NewValue) => {
+		this.LeanTweenID3 = LeanTween.value(this.gameObject, Marge, UnityEngine.Random.Range(5,10), 3).setEase(EaseType).setOnUpdate((float NewValue) => {
 			Marge = NewValue;
 		}).setOnComplete(() => {
-			Invoke("ChangeMarge",(float)UnityEngine.Random.Range(20,40));
+			Invoke("ChangeMarge",UnityEngine.Random.Range(20,40));
 		}).setLoopPingPong(1).setEase(LeanTweenType.easeSpring).id;
 	}
 	
@@ -107,7 +107,7 @@ public class AlienShip : MonoBehaviour
 
 		// The target x is taken once when following starts, so the ship lags behind a moving
 		// player and catches up again after each shot.
-		this.LeanTweenID1 = LeanTween.value(this.gameObject, RB.position.x, Player.transform.position.x, FollowTime).setEase((LeanTweenType)EaseType).setOnUpdate((float NewValue) => {
+		this.LeanTweenID1 = LeanTween.value(this.gameObject, RB.position.x, Player.transform.position.x, FollowTime).setEase(EaseType).setOnUpdate((float NewValue) => {
 			Vector2 tempPos= RB.position;
 			tempPos.x = NewValue;
 			RB.position = tempPos;
@@ -118,9 +118,9 @@ public class AlienShip : MonoBehaviour
 		{
 			// Charge sound: the pitch rises to 3 over LaserRehersalTime, and reaching it fires the
 			// shot.
-			this.LeanTweenID2 = LeanTween.value(this.gameObject, MyAudioSource.pitch, (float)3, LaserRehersalTime).setOnUpdate((float NewValue) => {
+			this.LeanTweenID2 = LeanTween.value(this.gameObject, MyAudioSource.pitch, 3, LaserRehersalTime).setOnUpdate((float NewValue) => {
 				MyAudioSource.pitch = NewValue;
-			}).setOnComplete(new System.Action(this.Shot)).id;
+			}).setOnComplete(this.Shot).id;
 			
 			MyAudioSource.clip = LaserCharge;
 			MyAudioSource.loop = true;
@@ -200,7 +200,7 @@ public class AlienShip : MonoBehaviour
 
 
 		// Leaves 15 units to the left over 5 s; the sound stops once the ship is off stage.
-		LeanTween.value(this.gameObject, RB.position.x, (float)this.transform.position.x-(float)15, (float)5).setEase((LeanTweenType)EaseType).setOnUpdate((float NewValue) => {
+		LeanTween.value(this.gameObject, RB.position.x, this.transform.position.x-15, 5).setEase(EaseType).setOnUpdate((float NewValue) => {
 			Vector2 tempPos= RB.position;
 			tempPos.x = NewValue;
 			RB.position = tempPos;
@@ -231,7 +231,7 @@ public class AlienShip : MonoBehaviour
 			// Stop restarts following, but the charge tween is skipped while AMP is true; the
 			// follow-and-charge cycle starts again when the stun ends, unless the ship has left.
 			Stop();
-			yield return new WaitForSeconds((float)AMPTime);
+			yield return new WaitForSeconds(AMPTime);
 			LaserBall_Fx.Play();
 			AMP = false;
 			AMPFX.SetActive(false);
@@ -273,7 +273,7 @@ public class AlienShip : MonoBehaviour
 						MyLineRenderer.enabled= false;
 
 						
-						GameObject CloneFX = Instantiate(Fx_Hit, hit2.point, Fx_Hit.transform.rotation) as GameObject;
+						GameObject CloneFX = Instantiate(Fx_Hit, hit2.point, Fx_Hit.transform.rotation);
 						Destroy(CloneFX, 2);
 					}
 				}

@@ -9,7 +9,7 @@ public class BackgroundScroll : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        var temp = (Vector3)transform.position;
+        var temp = transform.position;
         // Drifts right 0.05 units per second times Multiplier; deltaTime equals the fixed step
         // here.
         temp.x = transform.position.x + 0.05f * Time.deltaTime * Multiplier;

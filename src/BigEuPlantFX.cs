@@ -22,7 +22,7 @@ public class BigEuPlantFX : MonoBehaviour
 
 	public virtual void FX()
 	{
-		LeanTween.move(MyFXClone, Elements[i].transform.position, 0.3f).setOnComplete((System.Action)DestroyElement);
+		LeanTween.move(MyFXClone, Elements[i].transform.position, 0.3f).setOnComplete(DestroyElement);
 	}
 	
 	/// <summary>

@@ -37,7 +37,7 @@ public class CollisionPickables : MonoBehaviour
 		if  ( coll.gameObject.tag == "BigEU"  )
 		{
 			GameObject myIdolBonus = Object.Instantiate( GenericFX, coll.transform.position, GenericFX.transform.rotation );
-			CloneFX = Object.Instantiate( EUBigFX, coll.transform.position, EUBigFX.transform.rotation ) as GameObject;
+			CloneFX = Object.Instantiate( EUBigFX, coll.transform.position, EUBigFX.transform.rotation );
 			CloneFX.GetComponent<ParticleSystem>().Play();
 			CloneFX.GetComponent<AudioSource>().Play();
 			// The generic bonus clone gets "TriggerThis" on itself and all children. It is never
@@ -45,16 +45,16 @@ public class CollisionPickables : MonoBehaviour
 			myIdolBonus.BroadcastMessage ("TriggerThis");
 			// Every FX clone gets a five-second lifetime, which must cover its particle and audio
 			// length or they are cut off.
-			Object.Destroy( CloneFX, (float)5 );
+			Object.Destroy( CloneFX, 5 );
 			Object.Destroy( coll.gameObject );
 		}
 		if  ( coll.gameObject.tag == "MagnetPickup"  )
 		{
 			this.MagnetSystem.Magnet();
-			CloneFX = Object.Instantiate( MagnetFX, transform.position, MagnetFX.transform.rotation ) as GameObject;
+			CloneFX = Object.Instantiate( MagnetFX, transform.position, MagnetFX.transform.rotation );
 			CloneFX.GetComponent<ParticleSystem>().Play();
 			CloneFX.GetComponent<AudioSource>().Play();
-			Object.Destroy( CloneFX, (float)5 );
+			Object.Destroy( CloneFX, 5 );
 			Object.Destroy( coll.gameObject );
 		}
 		if  ( coll.gameObject.tag == "SpinPickup"  )
@@ -64,37 +64,37 @@ public class CollisionPickables : MonoBehaviour
 			JetpackXmlManager.JetpackDB.Spins = Mathf.Clamp( (JetpackXmlManager.JetpackDB.Spins + 1), 0, 10 );
 			// The spin FX takes MagnetFX's rotation, so MagnetFX must be assigned even in scenes
 			// without magnets.
-			CloneFX = Object.Instantiate( SpinFX, transform.position, MagnetFX.transform.rotation ) as GameObject;
+			CloneFX = Object.Instantiate( SpinFX, transform.position, MagnetFX.transform.rotation );
 			CloneFX.GetComponent<ParticleSystem>().Play();
 			CloneFX.GetComponent<AudioSource>().Play();
-			Object.Destroy( CloneFX, (float)5 );
+			Object.Destroy( CloneFX, 5 );
 			Object.Destroy( coll.gameObject );
 		}
 		if  ( coll.gameObject.tag == "ShieldPickup"  )
 		{
 			ShieldSystem.Shield();
-			CloneFX = Object.Instantiate( ShieldFX, transform.position, ShieldFX.transform.rotation ) as GameObject;
+			CloneFX = Object.Instantiate( ShieldFX, transform.position, ShieldFX.transform.rotation );
 			CloneFX.GetComponent<ParticleSystem>().Play();
 			CloneFX.GetComponent<AudioSource>().Play();
-			Object.Destroy( CloneFX, (float)5 );
+			Object.Destroy( CloneFX, 5 );
 			Object.Destroy( coll.gameObject );
 		}
 		if  ( coll.gameObject.tag == "MegaNukePickup"  )
 		{
 			MegaNukeSystem.Nuke();
-			CloneFX = Object.Instantiate( MegaNukeFX, transform.position, MegaNukeFX.transform.rotation ) as GameObject;
+			CloneFX = Object.Instantiate( MegaNukeFX, transform.position, MegaNukeFX.transform.rotation );
 			CloneFX.GetComponent<ParticleSystem>().Play();
 			CloneFX.GetComponent<AudioSource>().Play();
-			Object.Destroy( CloneFX, (float)5 );
+			Object.Destroy( CloneFX, 5 );
 			Object.Destroy( coll.gameObject );
 		}
 		if  ( coll.gameObject.tag == "AMPPickup"  )
 		{
 			AMPSystem.AMPRelease();
-			CloneFX = Object.Instantiate( AMPFX, transform.position, AMPFX.transform.rotation ) as GameObject;
+			CloneFX = Object.Instantiate( AMPFX, transform.position, AMPFX.transform.rotation );
 			CloneFX.GetComponent<ParticleSystem>().Play();
 			CloneFX.GetComponent<AudioSource>().Play();
-			Object.Destroy( CloneFX, (float)5 );
+			Object.Destroy( CloneFX, 5 );
 			Object.Destroy( coll.gameObject );
 		}
 	}

@@ -14,32 +14,32 @@ public class CollisionScript : MonoBehaviour
 	{
 		// Only hits while this object is tagged "Player" count. If the tag changes, obstacles are
 		// passed through without damage or FX.
-		if  ( base.gameObject.tag == "Player"  )
+		if  ( gameObject.tag == "Player"  )
 		{
 			// The repeated Player check can never fail inside the outer check.
-			if  ( coll.gameObject.tag == "Rock" && base.gameObject.tag == "Player"  )
+			if  ( coll.gameObject.tag == "Rock" && gameObject.tag == "Player"  )
 			{
 				ControlSystem.Hitted();
-				CloneFx = Object.Instantiate( RockFX, transform.position, RockFX.transform.rotation ) as GameObject;
-				Object.Destroy( CloneFx, (float)5 );
+				CloneFx = Object.Instantiate( RockFX, transform.position, RockFX.transform.rotation );
+				Object.Destroy( CloneFx, 5 );
 			}
-			if  ( coll.gameObject.tag == "Tree" && base.gameObject.tag == "Player"  )
+			if  ( coll.gameObject.tag == "Tree" && gameObject.tag == "Player"  )
 			{
 				ControlSystem.Hitted();
-				CloneFx = Object.Instantiate( TreeFX, transform.position, TreeFX.transform.rotation ) as GameObject;
-				Object.Destroy( CloneFx, (float)5 );
+				CloneFx = Object.Instantiate( TreeFX, transform.position, TreeFX.transform.rotation );
+				Object.Destroy( CloneFx, 5 );
 			}
-			if  ( coll.gameObject.tag == "Metal" && base.gameObject.tag == "Player"  )
+			if  ( coll.gameObject.tag == "Metal" && gameObject.tag == "Player"  )
 			{
 				ControlSystem.Hitted();
-				CloneFx = Object.Instantiate( MetalFX, transform.position, MetalFX.transform.rotation ) as GameObject;
-				Object.Destroy( CloneFx, (float)5 );
+				CloneFx = Object.Instantiate( MetalFX, transform.position, MetalFX.transform.rotation );
+				Object.Destroy( CloneFx, 5 );
 			}
-			if  ( coll.gameObject.tag == "Electric" && base.gameObject.tag == "Player"  )
+			if  ( coll.gameObject.tag == "Electric" && gameObject.tag == "Player"  )
 			{
 				ControlSystem.Hitted();
-				CloneFx = Object.Instantiate( ElectricFX, transform.position, ElectricFX.transform.rotation ) as GameObject;
-				Object.Destroy( CloneFx, (float)5 );
+				CloneFx = Object.Instantiate( ElectricFX, transform.position, ElectricFX.transform.rotation );
+				Object.Destroy( CloneFx, 5 );
 			}
 		}
 	}

@@ -34,7 +34,7 @@ public class CommentFX : MonoBehaviour
         // After 1 s, alpha fades in over 0.5 s, then back out; completion hides the object.
         LeanTween.value(CommentText.gameObject, 0f, 1f, 0.5f).setDelay(1)
             .setLoopPingPong(1)
-            .setOnUpdate((Action<float>)delegate(float NewValue)
+            .setOnUpdate(delegate(float NewValue)
                 {
                     var temp = CommentText.color;
                     temp.a = NewValue;

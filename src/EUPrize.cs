@@ -33,7 +33,7 @@ public class EUPrize : MonoBehaviour
 		if (!Collected)
 		{
 			// The float amount is added and then truncated to int, so 2.9 adds 2 to a zero total.
-			JetpackXmlManager.JetpackDB.Energy.EnergyUnits = (int)((float)JetpackXmlManager.JetpackDB.Energy.EnergyUnits + AddedValue);
+			JetpackXmlManager.JetpackDB.Energy.EnergyUnits = (int)(JetpackXmlManager.JetpackDB.Energy.EnergyUnits + AddedValue);
 			// Unlike the purchase, this change is not saved here.
 			gameObject.GetComponent<Button>().interactable = false;
 			GetComponent<AudioSource>().Play();

@@ -62,7 +62,7 @@ public class EUPurchase : MonoBehaviour
 		PriceText.text = Price.ToString();
 		PriceText.gameObject.SetActive(true);
 		Confirm.gameObject.SetActive(false);
-		base.transform.parent.gameObject.GetComponent<Button>().interactable = true;
+		transform.parent.gameObject.GetComponent<Button>().interactable = true;
 	}
 
 	public virtual IEnumerator Check()
@@ -70,13 +70,13 @@ public class EUPurchase : MonoBehaviour
 		// Price equal to the balance is allowed, so the balance can reach exactly zero.
 		if (JetpackXmlManager.JetpackDB.Energy.Plotonium >= Price)
 		{
-			JetpackXmlManager.JetpackDB.Energy.EnergyUnits = (int)((float)JetpackXmlManager.JetpackDB.Energy.EnergyUnits + AddedValue);
+			JetpackXmlManager.JetpackDB.Energy.EnergyUnits = (int)(JetpackXmlManager.JetpackDB.Energy.EnergyUnits + AddedValue);
 			JetpackXmlManager.JetpackDB.Energy.Plotonium = JetpackXmlManager.JetpackDB.Energy.Plotonium - Price;
 			// The data is saved before the on-screen totals are refreshed.
 			JetpackXmlManager.Save();
 			PlotoniumGlobalText.text = JetpackXmlManager.JetpackDB.Energy.Plotonium.ToString();
 			EUGlobalText.text = JetpackXmlManager.JetpackDB.Energy.EnergyUnits.ToString();
-			base.transform.parent.gameObject.GetComponent<Button>().interactable = false;
+			transform.parent.gameObject.GetComponent<Button>().interactable = false;
 			GetComponent<AudioSource>().Play();
 			Confirm.text = SmartLocalization.LanguageManager.Instance.GetTextValue("Done").ToString();
 			// Shows "Done" for two seconds; without Again the button stays disabled until the

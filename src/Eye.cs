@@ -115,7 +115,7 @@ public class Eye : MonoBehaviour
 	public virtual void Sendprojectile() 
 	{
 	
-		this.ProjectileClone = (GameObject)Instantiate(Projectile, this.LensPos.transform.position, this.LensPos.transform.rotation);
+		this.ProjectileClone = Instantiate(Projectile, this.LensPos.transform.position, this.LensPos.transform.rotation);
 		this.ProjectileClone.GetComponent<ProjectileCollision>().LifeTime = this.ProjectileLifeTime;
 		// Mass is a tenth of the set value, e.g. 5 gives 0.5.
 		this.ProjectileClone.GetComponent<Rigidbody2D>().mass = this.ProjectileMass / 10;

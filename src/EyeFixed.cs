@@ -95,7 +95,7 @@ public class EyeFixed : MonoBehaviour
     public virtual void Sendprojectile()
     {
         GameObject ProjectileClone;
-        ProjectileClone = (GameObject)Instantiate(this.Projectile, this.LensPos.transform.position, this.LensPos.transform.rotation);
+        ProjectileClone = Instantiate(this.Projectile, this.LensPos.transform.position, this.LensPos.transform.rotation);
         ProjectileClone.GetComponent<ProjectileCollision>().LifeTime = this.LifeTime;
         // Speed and life time are copied to each new projectile before it is activated.
         ProjectileClone.GetComponent<ProjectileCollision>().Speed = this.Speed;

@@ -46,12 +46,12 @@ public class EyeLiser : MonoBehaviour
 		
 		// One contact effect per enabled turret, positioned each physics step at the laser's
 		// impact point.
-		CloneLaserContactFX = (UnityEngine.Object.Instantiate(LaserContactFX, transform.position, LaserContactFX.transform.rotation) as GameObject);
+		CloneLaserContactFX = UnityEngine.Object.Instantiate(LaserContactFX, transform.position, LaserContactFX.transform.rotation);
 		CloneLaserContactFX.SetActive(false);
 		
 		// X scale 0 means an empty charge bar; RehearsalShoot refills it to 1 and tweens it back
 		// to 0.
-		Bare.transform.localScale = new Vector3 ((float)0, (float)1, (float)1);
+		Bare.transform.localScale = new Vector3 (0, 1, 1);
 		Trigerred = false;
 		Fx_AMP.SetActive(false);
 		BareParent.SetActive(false);
@@ -104,7 +104,7 @@ public class EyeLiser : MonoBehaviour
 
 
 					
-					GameObject CloneFX = Instantiate(Fx_Hit, hit2.point, Fx_Hit.transform.rotation) as GameObject;
+					GameObject CloneFX = Instantiate(Fx_Hit, hit2.point, Fx_Hit.transform.rotation);
 					Destroy(CloneFX, 2);
 					
 				}
@@ -140,7 +140,7 @@ public class EyeLiser : MonoBehaviour
 	{
 		if (coll.gameObject.tag == "Player" || coll.gameObject.tag == "Sweeping" || coll.gameObject.tag == "Clignoting") {
 			Trigerred = true;
-			Bare.transform.localScale = new Vector3 ((float)0, (float)1, (float)1);
+			Bare.transform.localScale = new Vector3 (0, 1, 1);
 			BareParent.SetActive(true);
 			MyLineRenderer.enabled= true;
 			RehearsalShoot ();
@@ -157,7 +157,7 @@ public class EyeLiser : MonoBehaviour
 			CloneLaserContactFX.SetActive(false);
 			BareParent.SetActive (false);
 			MyLineRenderer.enabled= false;
-			yield return new WaitForSeconds((float)AMPTime);
+			yield return new WaitForSeconds(AMPTime);
 			Fx_AMP.SetActive(false);
 			// Charging resumes only if the player is still inside; otherwise it stays off until
 			// the next enter.
@@ -197,8 +197,8 @@ public class EyeLiser : MonoBehaviour
 		CloneLaserContactFX.SetActive(false);
 		
 		MyLineRenderer.material = MyMat1;
-		Bare.transform.localScale = new Vector3 ((float)1, (float)1, (float)1);
-		LeanTween.scale (Bare, new Vector3 ((float)0, (float)1, (float)1), RehearsalTime);
+		Bare.transform.localScale = new Vector3 (1, 1, 1);
+		LeanTween.scale (Bare, new Vector3 (0, 1, 1), RehearsalTime);
 		LeanTween.value (Bare, GoColor, DangerColor, RehearsalTime).setOnUpdate((Color NewColor) => {
 			UpdateColor(NewColor);
 		}).setOnComplete(() => {

@@ -15,7 +15,7 @@ public class Fix3dTextJS : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        ((TextMesh) gameObject.GetComponent(typeof(TextMesh))).text = ArabicFixer.Fix(text, tashkeel, hinduNumbers);
+        gameObject.GetComponent<TextMesh>().text = ArabicFixer.Fix(text, tashkeel, hinduNumbers);
     }
 
     public virtual void Update()

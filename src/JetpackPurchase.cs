@@ -77,7 +77,7 @@ public class JetpackPurchase : MonoBehaviour {
 		{
 			Destroy(item.gameObject);
 		}
-		GameObject Lol = Instantiate(Jetpacks[i].Mesh, JetpackHolder.transform.position, JetpackHolder.transform.rotation, JetpackHolder.transform) as GameObject;
+		GameObject Lol = Instantiate(Jetpacks[i].Mesh, JetpackHolder.transform.position, JetpackHolder.transform.rotation, JetpackHolder.transform);
 		Lol.transform.localScale = new Vector3(1, 1, 1);
 	}
 

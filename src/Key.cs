@@ -36,7 +36,7 @@ public class Key : MonoBehaviour
             {
                 // Lock first so repeated trigger events during the wait cannot grant energy twice.
                 Locked = true;
-                var CloneFX = (GameObject) Object.Instantiate(TouchFX, transform.position, TouchFX.transform.rotation);
+                var CloneFX = Object.Instantiate(TouchFX, transform.position, TouchFX.transform.rotation);
                 CloneFX.GetComponent<ParticleSystem>().Play();
                 // Later respawns start at this checkpoint.
                 this.ControlSystem.RespawnPoint = gameObject.transform;

@@ -46,7 +46,7 @@ public class LaserDrones : MonoBehaviour {
 	/// are disabled; its child must be named "Bare".
 	/// </summary>
 	public void Awake (){
-		BareCloneBack = Instantiate(BareBack,transform.position,BareBack.transform.rotation) as GameObject;
+		BareCloneBack = Instantiate(BareBack,transform.position,BareBack.transform.rotation);
         BareClone = BareCloneBack.transform.Find("Bare").gameObject;
         BareSpriteRenderer = BareClone.GetComponent<SpriteRenderer>();
 	}
@@ -149,7 +149,7 @@ public class LaserDrones : MonoBehaviour {
 			if(Ray.collider!=null && Ray.collider.gameObject.tag=="Player"){
 				IsLaser=false;
 				this.ControlSystem.Hitted();
-				GameObject FX = Instantiate(Fx_Hit,Ray.point,Fx_Hit.transform.rotation) as GameObject;
+				GameObject FX = Instantiate(Fx_Hit,Ray.point,Fx_Hit.transform.rotation);
 				Destroy(FX,2);
 			}
 		}

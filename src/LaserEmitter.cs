@@ -81,7 +81,7 @@ public class LaserEmitter : MonoBehaviour {
 					// Hiding the line means the beam stays invisible and harmless for the rest of this
 					// firing (OnEnable shows it again), although the raycast continues to run.
 					MyLineRenderer.enabled = false;
-					GameObject FX = Instantiate(Fx_Hit,Ray.point,Fx_Hit.transform.rotation) as GameObject;
+					GameObject FX = Instantiate(Fx_Hit,Ray.point,Fx_Hit.transform.rotation);
 					Destroy(FX,2);
 				}
 			}

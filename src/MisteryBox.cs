@@ -58,7 +58,7 @@ public class MisteryBox : MonoBehaviour
 			if(ControlSystem.IsBoost)
 			{
 				// Reward runs before Destroy so the pickup is spawned while this box still exists.
-				var Clone = (GameObject)UnityEngine.Object.Instantiate(Fx_BreakableHit, transform.position, Fx_BreakableHit.transform.rotation);
+				var Clone = UnityEngine.Object.Instantiate(Fx_BreakableHit, transform.position, Fx_BreakableHit.transform.rotation);
 				Reward();
 				UnityEngine.Object.Destroy(Clone,5);
 				UnityEngine.Object.Destroy(gameObject);
@@ -66,7 +66,7 @@ public class MisteryBox : MonoBehaviour
 			else if(SceneManager.GetActiveScene().name != "Tutorial")
 			{
 				ControlSystem.Hitted();
-				var Clone = (GameObject)UnityEngine.Object.Instantiate(Fx_Hit, coll.transform.position, Fx_Hit.transform.rotation);
+				var Clone = UnityEngine.Object.Instantiate(Fx_Hit, coll.transform.position, Fx_Hit.transform.rotation);
 				UnityEngine.Object.Destroy(Clone,5);
 			}
 			else
@@ -76,7 +76,7 @@ public class MisteryBox : MonoBehaviour
 		}
 		if(coll.gameObject.tag == "Nuke")
 		{
-			var Clone = (GameObject)UnityEngine.Object.Instantiate(Fx_BreakableHit, transform.position, Fx_BreakableHit.transform.rotation);
+			var Clone = UnityEngine.Object.Instantiate(Fx_BreakableHit, transform.position, Fx_BreakableHit.transform.rotation);
 			Reward();
 			UnityEngine.Object.Destroy(Clone,5);
 			UnityEngine.Object.Destroy(gameObject);
@@ -98,7 +98,7 @@ public class MisteryBox : MonoBehaviour
 		if(SelectedPickup != null)
 		{
 			// The rotation is always taken from AMPPickUp, whichever pickup was selected.
-			Pickup = (GameObject)UnityEngine.Object.Instantiate(SelectedPickup, transform.position, AMPPickUp.transform.rotation);
+			Pickup = UnityEngine.Object.Instantiate(SelectedPickup, transform.position, AMPPickUp.transform.rotation);
 			Pickup.transform.localScale = new Vector3(1,1,1);
 			Pickup.GetComponent<CircleCollider2D>().enabled = false;
 			LeanTween.moveY(Pickup,Pickup.transform.position.y + 3,0.5f).setOnComplete(Pickable);

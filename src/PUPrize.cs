@@ -35,7 +35,7 @@ public class PUPrize : MonoBehaviour
 		if (!Collected)
 		{
 			// The sum is truncated to int; for example, a balance of 10 plus 1.5 gives 11.
-			JetpackXmlManager.JetpackDB.Energy.Plotonium = (int)((float)JetpackXmlManager.JetpackDB.Energy.Plotonium + AddedValue);
+			JetpackXmlManager.JetpackDB.Energy.Plotonium = (int)(JetpackXmlManager.JetpackDB.Energy.Plotonium + AddedValue);
 			PlotoniumGlobalText.text = JetpackXmlManager.JetpackDB.Energy.Plotonium.ToString();
 			gameObject.GetComponent<Button>().interactable = false;
 			GetComponent<AudioSource>().Play();

@@ -91,7 +91,7 @@ public class Piston : MonoBehaviour
 		CancelInvoke("Charger");
 		// Tweens the offset 0..Distance from the open position to the rest point over ActionTime
 		// seconds.
-		LeanTween.value(gameObject, (float)0, Distance, ActionTime).setOnUpdate((Action<float>)delegate(float NewValue)
+		LeanTween.value(gameObject, 0, Distance, ActionTime).setOnUpdate(delegate(float NewValue)
 		{
 			RB.MovePosition(InitialePosition - (Vector2)(RB.transform.up * (Distance - NewValue)));
 		}).setEase(LeanTweenType.easeInOutCubic)
@@ -118,8 +118,8 @@ public class Piston : MonoBehaviour
 		PistonCharge.transform.localScale = localScale;
 		// Five steps per DelayOpen, starting at once; the bar reaches about 1.0 after 5 ticks if
 		// DelayOpen elapses before Close cancels the repeat.
-		InvokeRepeating("Charger", (float)0, DelayOpen / (float)5);
-		LeanTween.value(gameObject, (float)0, Distance, ActionTime).setOnUpdate((Action<float>)delegate(float NewValue)
+		InvokeRepeating("Charger", 0, DelayOpen / 5);
+		LeanTween.value(gameObject, 0, Distance, ActionTime).setOnUpdate(delegate(float NewValue)
 		{
 			RB.MovePosition(InitialePosition - (Vector2)(RB.transform.up * NewValue));
 		}).setEase(LeanTweenType.easeInOutCubic)

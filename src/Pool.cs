@@ -22,15 +22,15 @@ public class Pool : MonoBehaviour
 	{
 		for(int euIndex = 0; euIndex < EUFXs.Length; euIndex++)
 		{
-			EUFXs[euIndex] = (GameObject)UnityEngine.Object.Instantiate(OriginalEUFX, transform.position, OriginalEUFX.transform.rotation);
+			EUFXs[euIndex] = UnityEngine.Object.Instantiate(OriginalEUFX, transform.position, OriginalEUFX.transform.rotation);
 		}
 		for(int plantIndex = 0; plantIndex < PlantsTriggerFX.Length; plantIndex++)
 		{
-			this.PlantsTriggerFX[plantIndex] = (GameObject)UnityEngine.Object.Instantiate(OriginalPlantsTriggerFX, transform.position, OriginalPlantsTriggerFX.transform.rotation);
+			this.PlantsTriggerFX[plantIndex] = UnityEngine.Object.Instantiate(OriginalPlantsTriggerFX, transform.position, OriginalPlantsTriggerFX.transform.rotation);
 		}
 		for(int bonusIndex = 0; bonusIndex < BonusDisplayFX.Length; bonusIndex++)
 		{
-			BonusDisplayFX[bonusIndex] = (GameObject)UnityEngine.Object.Instantiate(OriginalBonusDisplayFX, transform.position, OriginalBonusDisplayFX.transform.rotation);
+			BonusDisplayFX[bonusIndex] = UnityEngine.Object.Instantiate(OriginalBonusDisplayFX, transform.position, OriginalBonusDisplayFX.transform.rotation);
 		}
 		i = 0;
 	}

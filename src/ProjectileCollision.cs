@@ -15,8 +15,8 @@ public class ProjectileCollision : MonoBehaviour
 	public virtual void Awake()
 	{
 		// Each projectile owns one spawn and one impact effect clone, reused on every enable.
-		Fx_EnableClone = (GameObject)UnityEngine.Object.Instantiate(Fx_Enable, transform.position, transform.rotation);
-		Fx_DisableClone = (GameObject)UnityEngine.Object.Instantiate(Fx_Disable, transform.position, transform.rotation);
+		Fx_EnableClone = UnityEngine.Object.Instantiate(Fx_Enable, transform.position, transform.rotation);
+		Fx_DisableClone = UnityEngine.Object.Instantiate(Fx_Disable, transform.position, transform.rotation);
 		return;
 	}
 

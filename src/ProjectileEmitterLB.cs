@@ -105,7 +105,7 @@ public class ProjectileEmitterLB : MonoBehaviour
         {
             Multiplier = -Multiplier;
         }
-        transform.rotation *= Quaternion.Euler(0f, 0f, (float)(-Rot * Multiplier));
+        transform.rotation *= Quaternion.Euler(0f, 0f, -Rot * Multiplier);
         Step++;
     }
 }

@@ -40,7 +40,7 @@ public class ProjectileLB : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        RB.MovePosition(RB.position + (Vector2)(((Component)RB).transform.up * Speed * Time.deltaTime));
+        RB.MovePosition(RB.position + (Vector2)(RB.transform.up * Speed * Time.deltaTime));
         // This spins only the visual parent; the direction of movement stays fixed.
         TheParent.transform.Rotate(0f, 0f, 250f * Time.deltaTime);
     }
@@ -56,11 +56,11 @@ public class ProjectileLB : MonoBehaviour
 
     public virtual void OnTriggerEnter2D(Collider2D coll)
     {
-        if (((Component)coll).gameObject.tag == "Clignoting" || ((Component)coll).gameObject.tag == "Player")
+        if (coll.gameObject.tag == "Clignoting" || coll.gameObject.tag == "Player")
         {
             TurnOff();
         }
-        if (((Component)coll).gameObject.tag == "Nuke")
+        if (coll.gameObject.tag == "Nuke")
         {
             TurnOff();
         }

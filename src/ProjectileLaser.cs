@@ -35,7 +35,7 @@ public class ProjectileLaser : MonoBehaviour
         // endpoints for a frame.
         DrawLaser();
         // Grows the beam to 1.5 local units over 0.2 s.
-        LeanTween.moveLocal(((Component)EndPart).gameObject, new Vector3(0f, 1.5f, 0f), 0.2f);
+        LeanTween.moveLocal(EndPart.gameObject, new Vector3(0f, 1.5f, 0f), 0.2f);
         Invoke("TurnOff", LifeTime);
     }
 
@@ -49,7 +49,7 @@ public class ProjectileLaser : MonoBehaviour
     {
         // Deactivation waits for the retract tween, so the laser stays active for about 0.2 s
         // after TurnOff.
-        LeanTween.moveLocal(((Component)EndPart).gameObject, new Vector3(0f, 0f, 0f), 0.2f).setOnComplete((Action)delegate
+        LeanTween.moveLocal(EndPart.gameObject, new Vector3(0f, 0f, 0f), 0.2f).setOnComplete((Action)delegate
         {
             GameObject gameObject = UnityEngine.Object.Instantiate(TurnOffFX, transform.position, transform.rotation);
             UnityEngine.Object.Destroy(gameObject, 3f);
@@ -61,7 +61,7 @@ public class ProjectileLaser : MonoBehaviour
     {
         // The line is redrawn every physics step because both ends move.
         DrawLaser();
-        RB.MovePosition(RB.position + (Vector2)(((Component)RB).transform.up * Speed * Time.deltaTime));
+        RB.MovePosition(RB.position + (Vector2)(RB.transform.up * Speed * Time.deltaTime));
     }
 
     public virtual void DrawLaser()
@@ -72,12 +72,12 @@ public class ProjectileLaser : MonoBehaviour
 
     public virtual void OnTriggerEnter2D(Collider2D coll)
     {
-        if (((Component)coll).gameObject.tag == "Player" || ((Component)coll).gameObject.tag == "Clignoting")
+        if (coll.gameObject.tag == "Player" || coll.gameObject.tag == "Clignoting")
         {
             TurnOff();
         }
         // A nuke removes the laser at once, without the retract animation.
-        if (((Component)coll).gameObject.tag == "Nuke")
+        if (coll.gameObject.tag == "Nuke")
         {
             GameObject gameObject = UnityEngine.Object.Instantiate(TurnOffFX, transform.position, transform.rotation);
             UnityEngine.Object.Destroy(gameObject, 3f);

@@ -72,12 +72,12 @@ public class ProjectileLaserEmitter : MonoBehaviour
         Bare.transform.localScale = localScale;
         LeanTween.scaleX(Bare, 0f, ShootEvery);
         // The colour tween drives the firing, so cancelling Bare in OnDisable also stops shooting.
-        LeanTween.value(Bare, SafeColor, DangerColor, ShootEvery).setOnUpdate((Action<Color, object>)((Color NewValue, object Bare) => BareSpriteRenderer.color = NewValue)).setOnComplete((Action)delegate
+        LeanTween.value(Bare, SafeColor, DangerColor, ShootEvery).setOnUpdate((Color NewValue, object Bare) => BareSpriteRenderer.color = NewValue).setOnComplete((Action)delegate
         {
             SendLaser();
         });
         // This pitch tween is attached to the emitter, not Bare; OnDisable cancels both.
-        LeanTween.value(base.gameObject, (float NewValue) => MyAudioSource.pitch = NewValue, 1f, 3f, ShootEvery).setOnComplete((Action)delegate
+        LeanTween.value(gameObject, (float NewValue) => MyAudioSource.pitch = NewValue, 1f, 3f, ShootEvery).setOnComplete((Action)delegate
         {
             MyAudioSource.PlayOneShot(BeepShootClip);
         });

@@ -31,7 +31,7 @@ public class ProjectileNine : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        RB.MovePosition(RB.position + (Vector2)(((Component)RB).transform.up * (0f - Speed) * Time.deltaTime));
+        RB.MovePosition(RB.position + (Vector2)(RB.transform.up * -Speed * Time.deltaTime));
         // Reached makes the turn and the LifeTime timer happen only once per launch; the emitter
         // clears it on reuse.
         if (!(RB.position.y > Target.transform.position.y) && !Reached)
@@ -62,12 +62,12 @@ public class ProjectileNine : MonoBehaviour
 
     public virtual void OnTriggerEnter2D(Collider2D coll)
     {
-        if (((Component)coll).gameObject.tag == "Clignoting" || ((Component)coll).gameObject.tag == "Player")
+        if (coll.gameObject.tag == "Clignoting" || coll.gameObject.tag == "Player")
         {
             TurnOff();
         }
         // Unlike the other projectiles, this one also stops on rock, metal and tree hits.
-        if (((Component)coll).gameObject.tag == "Nuke" || ((Component)coll).gameObject.tag == "Rock" || ((Component)coll).gameObject.tag == "Metal" || ((Component)coll).gameObject.tag == "Tree")
+        if (coll.gameObject.tag == "Nuke" || coll.gameObject.tag == "Rock" || coll.gameObject.tag == "Metal" || coll.gameObject.tag == "Tree")
         {
             TurnOff();
         }

@@ -52,7 +52,7 @@ public class ProjectileNineEmiter : MonoBehaviour
 
     public virtual void OnDisable()
     {
-        LeanTween.cancel(base.gameObject);
+        LeanTween.cancel(gameObject);
         // Pitch is reset because the countdown may be cancelled partway through its rise.
         MyAudioSource[0].pitch = 1f;
         MyAudioSource[0].Stop();
@@ -61,9 +61,9 @@ public class ProjectileNineEmiter : MonoBehaviour
 
     public virtual void Rehearsal()
     {
-        LeanTween.cancel(base.gameObject);
+        LeanTween.cancel(gameObject);
         MyAudioSource[0].Play();
-        LeanTween.value(base.gameObject, (float NewValue) => MyAudioSource[0].pitch = NewValue, 1f, 3f, ShootEvery).setOnComplete((Action)delegate
+        LeanTween.value(gameObject, (float NewValue) => MyAudioSource[0].pitch = NewValue, 1f, 3f, ShootEvery).setOnComplete((Action)delegate
         {
             MyAudioSource[0].pitch = 1f;
             MyAudioSource[0].Stop();

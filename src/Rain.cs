@@ -43,7 +43,7 @@ public class Rain : MonoBehaviour
             if (!(RainAudioSource.volume > 0f))
             {
                 RainAudioSource.Play();
-                LeanTween.value(((Component)Rain_Fx).gameObject, 0f, 1f, 5f).setOnUpdate(delegate(float NewValue)
+                LeanTween.value(Rain_Fx.gameObject, 0f, 1f, 5f).setOnUpdate(delegate(float NewValue)
                 {
                     UpdateVolume(NewValue);
                 });
@@ -54,7 +54,7 @@ public class Rain : MonoBehaviour
             Raining = false;
             if (!(RainAudioSource.volume < 1f))
             {
-                LeanTween.value(((Component)Rain_Fx).gameObject, 1f, 0f, 5f).setOnUpdate(delegate(float NewValue)
+                LeanTween.value(Rain_Fx.gameObject, 1f, 0f, 5f).setOnUpdate(delegate(float NewValue)
                 {
                     UpdateVolume(NewValue);
                 }).setOnComplete((Action)delegate

@@ -26,23 +26,23 @@ public class Reached : MonoBehaviour
     {
         // Markers less than 40 units above the camera are hidden, so already-passed scores don't
         // show.
-        if (!(((Component)this).gameObject.transform.position.y >= ((Component)Camera.main).transform.position.y + 40f))
+        if (!(gameObject.transform.position.y >= Camera.main.transform.position.y + 40f))
         {
-            this.gameObject.SetActive(false);
+            gameObject.SetActive(false);
         }
         else
         {
-            this.gameObject.SetActive(true);
+            gameObject.SetActive(true);
         }
     }
 
     public virtual void OnTriggerEnter2D(Collider2D coll)
     {
-        if (((Component)coll).gameObject.tag == "Player" || ((Component)coll).gameObject.tag == "Clignoting" || ((Component)coll).gameObject.tag == "Sweeping")
+        if (coll.gameObject.tag == "Player" || coll.gameObject.tag == "Clignoting" || coll.gameObject.tag == "Sweeping")
         {
             // The child named "UserName" holds "me" for the player's own best score, which gets
             // the new-high-score message instead.
-            if (!string.Equals(((Component)((Component)this).gameObject.transform.Find("UserName")).GetComponent<TextMesh>().text, "me"))
+            if (!string.Equals(gameObject.transform.Find("UserName").GetComponent<TextMesh>().text, "me"))
             {
                 InfoToSend = LanguageManager.Instance.GetTextValue("ReachedFB1") + " " + NameDisplay.text + "!";
             }
@@ -52,15 +52,15 @@ public class Reached : MonoBehaviour
             }
             InfoBox.CheckAvailability(InfoToSend, ImageToSend);
             // Passes the object name to the manager as the ID of the beaten score.
-            FBManager.SendMessage("ScoreBeatenAddID", ((Component)this).gameObject.name);
-            this.gameObject.SetActive(false);
+            FBManager.SendMessage("ScoreBeatenAddID", gameObject.name);
+            gameObject.SetActive(false);
             // The effect is spawned after the marker is deactivated, so it must live on its own.
             // It plays for 15 s, fades over 1 s, then is destroyed.
-            GameObject gameObject = UnityEngine.Object.Instantiate(FX, ((Component)this).transform.position, FX.transform.rotation);
-            LeanTween.value(gameObject, 1f, 0f, 1f).setDelay(15f).setOnUpdate((Action<float>)((float NewValue) => gameObject.GetComponent<AudioSource>().volume = NewValue))
+            GameObject CloneFX = UnityEngine.Object.Instantiate(FX, transform.position, FX.transform.rotation);
+            LeanTween.value(CloneFX, 1f, 0f, 1f).setDelay(15f).setOnUpdate((float NewValue) => CloneFX.GetComponent<AudioSource>().volume = NewValue)
                 .setOnComplete((Action)delegate
                 {
-                    UnityEngine.Object.Destroy(gameObject);
+                    UnityEngine.Object.Destroy(CloneFX);
                 });
         }
     }

@@ -55,7 +55,7 @@ public class RingProjectileEmitter : MonoBehaviour
     public virtual void OnTriggerEnter2D(Collider2D coll)
     {
         // Entering shoots at once, then the countdown cycle begins.
-        if (((Component)coll).gameObject.tag == "Player" || ((Component)coll).gameObject.tag == "Clignoting" || ((Component)coll).gameObject.tag == "Sweeping")
+        if (coll.gameObject.tag == "Player" || coll.gameObject.tag == "Clignoting" || coll.gameObject.tag == "Sweeping")
         {
             Shoot();
         }
@@ -63,10 +63,10 @@ public class RingProjectileEmitter : MonoBehaviour
 
     public virtual void OnTriggerExit2D(Collider2D coll)
     {
-        if (((Component)coll).gameObject.tag == "Player" || ((Component)coll).gameObject.tag == "Clignoting" || ((Component)coll).gameObject.tag == "Sweeping")
+        if (coll.gameObject.tag == "Player" || coll.gameObject.tag == "Clignoting" || coll.gameObject.tag == "Sweeping")
         {
             // Leaving the trigger cancels the pending countdown, which stops the cycle.
-            LeanTween.cancel(base.gameObject);
+            LeanTween.cancel(gameObject);
             MyAudioSource.Stop();
         }
     }
@@ -74,7 +74,7 @@ public class RingProjectileEmitter : MonoBehaviour
     public virtual void Rehearsal()
     {
         MyAudioSource.Play();
-        LeanTween.value(base.gameObject, (float NewValue) => MyAudioSource.pitch = NewValue, 1f, 3f, ShootEvery).setOnComplete((Action)delegate
+        LeanTween.value(gameObject, (float NewValue) => MyAudioSource.pitch = NewValue, 1f, 3f, ShootEvery).setOnComplete((Action)delegate
         {
             Shoot();
         });
@@ -90,7 +90,7 @@ public class RingProjectileEmitter : MonoBehaviour
             ProjectileLBPool[i].transform.position = transform.position;
             ProjectileLBPool[i].transform.rotation = transform.rotation;
             // 360/Steps spaces the shots evenly; eight steps put them 45 degrees apart.
-            transform.rotation *= Quaternion.Euler(0f, 0f, 360f / (float)Steps);
+            transform.rotation *= Quaternion.Euler(0f, 0f, 360f / Steps);
             ProjectileLBPool[i].SetActive(true);
             i++;
             if (i >= ProjectileLBPool.Length)

@@ -21,7 +21,7 @@ public class RopeAnimation : MonoBehaviour
     {
         // The looping tween of an earlier enable is dropped first.
         LeanTween.cancel(gameObject);
-        LeanTween.value(((Component)this).gameObject, (float)(-AnimationIntensity), AnimationIntensity, 0.5f).setOnUpdate(delegate(float NewValue)
+        LeanTween.value(gameObject, -AnimationIntensity, AnimationIntensity, 0.5f).setOnUpdate(delegate(float NewValue)
         {
             // The speed is truncated to an int, so the motor changes in whole steps.
             UpdateMotorSpeed((int)NewValue);

@@ -11,11 +11,11 @@ public class RotateArroundForward : MonoBehaviour
 
     public virtual void OnEnable()
     {
-        LeanTween.rotateAround(((Component)this).gameObject, Vector3.forward, 360f, OneLapTime).setLoopClamp().setDelay(1f);
+        LeanTween.rotateAround(gameObject, Vector3.forward, 360f, OneLapTime).setLoopClamp().setDelay(1f);
     }
 
     public virtual void OnDisable()
     {
-        LeanTween.cancel(((Component)this).gameObject);
+        LeanTween.cancel(gameObject);
     }
 }

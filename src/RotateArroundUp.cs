@@ -11,11 +11,11 @@ public class RotateArroundUp : MonoBehaviour
 
     public virtual void OnEnable()
     {
-        LeanTween.rotateAround(((Component)this).gameObject, Vector3.up, 360f, OneLapTime).setLoopClamp();
+        LeanTween.rotateAround(gameObject, Vector3.up, 360f, OneLapTime).setLoopClamp();
     }
 
     public virtual void OnDisable()
     {
-        LeanTween.cancel(((Component)this).gameObject);
+        LeanTween.cancel(gameObject);
     }
 }

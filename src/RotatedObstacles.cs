@@ -24,6 +24,6 @@ public class RotatedObstacles : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        CircleRB.MoveRotation(CircleRB.rotation + (float)Multiplier * Speed);
+        CircleRB.MoveRotation(CircleRB.rotation + Multiplier * Speed);
     }
 }

@@ -37,10 +37,10 @@ public class RotatingDoor : MonoBehaviour
 
     public virtual void OnTriggerEnter2D(Collider2D coll)
     {
-        if (((Component)coll).gameObject.tag == "Player")
+        if (coll.gameObject.tag == "Player")
         {
             DoorAudioSource.Play();
-            GameObject gameObject = UnityEngine.Object.Instantiate(FX, ((Component)this).transform.position, FX.transform.rotation);
+            GameObject gameObject = UnityEngine.Object.Instantiate(FX, transform.position, FX.transform.rotation);
             gameObject.GetComponent<ParticleSystem>().Play();
             LeanTween.cancel(Door);
             // The door swings relative to its current angle; DoorInitRot is not used, so opening
@@ -55,7 +55,7 @@ public class RotatingDoor : MonoBehaviour
                 // The close timer starts only after the opening swing finishes.
                 Invoke("Close", CloseTime);
             });
-            ((Behaviour)((Component)this).GetComponent<CircleCollider2D>()).enabled = false;
+            GetComponent<CircleCollider2D>().enabled = false;
         }
     }
 
@@ -71,11 +71,11 @@ public class RotatingDoor : MonoBehaviour
         LeanTween.value(Door, DoorRB.rotation, DoorRB.rotation + 90f, 1f).setOnUpdate(delegate(float NewValue)
         {
             DoorRB.rotation = NewValue;
-        }).setOnComplete((Action)Renable);
+        }).setOnComplete(Renable);
     }
 
     public virtual void Renable()
     {
-        ((Behaviour)((Component)this).GetComponent<CircleCollider2D>()).enabled = true;
+        GetComponent<CircleCollider2D>().enabled = true;
     }
 }

@@ -93,7 +93,7 @@ public class Static : MonoBehaviour {
 		// JoystickMenuInst only when IsTilt is false for this reason.
 		if (PlayerPrefs.GetInt("IsTilt") == 0) {
 			IsTilt = false;
-			JoystickMenuInst = (GameObject) UnityEngine.Object.Instantiate(JoystickMenu, JoystickMenu.transform.position, JoystickMenu.transform.rotation);
+			JoystickMenuInst = UnityEngine.Object.Instantiate(JoystickMenu, JoystickMenu.transform.position, JoystickMenu.transform.rotation);
 		}
 		Color temp_color = Critical.color;
 		temp_color.a = 0;

@@ -82,12 +82,12 @@ public class U_DoubleObstacle1 : MonoBehaviour
 		MyAudioSource.Play();
 		Vector2 position = RB.position;
 		// With Distance 2 and Iteration 4, each step moves 0.5 units.
-		float NewValue = Distance / (float)Iteration;
-		LeanTween.value(Arm, (float)0, NewValue, Speed).setOnUpdate((Action<float>)delegate(float a)
+		float NewValue = Distance / Iteration;
+		LeanTween.value(Arm, 0, NewValue, Speed).setOnUpdate(delegate(float a)
 		{
 			RB.MovePosition(position + (Vector2)(RB.transform.up * a));
 		}).setEase(LeanTweenType.easeInOutCubic)
-			.setOnComplete((Action)InitialiseOpen);
+			.setOnComplete(InitialiseOpen);
 	}
 
 	public virtual void InitialiseOpen()
@@ -99,7 +99,7 @@ public class U_DoubleObstacle1 : MonoBehaviour
 		if (i >= Iteration)
 		{
 			i = 0;
-			Distance = 0f - Distance;
+			Distance = -Distance;
 			Open();
 		}
 		else

@@ -85,11 +85,11 @@ public class U_Obstacle : MonoBehaviour
 		MyAudioSource.Play();
 		Vector2 position = RB.position;
 		// Iteration 0 would divide by zero; with Distance 2 and Iteration 2 each step is 1 unit.
-		LeanTween.value(Arm, (float)0, Distance / (float)Iteration, Time).setOnUpdate((Action<float>)delegate(float a)
+		LeanTween.value(Arm, 0, Distance / Iteration, Time).setOnUpdate(delegate(float a)
 		{
 			RB.MovePosition(position + (Vector2)(RB.transform.up * a));
 		}).setEase(EaseType)
-			.setOnComplete((Action)Initialise);
+			.setOnComplete(Initialise);
 	}
 
 	public virtual void Initialise()
@@ -111,11 +111,11 @@ public class U_Obstacle : MonoBehaviour
 		LeanTween.cancel(Arm);
 		Vector2 position = RB.position;
 		// The return tween covers the full -Distance, starting from wherever the arm stopped.
-		LeanTween.value(Arm, (float)0, 0f - Distance, Time).setOnUpdate((Action<float>)delegate(float a)
+		LeanTween.value(Arm, 0, -Distance, Time).setOnUpdate(delegate(float a)
 		{
 			RB.MovePosition(position + (Vector2)(RB.transform.up * a));
 		}).setEase(EaseType)
-			.setOnComplete((Action)Replay);
+			.setOnComplete(Replay);
 		MyAudioSource.clip = Out;
 		MyAudioSource.Play();
 	}

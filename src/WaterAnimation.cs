@@ -16,7 +16,7 @@ public class WaterAnimation : MonoBehaviour {
 		LeanTween.cancel(gameObject);
 		LeanTween.alpha(gameObject, 0.1f, 1).setEase(EaseType).setLoopPingPong();
 		LeanTween.scaleX(gameObject, 0.2f, 1).setEase(EaseType).setLoopPingPong();
-		LeanTween.value(gameObject, 0.5f, 0.2f, 1).setEase(EaseType).setLoopPingPong().setOnUpdate((Action<float>)UpdateVolume);
+		LeanTween.value(gameObject, 0.5f, 0.2f, 1).setEase(EaseType).setLoopPingPong().setOnUpdate(UpdateVolume);
 	}
 	
 	public virtual void UpdateVolume(float NewValue)

@@ -20,8 +20,8 @@ public class WaveProjectile : MonoBehaviour {
 	/// </summary>
 	public virtual void Awake()
 	{
-		Fx_EnableClone = (GameObject)(UnityEngine.Object.Instantiate(Fx_Enable, transform.position, transform.rotation));
-		Fx_DisableClone = (GameObject)(UnityEngine.Object.Instantiate(Fx_Disable, transform.position, transform.rotation));
+		Fx_EnableClone = UnityEngine.Object.Instantiate(Fx_Enable, transform.position, transform.rotation);
+		Fx_DisableClone = UnityEngine.Object.Instantiate(Fx_Disable, transform.position, transform.rotation);
 	}
 	
 	public virtual void OnEnable()
@@ -38,7 +38,7 @@ public class WaveProjectile : MonoBehaviour {
 	
 	public virtual void FixedUpdate()
 	{
-		RB.MovePosition(RB.position + (Vector2)((((Component)RB).transform.up*Speed)* Time.deltaTime));
+		RB.MovePosition(RB.position + (Vector2)((RB.transform.up*Speed)* Time.deltaTime));
 	}
 	
 	public virtual void TurnOff()

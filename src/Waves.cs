@@ -66,25 +66,25 @@ public class Waves : MonoBehaviour
 		WaveCollision.enabled = true;
 		Wave.GetComponent<LineRenderer>().enabled = true;
 		MyAudioSource.Play();
-		Wave.transform.localScale = new Vector3((float)0, (float)0, (float)0);
+		Wave.transform.localScale = new Vector3(0, 0, 0);
 		LeanTween.cancel(Wave);
 		// Growth takes the whole OneWaveTime, while fade-in uses 90% of it and fade-out the
 		// remaining 10%.
-		LeanTween.scale(Wave, new Vector3(WaveMaxSize, WaveMaxSize, (float)1), OneWaveTime);
+		LeanTween.scale(Wave, new Vector3(WaveMaxSize, WaveMaxSize, 1), OneWaveTime);
 		Color color = MyWaveSprite.color;
 		color.a = 0;
 		MyWaveSprite.color = color;
-		LeanTween.alpha(Wave, (float)1, OneWaveTime * 0.9f).setOnComplete((Action)WaveFade);
+		LeanTween.alpha(Wave, 1, OneWaveTime * 0.9f).setOnComplete(WaveFade);
 	}
 
 	public virtual void WaveFade()
 	{
 		// The tween only drives the sprite alpha, so the line colours are copied from each update
 		// value to fade alongside it.
-		LeanTween.alpha(Wave, (float)0, OneWaveTime * 0.1f).setOnComplete((Action)ShootAgain).setOnUpdate((Action<float>)delegate(float NewValue)
+		LeanTween.alpha(Wave, 0, OneWaveTime * 0.1f).setOnComplete(ShootAgain).setOnUpdate(delegate(float NewValue)
 		{
-			Wave.GetComponent<LineRenderer>().startColor = new Vector4((float)1, (float)1, (float)1, NewValue);
-			Wave.GetComponent<LineRenderer>().endColor = new Vector4((float)1, (float)1, (float)1, NewValue);
+			Wave.GetComponent<LineRenderer>().startColor = new Vector4(1, 1, 1, NewValue);
+			Wave.GetComponent<LineRenderer>().endColor = new Vector4(1, 1, 1, NewValue);
 		});
 	}
 

@@ -37,14 +37,14 @@ public class meduse : MonoBehaviour {
 	public virtual void Translate()
 	{
 		LeanTween.value(gameObject, 0, Speed, 0.4f).setOnUpdate((float NewValue) =>  TranslateValue = NewValue).setEase(LeanTweenType.easeOutSine);
-		LeanTween.value(gameObject, 0, (Speed*0.2f), 0.6f).setOnUpdate((float NewValue) =>  TranslateValue = NewValue).setEase(EaseType).setDelay(0.4f).setOnComplete((System.Action)Translate);
+		LeanTween.value(gameObject, 0, (Speed*0.2f), 0.6f).setOnUpdate((float NewValue) =>  TranslateValue = NewValue).setEase(EaseType).setDelay(0.4f).setOnComplete(Translate);
 		Rotate();
 	}
 	
 	public virtual void FixedUpdate()
 	{
 		// Moves along its own up axis at the speed set by the current stroke tween.
-		RB.MovePosition(RB.position + (Vector2)((((Component)RB).transform.up*TranslateValue)* Time.deltaTime));
+		RB.MovePosition(RB.position + (Vector2)((RB.transform.up*TranslateValue)* Time.deltaTime));
 	}
 	
 	/// <summary>
@@ -75,7 +75,7 @@ public class meduse : MonoBehaviour {
 	public virtual void OnTriggerEnter2D(Collider2D coll)
 	{
 		if (coll.gameObject.tag == "Nuke") {
-			GameObject tempFx = (GameObject)(GameObject)(UnityEngine.Object.Instantiate(DestroyCollisionFX, transform.position, DestroyCollisionFX.transform.rotation));
+			GameObject tempFx = UnityEngine.Object.Instantiate(DestroyCollisionFX, transform.position, DestroyCollisionFX.transform.rotation);
 			UnityEngine.Object.Destroy(tempFx, 2);
 			UnityEngine.Object.Destroy(gameObject);
 		}

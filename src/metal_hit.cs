@@ -29,7 +29,7 @@ public class metal_hit : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		// One spark object is created per enable and reused for every hit.
-		CloneFx = (GameObject)Instantiate(Sparks_FX, gameObject.transform.position, base.transform.rotation);
+		CloneFx = Instantiate(Sparks_FX, gameObject.transform.position, transform.rotation);
 		MyAudioSource = CloneFx.GetComponent<AudioSource>();
 		MyAudioSource.clip = MyClip;
 	}
