@@ -36,13 +36,13 @@ public class CollisionPickables : MonoBehaviour
 		}
 		if  ( coll.gameObject.tag == "BigEU"  )
 		{
-			GameObject myIdolBonus = Object.Instantiate( GenericFX, coll.transform.position, GenericFX.transform.rotation );
+			GameObject GenericFXClone = Object.Instantiate( GenericFX, coll.transform.position, GenericFX.transform.rotation );
 			CloneFX = Object.Instantiate( EUBigFX, coll.transform.position, EUBigFX.transform.rotation );
 			CloneFX.GetComponent<ParticleSystem>().Play();
 			CloneFX.GetComponent<AudioSource>().Play();
 			// The generic bonus clone gets "TriggerThis" on itself and all children. It is never
 			// scheduled for destruction here.
-			myIdolBonus.BroadcastMessage ("TriggerThis");
+			GenericFXClone.BroadcastMessage ("TriggerThis");
 			// Every FX clone gets a five-second lifetime, which must cover its particle and audio
 			// length or they are cut off.
 			Object.Destroy( CloneFX, 5 );

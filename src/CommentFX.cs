@@ -8,14 +8,14 @@ using Object = UnityEngine.Object;
 [Serializable]
 public class CommentFX : MonoBehaviour
 {
-    private ParticleSystem dh;
+    private ParticleSystem CommentParticles;
     private TMP_Text CommentText;
     
     public virtual void Awake()
     {
         CommentText = GetComponent<TMP_Text>();
         // Needs a child named CommentFX holding a ParticleSystem.
-        dh = CommentText.gameObject.transform.Find("CommentFX").GetComponent<ParticleSystem>();
+        CommentParticles = CommentText.gameObject.transform.Find("CommentFX").GetComponent<ParticleSystem>();
         var temp = CommentText.color;
         temp.a = 0;
         CommentText.color = temp;
@@ -30,7 +30,7 @@ public class CommentFX : MonoBehaviour
 
     public virtual IEnumerator Play()
     {
-        dh.Play();
+        CommentParticles.Play();
         // After 1 s, alpha fades in over 0.5 s, then back out; completion hides the object.
         LeanTween.value(CommentText.gameObject, 0f, 1f, 0.5f).setDelay(1)
             .setLoopPingPong(1)

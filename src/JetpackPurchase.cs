@@ -77,8 +77,8 @@ public class JetpackPurchase : MonoBehaviour {
 		{
 			Destroy(item.gameObject);
 		}
-		GameObject Lol = Instantiate(Jetpacks[i].Mesh, JetpackHolder.transform.position, JetpackHolder.transform.rotation, JetpackHolder.transform);
-		Lol.transform.localScale = new Vector3(1, 1, 1);
+		GameObject Preview = Instantiate(Jetpacks[i].Mesh, JetpackHolder.transform.position, JetpackHolder.transform.rotation, JetpackHolder.transform);
+		Preview.transform.localScale = new Vector3(1, 1, 1);
 	}
 
 	/// <summary>

@@ -61,8 +61,8 @@ public class LaserEmitter : MonoBehaviour {
         Vector3 Dif = Player.transform.position-Artilary.transform.position;
 		// Atan2 gives the angle from the +x axis; adding 90 degrees turns the artillery toward the
 		// player, since the beam is cast along its -up.
-		var A =Mathf.Atan2(Dif.y,Dif.x)*Mathf.Rad2Deg+90;
-		Artilary.transform.rotation=Quaternion.Euler(new Vector3(0,0,A));
+		var angle =Mathf.Atan2(Dif.y,Dif.x)*Mathf.Rad2Deg+90;
+		Artilary.transform.rotation=Quaternion.Euler(new Vector3(0,0,angle));
 	}
 	
 	public void FixedUpdate (){

@@ -40,8 +40,8 @@ public class MagnetSystem : MonoBehaviour {
 			// The warning clip starts at 80% of the duration, at 4 seconds for the default 5.
 			Invoke("AboutToEndTimerSound",MagnetTime*0.8f);
 			MagnetCollision.SetActive(true);
-			GameObject MagnetTie = Instantiate(MagnetTriggerFX,transform.position,MagnetTriggerFX.transform.rotation);
-			Destroy(MagnetTie,2);
+			GameObject CloneFX = Instantiate(MagnetTriggerFX,transform.position,MagnetTriggerFX.transform.rotation);
+			Destroy(CloneFX,2);
 			Invoke("StarNewMagnet",MagnetTime);
 			 InfoBox.CheckAvailability(SmartLocalization.LanguageManager.Instance.GetTextValue("MagnetLaunched"),ImageToSend);
 		}

@@ -49,9 +49,9 @@ public class ProjectileLB : MonoBehaviour
     {
         // The effect is a separate object, so it outlives the deactivated projectile and is
         // destroyed after 3 seconds.
-        GameObject gameObject = UnityEngine.Object.Instantiate(TurnOffFX, transform.position, transform.rotation);
-        UnityEngine.Object.Destroy(gameObject, 3f);
-        this.gameObject.SetActive(false);
+        GameObject CloneFX = UnityEngine.Object.Instantiate(TurnOffFX, transform.position, transform.rotation);
+        UnityEngine.Object.Destroy(CloneFX, 3f);
+        gameObject.SetActive(false);
     }
 
     public virtual void OnTriggerEnter2D(Collider2D coll)

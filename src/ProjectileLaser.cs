@@ -51,9 +51,9 @@ public class ProjectileLaser : MonoBehaviour
         // after TurnOff.
         LeanTween.moveLocal(EndPart.gameObject, new Vector3(0f, 0f, 0f), 0.2f).setOnComplete((Action)delegate
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate(TurnOffFX, transform.position, transform.rotation);
-            UnityEngine.Object.Destroy(gameObject, 3f);
-            this.gameObject.SetActive(false);
+            GameObject CloneFX = UnityEngine.Object.Instantiate(TurnOffFX, transform.position, transform.rotation);
+            UnityEngine.Object.Destroy(CloneFX, 3f);
+            gameObject.SetActive(false);
         });
     }
 
@@ -79,9 +79,9 @@ public class ProjectileLaser : MonoBehaviour
         // A nuke removes the laser at once, without the retract animation.
         if (coll.gameObject.tag == "Nuke")
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate(TurnOffFX, transform.position, transform.rotation);
-            UnityEngine.Object.Destroy(gameObject, 3f);
-            this.gameObject.SetActive(false);
+            GameObject CloneFX = UnityEngine.Object.Instantiate(TurnOffFX, transform.position, transform.rotation);
+            UnityEngine.Object.Destroy(CloneFX, 3f);
+            gameObject.SetActive(false);
         }
     }
 }

@@ -106,10 +106,10 @@ public class ProjectileLaserEmitter : MonoBehaviour
 
     public virtual void Update()
     {
-        Vector3 vector = Player.transform.position - Artilary.transform.position;
-        // 57.29578 converts radians to degrees; -90 turns the sprite's up axis toward the player.
+        Vector3 difference = Player.transform.position - Artilary.transform.position;
+        // -90 turns the sprite's up axis toward the player.
         // A target straight to the right gives 0 - 90 = -90 degrees.
-        float num = Mathf.Atan2(vector.y, vector.x) * 57.29578f - 90f;
-        Artilary.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, num));
+        float angle = Mathf.Atan2(difference.y, difference.x) * Mathf.Rad2Deg - 90f;
+        Artilary.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, angle));
     }
 }

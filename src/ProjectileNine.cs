@@ -55,9 +55,9 @@ public class ProjectileNine : MonoBehaviour
     {
         // A hit comes before LifeTime, so its pending TurnOff would cut the next use short.
         CancelInvoke("TurnOff");
-        GameObject gameObject = UnityEngine.Object.Instantiate(TurnOffFX, transform.position, transform.rotation);
-        UnityEngine.Object.Destroy(gameObject, 3f);
-        this.gameObject.SetActive(false);
+        GameObject CloneFX = UnityEngine.Object.Instantiate(TurnOffFX, transform.position, transform.rotation);
+        UnityEngine.Object.Destroy(CloneFX, 3f);
+        gameObject.SetActive(false);
     }
 
     public virtual void OnTriggerEnter2D(Collider2D coll)

@@ -34,8 +34,8 @@ public class Rain : MonoBehaviour
         // Random.Range with int arguments excludes the upper bound, so the chance is 1 in
         // (Probability - 1). The default of 5 gives 1 in 4. A Probability of 2 gives rain on every
         // roll.
-        int num = UnityEngine.Random.Range(1, Probability);
-        if (num == 1)
+        int Dice = UnityEngine.Random.Range(1, Probability);
+        if (Dice == 1)
         {
             Raining = true;
             Rain_Fx.Play();

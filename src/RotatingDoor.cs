@@ -22,7 +22,7 @@ public class RotatingDoor : MonoBehaviour
 
     private float DoorInitRot;
 
-    private AudioSource PistonAudioSource;
+    private AudioSource TimerAudioSource;
 
     public AudioClip TimerClip;
 
@@ -30,8 +30,8 @@ public class RotatingDoor : MonoBehaviour
 
     public virtual void Start()
     {
-        PistonAudioSource = GetComponent<AudioSource>();
-        PistonAudioSource.volume = 1f;
+        TimerAudioSource = GetComponent<AudioSource>();
+        TimerAudioSource.volume = 1f;
         DoorInitRot = DoorRB.rotation;
     }
 
@@ -40,8 +40,8 @@ public class RotatingDoor : MonoBehaviour
         if (coll.gameObject.tag == "Player")
         {
             DoorAudioSource.Play();
-            GameObject gameObject = UnityEngine.Object.Instantiate(FX, transform.position, FX.transform.rotation);
-            gameObject.GetComponent<ParticleSystem>().Play();
+            GameObject CloneFX = UnityEngine.Object.Instantiate(FX, transform.position, FX.transform.rotation);
+            CloneFX.GetComponent<ParticleSystem>().Play();
             LeanTween.cancel(Door);
             // The door swings relative to its current angle; DoorInitRot is not used, so opening
             // and closing each move it by 90 degrees.
@@ -50,8 +50,8 @@ public class RotatingDoor : MonoBehaviour
                 DoorRB.rotation = NewValue;
             }).setOnComplete((Action)delegate
             {
-                PistonAudioSource.clip = TimerClip;
-                PistonAudioSource.Play();
+                TimerAudioSource.clip = TimerClip;
+                TimerAudioSource.Play();
                 // The close timer starts only after the opening swing finishes.
                 Invoke("Close", CloseTime);
             });
@@ -65,8 +65,8 @@ public class RotatingDoor : MonoBehaviour
     /// </summary>
     public virtual void Close()
     {
-        PistonAudioSource.clip = AboutToEndTimerClip;
-        PistonAudioSource.Play();
+        TimerAudioSource.clip = AboutToEndTimerClip;
+        TimerAudioSource.Play();
         LeanTween.cancel(Door);
         LeanTween.value(Door, DoorRB.rotation, DoorRB.rotation + 90f, 1f).setOnUpdate(delegate(float NewValue)
         {

@@ -40,8 +40,8 @@ public class metal_hit : MonoBehaviour
 		{
 			// Range with int bounds excludes the upper bound, so the chance is 1/Probability;
 			// Probability 3 gives one in three.
-			int num = UnityEngine.Random.Range(0, Probability);
-			if (num == 0)
+			int Dice = UnityEngine.Random.Range(0, Probability);
+			if (Dice == 0)
 			{
 				CloneFx.GetComponent<ParticleSystem>().Play();
 				MyAudioSource.Play();
