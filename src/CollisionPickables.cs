@@ -98,5 +98,4 @@ public class CollisionPickables : MonoBehaviour
 			Object.Destroy( coll.gameObject );
 		}
 	}
-	public virtual void Main(){}
 }

@@ -43,5 +43,4 @@ public class CollisionScript : MonoBehaviour
 			}
 		}
 	}
-	public virtual void Main(){}
 }

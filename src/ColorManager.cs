@@ -64,5 +64,4 @@ public class ColorManager : MonoBehaviour
 		SecondaryMat.color = Colors[Index].SecondaryColor;
 		PlayerPrefs.SetInt( "SavedColor", Index );
 	}
-	public virtual void Main(){}
 }

@@ -61,5 +61,4 @@ public class Commentary2 : UnityEngine.MonoBehaviour
 			yield return new WaitForSeconds(3);
 			Hold = false;
 		}
-		public virtual void Main(){}
 }

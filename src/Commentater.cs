@@ -119,5 +119,4 @@ public class Commentater : MonoBehaviour
 				MyAudioSource.Play();
 			}
 		}
-		public virtual void Main(){}
 }

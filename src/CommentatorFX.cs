@@ -29,5 +29,4 @@ public class CommentatorFX : MonoBehaviour
 	{
 		Object.Destroy( gameObject );
 	}
-	public virtual void Main(){}
 }

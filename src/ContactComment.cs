@@ -58,5 +58,4 @@ public class ContactComment : MonoBehaviour
 		{
 			Hold = false;
 		}
-		public virtual void Main(){}
 }

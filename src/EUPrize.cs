@@ -41,8 +41,4 @@ public class EUPrize : MonoBehaviour
 			Collected = true;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

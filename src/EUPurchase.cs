@@ -93,8 +93,4 @@ public class EUPurchase : MonoBehaviour
 			ErrorPopupText.text = SmartLocalization.LanguageManager.Instance.GetTextValue("LivesError2");
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -121,8 +121,4 @@ public class Eye : MonoBehaviour
 		this.ProjectileClone.GetComponent<Rigidbody2D>().mass = this.ProjectileMass / 10;
 		this.ProjectileClone.SetActive(true);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -101,8 +101,4 @@ public class EyeFixed : MonoBehaviour
         ProjectileClone.GetComponent<ProjectileCollision>().Speed = this.Speed;
         ProjectileClone.SetActive(true);
     }
-
-    public virtual void Main()
-    {
-    }
 }

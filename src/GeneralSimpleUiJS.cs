@@ -45,8 +45,4 @@ public class GeneralSimpleUiJS : MonoBehaviour
 		}
 
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -32,8 +32,4 @@ public class LoadingManager : MonoBehaviour
             this.gameObject.SetActive(false);
         });
     }
-
-    public virtual void Main()
-    {
-    }
 }

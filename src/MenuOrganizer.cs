@@ -18,8 +18,4 @@ public class MenuOrganizer : MonoBehaviour
 			else
 				this.gameObject.SetActive(false);
     }
-
-    public virtual void Main()
-    {
-    }
 }

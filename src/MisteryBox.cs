@@ -104,8 +104,4 @@ public class MisteryBox : MonoBehaviour
 			LeanTween.moveY(Pickup,Pickup.transform.position.y + 3,0.5f).setOnComplete(Pickable);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

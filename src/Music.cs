@@ -38,8 +38,4 @@ public class Music : MonoBehaviour
 		MyAmbiantSoundSource.volume = NewValue;
 		return;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

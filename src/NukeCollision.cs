@@ -25,8 +25,4 @@ public class NukeCollision : MonoBehaviour
 		}
 		return;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -43,8 +43,4 @@ public class PUPrize : MonoBehaviour
 			Collected = true;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

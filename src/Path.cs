@@ -57,8 +57,4 @@ public class Path : MonoBehaviour
 		}
 		return;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

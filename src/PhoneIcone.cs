@@ -90,8 +90,4 @@ public class PhoneIcone : MonoBehaviour
 		LeanTween.alpha(Icon4.GetComponent<RectTransform>(),0,SwitchTime).setOnComplete(Icon3Appear);
 		return;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -11,7 +11,4 @@ using UnityEngine;
 [Serializable]
 public class PinkProjectil : MonoBehaviour
 {
-	public virtual void Main()
-	{
-	}
 }

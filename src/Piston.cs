@@ -151,8 +151,4 @@ public class Piston : MonoBehaviour
 			Open();
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

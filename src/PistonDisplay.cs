@@ -73,8 +73,4 @@ public class PistonDisplay : MonoBehaviour
 		}
 		return;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -120,8 +120,4 @@ public class PlantsContact : MonoBehaviour
 		// Saves on every hit, including when nothing was won.
 		JetpackXmlManager.Save();
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -20,8 +20,4 @@ public class PlantsTrigger : MonoBehaviour
 		}
 		return;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -54,8 +54,4 @@ public class PlantsTriggerFX : MonoBehaviour
 		transform.position = (pos + (axis * Mathf.Sin(Time.time * Frequency) * NewMagnetude));
 		return;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

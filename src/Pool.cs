@@ -76,8 +76,4 @@ public class Pool : MonoBehaviour
 		BonusDisplayFX[n].transform.position = NewPosition;
 		return BonusDisplayFX[n];
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -74,8 +74,4 @@ public class PopupAnim : MonoBehaviour
 	{
 		RayCast.enabled = true;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -58,8 +58,4 @@ public class ProjectileCollision : MonoBehaviour
 		}
 		return;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -102,10 +102,4 @@ public class ScoreSettings : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-
-
-    public virtual void Main()
-    {
-    }
-
 }

@@ -37,10 +37,4 @@ public class SetTransmitedInfo : MonoBehaviour
         ControlSystem.RB.isKinematic = false;
     }
 
-
-    public virtual void Main()
-    {
-
-    }
-
 }

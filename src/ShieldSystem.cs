@@ -32,9 +32,4 @@ public class ShieldSystem : MonoBehaviour
         IsShield = false;
     }
 
-    public virtual void Main()
-    {
-
-    }
-
 }

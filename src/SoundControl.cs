@@ -56,10 +56,4 @@ public class SoundControl : MonoBehaviour
         }
     }
 
-
-    public virtual void Main()
-    {
-
-    }
-
 }

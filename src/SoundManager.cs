@@ -78,11 +78,4 @@ public class SoundManager : MonoBehaviour
         MuteSnapshot.TransitionTo(1f);
     }
 
-
-
-    public virtual void Main()
-    {
-
-    }
-
 }

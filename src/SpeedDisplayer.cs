@@ -46,9 +46,4 @@ public class SpeedDisplayer : MonoBehaviour
         GetComponent<Image>().color = Color.Lerp(NormalColor, BoostColor, Value);
     }
 
-    public virtual void Main()
-    {
-
-    }
-
 }

@@ -76,8 +76,4 @@ public class SpinGenerator : MonoBehaviour
         JetpackXmlManager.Save();
     }
 
-    public virtual void Main()
-    {
-    }
-
 }

@@ -238,10 +238,4 @@ public class SpinSystem : MonoBehaviour
         }
     }
 
-
-    public virtual void Main()
-    {
-
-    }
-
 }

@@ -28,9 +28,4 @@ public class SpriteAnimator : MonoBehaviour
         i++;
     }
 
-    public virtual void Main()
-    {
-
-    }
-
 }

@@ -129,8 +129,4 @@ public class U_DoubleObstacle1 : MonoBehaviour
 			LeanTween.resume(Arm);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -158,8 +158,4 @@ public class U_Obstacle : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -124,8 +124,4 @@ public class Waves : MonoBehaviour
 			ShootWave();
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -48,8 +48,4 @@ public class metal_hit : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
