@@ -86,7 +86,6 @@ public class MisteryBox : MonoBehaviour
 	public virtual void Pickable()
 	{
 		Pickup.GetComponent<CircleCollider2D>().enabled = true;
-		return;
 	}
 
 	/// <summary>

@@ -30,12 +30,10 @@ public class Music : MonoBehaviour
 			// Fades volume from 0 up to 0.5 over 2 seconds.
 			LeanTween.value(gameObject,0,0.5f,2).setOnUpdate(UpdateVolume);
 		}
-		return;
 	}
 
 	public virtual void UpdateVolume(float NewValue)
 	{
 		MyAmbiantSoundSource.volume = NewValue;
-		return;
 	}
 }

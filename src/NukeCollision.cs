@@ -23,6 +23,5 @@ public class NukeCollision : MonoBehaviour
 		{
 			PlantsContact.Dice(coll.gameObject,true);
 		}
-		return;
 	}
 }

@@ -55,6 +55,5 @@ public class Path : MonoBehaviour
 			lineRenderer.SetPosition(i,position);
 			i++;
 		}
-		return;
 	}
 }

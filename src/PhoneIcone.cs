@@ -70,24 +70,20 @@ public class PhoneIcone : MonoBehaviour
 	public virtual void Icon1Disappear()
 	{
 		LeanTween.alpha(Icon1.GetComponent<RectTransform>(),0,SwitchTime).setOnComplete(Icon2Appear);
-		return;
 	}
 
 	public virtual void Icon2Disappear()
 	{
 		LeanTween.alpha(Icon2.GetComponent<RectTransform>(),0,SwitchTime).setOnComplete(Icon1Appear);
-		return;
 	}
 
 	public virtual void Icon3Disappear()
 	{
 		LeanTween.alpha(Icon3.GetComponent<RectTransform>(),0,SwitchTime).setOnComplete(Icon4Appear);
-		return;
 	}
 
 	public virtual void Icon4Disappear()
 	{
 		LeanTween.alpha(Icon4.GetComponent<RectTransform>(),0,SwitchTime).setOnComplete(Icon3Appear);
-		return;
 	}
 }

@@ -62,7 +62,6 @@ public class PistonDisplay : MonoBehaviour
 		{
 			Triggered = true;
 		}
-		return;
 	}
 
 	public virtual void OnTriggerExit2D(Collider2D coll)
@@ -71,6 +70,5 @@ public class PistonDisplay : MonoBehaviour
 		{
 			Triggered = false;
 		}
-		return;
 	}
 }

@@ -20,7 +20,6 @@ public class PlantsContact : MonoBehaviour
 	public virtual void Awake()
 	{
 		Pool = Static.Pool;
-		return;
 	}
 
 	public virtual void OnTriggerEnter2D(Collider2D coll)
@@ -33,7 +32,6 @@ public class PlantsContact : MonoBehaviour
 		{
 			Dice(coll.gameObject,true);
 		}
-		return;
 	}
 
 	/// <summary>

@@ -8,7 +8,6 @@ public class PlantsTrigger : MonoBehaviour
 	public virtual void Awake()
 	{
 		Pool = Static.Pool;
-		return;
 	}
 
 	public virtual void OnTriggerEnter2D(Collider2D coll)
@@ -18,6 +17,5 @@ public class PlantsTrigger : MonoBehaviour
 		{
 			Pool.CallOriginalPlantsTriggerFX(coll.gameObject.transform.position);
 		}
-		return;
 	}
 }

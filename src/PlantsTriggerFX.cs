@@ -24,7 +24,6 @@ public class PlantsTriggerFX : MonoBehaviour
 	public virtual void OnDisable()
 	{
 		LeanTween.cancel(gameObject);
-		return;
 	}
 
 	/// <summary>
@@ -52,6 +51,5 @@ public class PlantsTriggerFX : MonoBehaviour
 		// captured in Awake.
 		pos += transform.up * Time.deltaTime * MoveSpeed;
 		transform.position = (pos + (axis * Mathf.Sin(Time.time * Frequency) * NewMagnetude));
-		return;
 	}
 }

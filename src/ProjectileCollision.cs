@@ -17,7 +17,6 @@ public class ProjectileCollision : MonoBehaviour
 		// Each projectile owns one spawn and one impact effect clone, reused on every enable.
 		Fx_EnableClone = UnityEngine.Object.Instantiate(Fx_Enable, transform.position, transform.rotation);
 		Fx_DisableClone = UnityEngine.Object.Instantiate(Fx_Disable, transform.position, transform.rotation);
-		return;
 	}
 
 	public virtual void OnEnable()
@@ -56,6 +55,5 @@ public class ProjectileCollision : MonoBehaviour
 			Fx_DisableClone.transform.rotation = (transform.rotation);
 			Fx_DisableClone.SetActive(true);
 		}
-		return;
 	}
 }
