@@ -21,6 +21,6 @@ public class GlowyElements : MonoBehaviour
     public virtual void Glow()
     {
         // Pings between the sprite's current alpha and 0, for Duration each way.
-        LeanTween.alpha(gameObject, 0, Duration).setEase(EaseType).setEase(EaseType).setLoopPingPong();
+        LeanTween.alpha(gameObject, 0, Duration).setEase(EaseType).setLoopPingPong();
     }
 }

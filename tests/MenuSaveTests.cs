@@ -31,7 +31,7 @@ public class MenuSaveTests
     }
 
     [Fact]
-    public void SaveDataJob_FirstRunIsNewAndQuitSavesForTheNextRun()
+    public void SaveData_FirstRunIsNewAndQuitSavesForTheNextRun()
     {
         string dir = Kit.NewRun();
         Assert.Equal(0, Xml().JetpackDB.Settings.NumberOfPlays);
@@ -62,7 +62,7 @@ public class MenuSaveTests
     }
 
     [Fact]
-    public void LoadingJob_CanLoadGameFillsTheBarThenOpensTheMenu()
+    public void Loading_CanLoadGameFillsTheBarThenOpensTheMenu()
     {
         Kit.NewRun();
         LoadingManager lm = null; GameObject menu = null;
@@ -109,7 +109,7 @@ public class MenuSaveTests
     }
 
     [Fact]
-    public void FirstRunJob_TheFirstMenuGrantsTheBonusOnceAndSendsThePickToTheTutorialTillTheNextMenu()
+    public void FirstRun_TheFirstMenuGrantsTheBonusOnceAndSendsThePickToTheTutorialTillTheNextMenu()
     {
         string dir = Kit.NewRun();
         Menu();

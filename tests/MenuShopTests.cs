@@ -67,7 +67,7 @@ public class MenuShopTests
     }
 
     [Fact]
-    public void LanguageJob_FrenchIsSavedRestoredAndUsedByTheInfoBox()
+    public void Language_FrenchIsSavedRestoredAndUsedByTheInfoBox()
     {
         string dir = NewRun();
         Menu();
@@ -120,7 +120,7 @@ public class MenuShopTests
     }
 
     [Fact]
-    public void WorldsJob_UnlocksKeepsControlsAndSendsAFirstRunToTheTutorial()
+    public void Worlds_UnlocksKeepsControlsAndSendsAFirstRunToTheTutorial()
     {
         string dir = NewRun();
         var xml = Xml(); xml.JetpackDB.Score.BestAltitude = 30; xml.JetpackDB.Settings.NumberOfPlays = 1;
@@ -166,7 +166,7 @@ public class MenuShopTests
     }
 
     [Fact]
-    public void JetpackShopJob_SecondTapBuysEquipsAndSaves()
+    public void JetpackShop_SecondTapBuysEquipsAndSaves()
     {
         string dir = NewRun();
         var xml = Xml(); xml.JetpackDB.Energy.Plotonium = 250;
@@ -234,7 +234,7 @@ public class MenuShopTests
     }
 
     [Fact]
-    public void LivesShopJob_SecondTapBuysSavesAndAgainReopens()
+    public void LivesShop_SecondTapBuysSavesAndAgainReopens()
     {
         string dir = NewRun();
         var p = Lives(Xml(), 4, 30, 20, 2);

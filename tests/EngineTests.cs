@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class EngineJobsTests
+public class EngineTests
 {
     [Fact]
     public void PoolStartFillsItsSlotsWithLiveClonesOfPrefabsWithChildren()
