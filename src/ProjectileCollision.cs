@@ -23,8 +23,8 @@ public class ProjectileCollision : MonoBehaviour
 	{
 		ProjectileAudioSource = GetComponent<AudioSource>();
 		RB = GetComponent<Rigidbody2D>();
-		Fx_EnableClone.transform.position = (transform.position);
-		Fx_EnableClone.transform.rotation = (transform.rotation);
+		Fx_EnableClone.transform.position = transform.position;
+		Fx_EnableClone.transform.rotation = transform.rotation;
 		Fx_EnableClone.SetActive(true);
 		transform.localScale = new Vector3(1,1,1);
 		// Self-disables after LifeTime, so the object can be reused from a pool instead of
@@ -51,8 +51,8 @@ public class ProjectileCollision : MonoBehaviour
 		{
 			// Disables first, then places the impact effect at the last position.
 			TurnOff();
-			Fx_DisableClone.transform.position = (transform.position);
-			Fx_DisableClone.transform.rotation = (transform.rotation);
+			Fx_DisableClone.transform.position = transform.position;
+			Fx_DisableClone.transform.rotation = transform.rotation;
 			Fx_DisableClone.SetActive(true);
 		}
 	}
