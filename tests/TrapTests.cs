@@ -379,6 +379,9 @@ public class TrapTests
 		False(Seen(() => w.WaveCollision.enabled, 3.9f));
 		Run(0.2f);
 		True(w.WaveCollision.enabled && !On(w.Fx_AMP[0]));
+		Object.Destroy(w.gameObject);
+		Run(0.02f);
+		True(w == null && !line.enabled);
 	}
 
 	[Fact]

@@ -525,6 +525,7 @@ namespace UnityEngine
                 var all = go.transform.Descendants().Reverse().ToArray();
                 go.transform.parentT?.children.Remove(go.transform);
                 go.transform.parentT = null;
+                foreach (var t in all) foreach (var mb in t.gameObject.components.OfType<MonoBehaviour>().ToArray()) if (mb.live) { mb.live = false; Send(mb, "OnDisable", null, false); }
                 foreach (var t in all) foreach (var c in t.gameObject.components.ToArray()) DestroyComponent(c);
                 foreach (var t in all) { t.gameObject.destroyed = true; objects.Remove(t.gameObject); }
             }
